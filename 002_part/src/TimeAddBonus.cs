@@ -1,0 +1,58 @@
+using System;
+using UnityEngine;
+
+public class TimeAddBonus : MonoBehaviour
+{
+	public ParticleSystem par;
+
+	private float myAddTime;
+
+	private float oriSize;
+
+	public void SetUp(float time)
+	{
+		// Bonuses under 0.3 get particle size 30, and larger ones get 55.
+		if (time < 0.3f)
+		{
+			this.par.startSize = 30f;
+		}
+		else
+		{
+			this.par.startSize = 55f;
+		}
+		this.par.Play();
+		this.myAddTime = time;
+		Vector3[] array = new Vector3[3];
+		array[0] = base.transform.position;
+		// The path runs from the start, through a random point within ±100 sideways and -20 to 100
+		// up, to x -200 at 40 below the camera height.
+		array[1] = new Vector3(array[0].x + UnityEngine.Random.Range(-100f, 100f), array[0].y + UnityEngine.Random.Range(-20f, 100f), -3f);
+		array[2] = new Vector3(-200f, BackgroundHeightAdaption.CameraHeight - 40f, -3f);
+		// Tagged only during the flight. OnCollected clears it.
+		base.gameObject.tag = "TimeAddBonus";
+		iTween.MoveTo(base.gameObject, iTween.Hash(new object[]
+		{
+			"path",
+			array,
+			"easetype",
+			"linear",
+			"time",
+			1f,
+			"oncomplete",
+			"OnCollected"
+		}));
+	}
+
+	public void OnCollected()
+	{
+		base.gameObject.tag = string.Empty;
+		this.par.Stop();
+		this.par.Clear();
+		// The time is added only when the 1 s flight ends.
+		GameStateController.Instance.AddTime(this.myAddTime);
+		if (PoolManager.Pools["BombExp"].IsSpawned(base.transform))
+		{
+			PoolManager.Pools["BombExp"].Despawn(base.transform);
+		}
+	}
+}
