@@ -1,4 +1,3 @@
-using Assets.Scripts.core.ui;
 using System;
 using System.Collections.Generic;
 using System.Text;

@@ -29,6 +29,7 @@ public class LocalButtonMgr : MonoBehaviour
     void Start()
     {
         roleShopButtonObj = transform.Find("BRAnchor/RoleShopButton").gameObject;
+        buyGiftDialog = transform.Find("CenterAnchor/Shop/BuyGiftDialog").GetComponent<BuyGiftDialog>();
         // GameObject.Find only returns active objects, so the head sprite must be active when
         // Start runs.
         headSpriteObj = GameObject.Find("UIRoot/LevelChooseMap/LevelChooseController/Buttons/UI/HeadSprite/headSprite");
@@ -108,7 +109,7 @@ public class LocalButtonMgr : MonoBehaviour
     public void OpenStarRewardDialog()
     {
         // Looked up by path under this object on every call.
-        transform.Find("CenterAnchor/Shop/StarGiftDialog").GetComponent<StarGiftDialog>().Open();
+        transform.Find("CenterAnchor/Shop/StarGiftDialog").GetComponent<StarsBonusMgr>().Open();
     }
 
     public void ShowTaskButton()

@@ -4,6 +4,12 @@ using System.Collections.Generic;
 
 	public class PlayerTool
 	{
+		/** 道具对应的技能id **/
+		public enum PlayerToolID
+		{
+			AIM = 11,
+			RandomSkill = 21
+		}
 	
 		public PlayerTool()
 		{

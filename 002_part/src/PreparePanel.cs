@@ -5,7 +5,7 @@ using UnityEngine;
 /// Pre-stage panel that lists a stage's victory goals. It is shown by moving it to the origin and
 /// pushing the main UI panel to orgPosition, and hidden by swapping the two back.
 /// </summary>
-public class FighterPreparedPanel : MonoBehaviour {
+public class PreparePanel : MonoBehaviour {
     public UILabel levelLabel;
     public UISprite map;
     private int level;
@@ -37,6 +37,10 @@ public class FighterPreparedPanel : MonoBehaviour {
 
     private void Update() {
     }
+    public void SetUp(int level, int stars) {
+        OpenPreparedPanel(level);
+    }
+
     /// <summary>
     /// 打开preparedPanel
     /// </summary>

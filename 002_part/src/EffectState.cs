@@ -1,0 +1,7 @@
+/// <summary>
+/// Effect clips played on a ball; NULL is the empty clip.
+/// </summary>
+public enum EffectState
+{
+	NULL
+}

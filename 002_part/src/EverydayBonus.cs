@@ -1,0 +1,6 @@
+/// <summary>
+/// An everyday bonus entry.
+/// </summary>
+public class EverydayBonus
+{
+}

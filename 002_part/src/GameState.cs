@@ -1,0 +1,9 @@
+public enum GameState
+{
+	START,
+	RUN,
+	TALK,
+	RINGRUN,
+	PAUSE,
+	END
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// Keys of the stage-end log.
+/// </summary>
+public enum LogStageEnum
+{
+	UFONUM,
+	PROTECTBALLNUM,
+	ICEBALLNUM,
+	DIZZINESSBALLNUM,
+	BALLNUM,
+	USETIME
+}

@@ -1,0 +1,9 @@
+public enum MonsterState
+{
+	MOVING,
+	FLYING,
+	PUSHING,
+	BACKING,
+	IDLE,
+	RUNNING
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ShopManager : MonoBehaviour {
+	public Behaviour tapRecognizer;
+
+	public Behaviour GetTapReconizer {
+		get { return tapRecognizer; }
+	}
+}
