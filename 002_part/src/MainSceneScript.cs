@@ -17,8 +17,12 @@ public class MainSceneScript : MonoBehaviour {
 		if (startModule == Module.PreparedModule) {
 			preparePanel.SetUp(LevelChooseController.LevelToOpen, 0);
 		} else if (startModule == Module.CannonModule) {
-			roleShop.Open();
+			Invoke("OpenRoleShop", 0f);
 		}
 		startModule = Module.MainModule;
+	}
+
+	void OpenRoleShop() {
+		roleShop.Open();
 	}
 }

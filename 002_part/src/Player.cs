@@ -1744,6 +1744,7 @@ public class Player {
 		}else{
 			player.FreeLotteryTime = DateTime.MinValue;
 		}
+		player.IsFreeLottery = player.FreeLotteryTime.Date != DateTime.Today;
 		if(dic.ContainsKey("luckyTime")){
 			try{
 				player.LuckyTime = Convert.ToDateTime(Convert.ToDateTime(dic["luckyTime"]).ToString("yyyy/MM/dd HH:mm:ss"));

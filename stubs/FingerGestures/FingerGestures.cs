@@ -30,7 +30,8 @@ public class FingerGestures : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A tap on the given object: OnTap to every active object.
+	/// A tap on the given object: OnTap to every active object. The selection is the collider that the
+	/// touch hits: the object's own, else its nearest parent's, else the object itself.
 	/// </summary>
 	public static void SendTap(GameObject selection)
 	{
@@ -40,7 +41,12 @@ public class FingerGestures : MonoBehaviour
 		}
 		Camera camera = PickCamera();
 		Vector2 position = camera == null || selection == null ? Vector2.zero : (Vector2)camera.WorldToScreenPoint(selection.transform.position);
-		Deliver("OnTap", new TapGesture { Selection = selection, Position = position });
+		Transform hit = selection == null ? null : selection.transform;
+		while (hit != null && hit.GetComponent<BoxCollider>() == null)
+		{
+			hit = hit.parent;
+		}
+		Deliver("OnTap", new TapGesture { Selection = hit != null ? hit.gameObject : selection, Position = position });
 	}
 
 	/// <summary>

@@ -1,4 +1,5 @@
-// Stands in for the engine's sound, particles and animation: they keep the values set on them and what plays.
+// Stands in for the engine's sound, particles and animation: they keep the values set on them and what plays;
+// an Animator sends its clip's events.
 namespace UnityEngine
 {
 	public class AudioClip : Object { }
@@ -34,8 +35,23 @@ namespace UnityEngine
 		public void Stop() { isPlaying = false; }
 	}
 
-	public class Animator : Behaviour
+	// Plays its clip's events: each "seconds:Method" entry is sent to its object once that long has run
+	// since it was enabled or rebound.
+	public class Animator : MonoBehaviour
 	{
-		public void Rebind() { }
+		public string[] events = new string[0];
+		float clock;
+		int next;
+
+		public void Rebind() { clock = 0f; next = 0; }
+
+		void OnEnable() { Rebind(); }
+
+		void Update()
+		{
+			clock += Time.deltaTime;
+			while (next < events.Length && clock >= float.Parse(events[next].Split(':')[0], System.Globalization.CultureInfo.InvariantCulture))
+				gameObject.SendMessage(events[next++].Split(':')[1]);
+		}
 	}
 }

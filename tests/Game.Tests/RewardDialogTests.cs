@@ -1,0 +1,172 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class RewardDialogTests
+{
+	const string P = "/UIRoot/Camera/Panel";
+	const string C = P + "/CenterAnchor";
+	const string Bonus = "/PlatformPay/BonusDialog";
+	const string Daily = C + "/DailyLogin";
+	const string Wheel = C + "/Turntable";
+	const string Card = C + "/WeekTasks/Body/Grid/Task(Clone)";
+	const string Stars = C + "/Shop/StarGiftDialog";
+	const string Complaint = C + "/Complaint";
+	const string Dialog = C + "/Dialog";
+
+	static string[] ToMap { get { return ServiceTests.ToMap; } }
+
+	// The reward the dialog shows first, as what it adds to the player's diamonds.
+	static int DiamondsShown(string output)
+	{
+		if (!output.Contains(Bonus + "/ItemSprite sprite: diamond\n")) return 0;
+		int at = output.IndexOf(Bonus + "/ItemSprite/Amount label: x") + (Bonus + "/ItemSprite/Amount label: x").Length;
+		return int.Parse(output.Substring(at, output.IndexOf('\n', at) - at));
+	}
+
+	[Fact]
+	public void TheWheelSpinsFreeOnceADayAndThenFor20Diamonds()
+	{
+		GameHost.Run(ToMap);
+		Player player = Player.Instance;
+		player.AddDiamond(20);
+
+		string output = GameHost.Continue("tap " + P + "/TRAnchor/ButtonGrid/TurntableButton", "print " + Wheel);
+		Assert.Contains(Wheel + "/Body/body/GoSprite/Label sprite: label_free\n", output);
+
+		output = GameHost.Continue("tap " + Wheel + "/Body/body/GoSprite", "step 110", "print " + Bonus);
+		Assert.Contains(Bonus + "/ItemSprite/Amount label: x", output);
+		Assert.Equal(20 + DiamondsShown(output), player.Diamond);
+		Assert.False(player.IsFreeLottery);
+		Assert.Equal(DateTime.Today, player.FreeLotteryTime.Date);
+
+		int diamonds = player.Diamond;
+		output = GameHost.Continue("tap " + Wheel + "/Body/body/GoSprite", "step 110", "print " + Bonus);
+		Assert.Contains(Bonus + "/ItemSprite/Amount label: x", output);
+		Assert.Equal(diamonds - 20 + DiamondsShown(output), player.Diamond);
+		Assert.DoesNotContain("Exception:", output);
+	}
+
+	[Theory]
+	[InlineData(0, false)]
+	[InlineData(1, true)]
+	public void TheFreeSpinComesBackOnTheNextDay(int daysSinceFreeSpin, bool free)
+	{
+		GameHost.Fresh();
+		Player.Instance.FreeLotteryTime = DateTime.Now.AddDays(-daysSinceFreeSpin);
+		Player.Instance.SaveData();
+
+		Player.Instance.Clear().LoadData();
+
+		Assert.Equal(free, Player.Instance.IsFreeLottery);
+	}
+
+	[Fact]
+	public void TheDailyLoginShowsTodayAndItsRewardDialog()
+	{
+		using (OwnServer server = new OwnServer())
+		{
+			GameHost.Run(ToMap);
+			server.Use();
+
+			GameHost.Continue("tap " + P + "/TRAnchor/ButtonGrid/DailyLoginButton");
+			OwnServer.StepUntil(() => OwnServer.Active(Daily + "/Body"));
+			string output = GameHost.Continue("print " + Daily);
+			Assert.Contains(Daily + "/Body/ReceiveButton/Button/Background sprite: btn-orange\n", output);
+			Assert.Contains(Daily + "/Body/Day1 sprite: dailyLogin_today\n", output);
+			Assert.Contains(Daily + "/Body/Day1/amountLabel0 label: x500\n", output);
+			Assert.DoesNotContain(Daily + "/Body/Day1/Received", output);
+
+			GameHost.Continue("tap " + Daily + "/Body/ReceiveButton/Button");
+			OwnServer.StepUntil(() => OwnServer.Active(Bonus));
+			output = GameHost.Continue("step 10", "print " + Bonus, "print " + P + "/TopAnchor/Gold");
+			Assert.Contains(Bonus + "/ItemSprite sprite: gold\n", output);
+			Assert.Contains(Bonus + "/ItemSprite/Amount label: x500\n", output);
+			Assert.Contains(P + "/TopAnchor/Gold label: 500\n", output);
+
+			GameHost.Continue("tap " + P + "/TRAnchor/ButtonGrid/DailyLoginButton");
+			OwnServer.StepUntil(() => OwnServer.Active(Daily + "/Body"));
+			output = GameHost.Continue("print " + Daily);
+			Assert.Contains(Daily + "/Body/ReceiveButton/Button/Background sprite: btn-gray\n", output);
+			Assert.Contains(Daily + "/Body/Day1/Received sprite: ", output);
+			Assert.DoesNotContain("Exception:", output);
+		}
+	}
+
+	[Fact]
+	public void AWeekTaskIsShownAndClaimedOnceItsStageIsPassed()
+	{
+		using (OwnServer server = new OwnServer())
+		{
+			GameHost.Run(ToMap);
+			server.Use();
+			Player.Instance.MaxStageId = 2;
+
+			GameHost.Continue("tap " + P + "/TLAnchor/WeekTasks");
+			OwnServer.StepUntil(() => OwnServer.Active(Card + "/Content/Button"));
+			string output = GameHost.Continue("print " + Card);
+			Assert.Contains(Card + "/Title/Day label: 第一天\n", output);
+			Assert.Contains(Card + "/Content/Description label: 通过第2关\n", output);
+			Assert.Contains(Card + "/Content/Button sprite: btn-orange\n", output);
+			Assert.Contains(Card + "/Content/Bonus/Item1/Amount label: x500\n", output);
+
+			GameHost.Continue("tap " + Card + "/Content/Button");
+			OwnServer.StepUntil(() => OwnServer.Active(Card + "/Content/CheckMark"));
+			output = GameHost.Continue("step 10", "print " + Bonus);
+			Assert.Contains(Bonus + "/ItemSprite sprite: gold\n", output);
+			Assert.Equal(500, Player.Instance.Gold);
+			Assert.Equal(1, Player.Instance.GetPlayerItem(4).Amount);
+			Assert.False(OwnServer.Active(P + "/TLAnchor/WeekTasks/RedPoint"));
+			Assert.DoesNotContain("Exception:", output);
+		}
+	}
+
+	[Fact]
+	public void AStarTierIsClaimedOnceEnoughStarsAreHeld()
+	{
+		GameHost.Run(ToMap);
+		string output = GameHost.Continue("tap " + P + "/TLAnchor/ButtonGrid/StarGiftButton", "tap " + Stars + "/Body/GetButton", "print " + Stars);
+		Assert.Contains(Stars + "/Body/Surplus label: 需要再收集10颗星星哦!\n", output);
+		Assert.Contains(Stars + "/Body/GetButton sprite: btn-gray\n", output);
+		Assert.Equal(0, Player.Instance.StarBonus);
+
+		for (int stage = 1; stage <= 4; stage++)
+		{
+			PlayerStage won = new PlayerStage();
+			won.StageId = stage;
+			won.ChapterId = 1;
+			won.Star = 3;
+			Player.Instance.AddPlayerStage(1, won);
+		}
+		output = GameHost.Continue("tap " + P + "/TLAnchor/ButtonGrid/StarGiftButton", "print " + Stars);
+		Assert.Contains(Stars + "/Body/Title/Label label: 10\n", output);
+		Assert.Contains(Stars + "/Body/Grid/StarBonus(Clone)/Amount label: x1000\n", output);
+		Assert.Contains(Stars + "/Body/GetButton sprite: btn-green\n", output);
+		Assert.True(OwnServer.Active(P + "/TLAnchor/ButtonGrid/StarGiftButton/RedPoint"));
+
+		output = GameHost.Continue("tap " + Stars + "/Body/GetButton", "step 10", "print " + Bonus, "print " + Stars);
+		Assert.Contains(Bonus + "/ItemSprite/Amount label: x1000\n", output);
+		Assert.Equal(1000, Player.Instance.Gold);
+		Assert.Equal(10, Player.Instance.StarBonus);
+		Assert.Contains(Stars + "/Body/Title/Label label: 20\n", output);
+		Assert.Contains(Stars + "/Body/Surplus label: 需要再收集8颗星星哦!\n", output);
+		Assert.False(OwnServer.Active(P + "/TLAnchor/ButtonGrid/StarGiftButton/RedPoint"));
+		Assert.DoesNotContain("Exception:", output);
+	}
+
+	[Fact]
+	public void AComplaintIsSentAndThePlayerIsToldItWent()
+	{
+		GameHost.Run(ToMap);
+		GameHost.Continue("tap " + P + "/BLAnchor/ComplaintButton");
+		Assert.True(OwnServer.Active(Complaint + "/Body"));
+
+		string output = GameHost.Continue("tap " + Complaint + "/Body/SendButton", "print " + Dialog);
+
+		Assert.Contains(Dialog + "/Label label: 发送成功。\n", output);
+		Assert.False(OwnServer.Active(Complaint + "/Body"));
+		Assert.False(OwnServer.Active(Dialog + "/CancelButton"));
+		GameHost.Continue("tap " + Dialog + "/OkButton");
+		Assert.False(OwnServer.Active(Dialog));
+	}
+}
