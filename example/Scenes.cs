@@ -263,7 +263,7 @@ scene TestScene
 
 scene 1 2 3 5 6 7 9 10 11 13 14 15 16
 ""/Main Camera"" Camera BackgroundHeightAdaption tag=MainCamera orthographicSize=480
-/LevelConfig LevelConfig MIssions=[0] BallSpeedConfig=0.3 FirstMinRushBalls=8 FirstMaxRushBalls=8 StarConditionScores=0,3000,6000
+/LevelConfig LevelConfig MIssions=[0] BallSpeedConfig=0.3 FirstMinRushBalls=8 FirstMaxRushBalls=8 StarConditionScores=0,10000,15000
 /UIRoot/Camera Camera tag=UICamera orthographicSize=480
 /UIRoot/InGameUI InGameUI pauseTween=@/UIRoot/InGameUI/PauseMenu myScoreText=@/UIRoot/InGameUI/Score myWaveText=@/UIRoot/InGameUI/Wave timeText=@/UIRoot/InGameUI/Time timeProgressBar=@/UIRoot/InGameUI/Time goldText=@/UIRoot/InGameUI/Diamond missionShowers=@/UIRoot/InGameUI/Mission{1-2} overFriendObj=@/UIRoot/InGameUI/Friend pauseBtnObj=@/UIRoot/InGameUI/PauseButton sb=@/UIRoot/InGameUI/Shield niceTween=@/UIRoot/InGameUI/Nice skillShower=@/UIRoot/InGameUI/SkillShower paySkillHand=@/UIRoot/InGameUI/SkillShower/Hand skillButton=[0] lostPanel=@/UIRoot/InGameUI/LostPanel reLifePanel=@/UIRoot/InGameUI/ReLifePanel levelUpPanel=@/UIRoot/InGameUI/LevelUpPanel tutorialPanel=@/UIRoot/InGameUI/TutorialPanel overFriendPanel=@/UIRoot/InGameUI/OverFriendPanel ballShower=@/UIRoot/InGameUI/BallShower talkingPanel=@/UIRoot/InGameUI/TalkingPanel
 /UIRoot/InGameUI/Score UILabel
@@ -275,7 +275,6 @@ scene 1 2 3 5 6 7 9 10 11 13 14 15 16
 /UIRoot/InGameUI/PauseButton UIButton onClick=@/UIRoot/InGameUI:OnPauseButton
 /UIRoot/InGameUI/PauseMenu TweenPosition
 /UIRoot/InGameUI/PauseMenu/Continue UIButton onClick=@/UIRoot/InGameUI:OnContinue
-/UIRoot/InGameUI/PauseMenu/Restart UIButton onClick=@/UIRoot/InGameUI:OnRestartButtonInGame
 /UIRoot/InGameUI/PauseMenu/Menu UIButton onClick=@/UIRoot/InGameUI:OnMenuButtonInGame
 /UIRoot/InGameUI/Shield ShieldButton
 /UIRoot/InGameUI/Nice TweenPosition
@@ -315,24 +314,23 @@ scene 1 2 3 5 6 7 9 10 11 13 14 15 16
 /UIRoot/InGameUI/ReLifePanel/Price UILabel
 /UIRoot/InGameUI/ReLifePanel/CancelButton2
 /UIRoot/InGameUI/ReLifePanel/Cancel UIButton onClick=@/UIRoot/InGameUI/ReLifePanel:OnBack
-/UIRoot/InGameUI/LostPanel LostPanel UIPanel active=false nowScoreLabel=@/UIRoot/InGameUI/LostPanel/Score nowScoreLabel2=@/UIRoot/InGameUI/LostPanel/Win/Score maxScoreLabel=@/UIRoot/InGameUI/LostPanel/Title levelLabel=@/UIRoot/InGameUI/LostPanel/Level levelProg=@/UIRoot/InGameUI/LostPanel/Level addExpLabel=@/UIRoot/InGameUI/LostPanel/Exp goldLabel=@/UIRoot/InGameUI/LostPanel/Gold goldAdd=@/UIRoot/InGameUI/LostPanel/GoldAdd scoreAdd=@/UIRoot/InGameUI/LostPanel/ScoreAdd liveLabel=@/UIRoot/InGameUI/LostPanel/Win/Live lostLabel=@/UIRoot/InGameUI/LostPanel/Button overPar=@/UIRoot/InGameUI/LostPanel winPanel=@/UIRoot/InGameUI/LostPanel/Win lostPanel=@/UIRoot/InGameUI/LostPanel/Lost starUI=@/UIRoot/InGameUI/LostPanel/Win/Stars myLostShower=@/UIRoot/InGameUI/LostPanel/Lost histroyHighestSprite=@/UIRoot/InGameUI/LostPanel/History histroyAnim=@/UIRoot/InGameUI/LostPanel/History weekHighestSprite=@/UIRoot/InGameUI/LostPanel/Week weekAnim=@/UIRoot/InGameUI/LostPanel/Week giftPanel=@/UIRoot/InGameUI/LostPanel/Gift
-/UIRoot/InGameUI/LostPanel/Score UILabel
-/UIRoot/InGameUI/LostPanel/Title UILabel
-/UIRoot/InGameUI/LostPanel/Level UILabel UISlider
-/UIRoot/InGameUI/LostPanel/Exp UILabel
-/UIRoot/InGameUI/LostPanel/Gold UILabel
-/UIRoot/InGameUI/LostPanel/GoldAdd UILabel
-/UIRoot/InGameUI/LostPanel/ScoreAdd UILabel
+/UIRoot/InGameUI/LostPanel LostPanel UIPanel active=false nowScoreLabel=@/UIRoot/InGameUI/LostPanel/Win/Points nowScoreLabel2=@/UIRoot/InGameUI/LostPanel/Win/Score maxScoreLabel=@/UIRoot/InGameUI/LostPanel/Win/Title levelLabel=@/UIRoot/InGameUI/LostPanel/Win/Level levelProg=@/UIRoot/InGameUI/LostPanel/Win/Level addExpLabel=@/UIRoot/InGameUI/LostPanel/Win/Exp goldLabel=@/UIRoot/InGameUI/LostPanel/Win/Gold goldAdd=@/UIRoot/InGameUI/LostPanel/Win/GoldAdd scoreAdd=@/UIRoot/InGameUI/LostPanel/Win/ScoreAdd liveLabel=@/UIRoot/InGameUI/LostPanel/Win/Live lostLabel=@/UIRoot/InGameUI/LostPanel/Button overPar=@/UIRoot/InGameUI/LostPanel winPanel=@/UIRoot/InGameUI/LostPanel/Win lostPanel=@/UIRoot/InGameUI/LostPanel/Lost starUI=@/UIRoot/InGameUI/LostPanel/Win/Stars myLostShower=@/UIRoot/InGameUI/LostPanel/Lost histroyHighestSprite=@/UIRoot/InGameUI/LostPanel/History histroyAnim=@/UIRoot/InGameUI/LostPanel/History weekHighestSprite=@/UIRoot/InGameUI/LostPanel/Week weekAnim=@/UIRoot/InGameUI/LostPanel/Week giftPanel=@/UIRoot/InGameUI/LostPanel/Gift
+/UIRoot/InGameUI/LostPanel/Win/Points UILabel
+/UIRoot/InGameUI/LostPanel/Win/Title UILabel
+/UIRoot/InGameUI/LostPanel/Win/Level UILabel UISlider
+/UIRoot/InGameUI/LostPanel/Win/Exp UILabel
+/UIRoot/InGameUI/LostPanel/Win/Gold UILabel
+/UIRoot/InGameUI/LostPanel/Win/GoldAdd UILabel
+/UIRoot/InGameUI/LostPanel/Win/ScoreAdd UILabel
 /UIRoot/InGameUI/LostPanel/History UISprite Animation active=false
 /UIRoot/InGameUI/LostPanel/Week UISprite Animation active=false
 /UIRoot/InGameUI/LostPanel/Gift
 /UIRoot/InGameUI/LostPanel/Button UILabel UIButton onClick=@/UIRoot/InGameUI:ContinueStage
 /UIRoot/InGameUI/LostPanel/Next UIButton onClick=@/UIRoot/InGameUI:OnNextButton
-/UIRoot/InGameUI/LostPanel/Menu UIButton onClick=@/UIRoot/InGameUI:OnOverButton
 /UIRoot/InGameUI/LostPanel/Restart UIButton onClick=@/UIRoot/InGameUI:OnRestartLevelButton
 /UIRoot/InGameUI/LostPanel/Win/Score UILabel
 /UIRoot/InGameUI/LostPanel/Win/Live UILabel
-/UIRoot/InGameUI/LostPanel/Win/Stars StarShower IsUI=true starsUI=@/UIRoot/InGameUI/LostPanel/Win/Stars/Star{1-3} bombPar=@/UIRoot/InGameUI/LostPanel/Win/Stars live=@/UIRoot/InGameUI/LostPanel/Win/Live liveTrans=@/UIRoot/InGameUI/LostPanel/Win/Live goalTrans=@/UIRoot/InGameUI/LostPanel/Gold goldPre=@prefab:Prefabs/Gold livePar=@/UIRoot/InGameUI/LostPanel/Win/Live
+/UIRoot/InGameUI/LostPanel/Win/Stars StarShower IsUI=true starsUI=@/UIRoot/InGameUI/LostPanel/Win/Stars/Star{1-3} bombPar=@/UIRoot/InGameUI/LostPanel/Win/Stars live=@/UIRoot/InGameUI/LostPanel/Win/Live liveTrans=@/UIRoot/InGameUI/LostPanel/Win/Live goalTrans=@/UIRoot/InGameUI/LostPanel/Win/Gold goldPre=@prefab:Prefabs/Gold livePar=@/UIRoot/InGameUI/LostPanel/Win/Live
 /UIRoot/InGameUI/LostPanel/Win/Stars/Star{1-3} UISprite Animation
 /UIRoot/InGameUI/LostPanel/Lost LostShower scoreLabel=@/UIRoot/InGameUI/LostPanel/Lost/Score xSprs=[2] myShowers=@/UIRoot/InGameUI/LostPanel/Lost/Goal{1-2} tipTextSpr=@/UIRoot/InGameUI/LostPanel/Lost/Tip
 /UIRoot/InGameUI/LostPanel/Lost/Score UILabel
@@ -344,10 +342,10 @@ scene 1 2 3 5 6 7 9 10 11 13 14 15 16
 ""/UI Root (2D)/InGameUI/Panel""
 
 scene 4 = 1
-/LevelConfig NeedTiming=true MIssions=SCOREGET ScoreDist=1900 LimitTimeConfig=60
+/LevelConfig NeedTiming=true MIssions=SCOREGET ScoreDist=1900 LimitTimeConfig=30
 
 scene 12 = 1
-/LevelConfig NeedTiming=true MIssions=SCOREGET ScoreDist=2700 LimitTimeConfig=60
+/LevelConfig NeedTiming=true MIssions=SCOREGET ScoreDist=2700 LimitTimeConfig=30
 
 scene 8 = 1
 /LevelConfig MIssions=RINGRUNMISSION
@@ -368,7 +366,7 @@ prefab Prefabs/LevelCommonObj
 /LevelCommonObj/Effects/Ice active=false
 /LevelCommonObj/Monsters MonsterCreator MonsterListMgr BirdAjuster monsterPrefab=@prefab:Prefabs/Monster myAjuster=@/LevelCommonObj/Monsters
 /LevelCommonObj/ShootPoint ShootPoint monsterPrefab=@prefab:Prefabs/Monster cannon=@/LevelCommonObj/ShootPoint/cannon firePoint=@/LevelCommonObj/ShootPoint/Fire nextPoint=@/LevelCommonObj/ShootPoint/Next mySkillPar=@/LevelCommonObj/ShootPoint myBallPar=@/LevelCommonObj/ShootPoint raySpr=@/LevelCommonObj/ShootPoint/Ray lockObj=@/LevelCommonObj/ShootPoint/Lock
-/LevelCommonObj/ShootPoint/cannon tk2dSpriteAnimator
+/LevelCommonObj/ShootPoint/cannon tk2dSpriteAnimator BoxCollider size=80,80,1
 /LevelCommonObj/ShootPoint/Fire localPosition=0,40,0
 /LevelCommonObj/ShootPoint/Next localPosition=0,-40,0
 /LevelCommonObj/ShootPoint/Ray tk2dSprite

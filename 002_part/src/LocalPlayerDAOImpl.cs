@@ -112,6 +112,7 @@ public class LocalPlayerDAOImpl : PlayerDAO {
 			}
 		}
 		if (chapterId != -1) {
+			player.LastLevel = stageId;
 			player.LastLevelStar = star;
 			if (star >= 3) {
 				player.AddLive(threeStarLive);

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Text;
 
 namespace UnityEngine
@@ -74,12 +73,9 @@ namespace UnityEngine
 			return obj;
 		}
 
-		// Also from this source file's folder, for builds whose output lies outside the repository.
-		static string Here([CallerFilePath] string path = "") { return Path.GetDirectoryName(path) ?? "."; }
-
 		static string Folder()
 		{
-			foreach (string start in new string[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory, Here() })
+			foreach (string start in new string[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
 				for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
 				{
 					string dir = Path.Combine(d.FullName, "Assets", "Resources");

@@ -1,14 +1,55 @@
 using System;
 using System.Collections.Generic;
-using System.Text;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 public class LevelTests
 {
-	readonly ITestOutputHelper log;
-	public LevelTests(ITestOutputHelper log) { this.log = log; }
+	const string UI = "/UIRoot/InGameUI";
+	const string Map = "/UIRoot/LevelChooseMap/LevelChooseController";
+	const string Prepare = "/UIRoot/Camera/LevelChooseMoudule/PreparePanel";
+
+	static readonly string[] ToMap = { "step 200", "tap /UIRoot/Camera/Panel/CenterAnchor/BossPanel/BossTalkPanel", "step 200" };
+
+	static string Until(Func<bool> done, params string[] first)
+	{
+		string output = GameHost.Continue(first);
+		for (int i = 0; i < 600 && !done(); i++) output += GameHost.Continue("step 5");
+		return output;
+	}
+
+	static bool Running()
+	{
+		return GameStateController.Instance != null && GameStateController.Instance.GetGameState() == GameState.RUN;
+	}
+
+	// A level started as the game starts it (PreparePanel's Play), up to its chain's run.
+	static string Play(string level)
+	{
+		GameHost.Fresh();
+		LevelMgr.Instance.LoadLevelByLoading(level);
+		return Until(Running, "step 5");
+	}
+
+	// The game closed and started again on the same saved data, up to the map.
+	static string Relaunch()
+	{
+		Engine.Reset();
+		Scenes.Install();
+		Player.Instance.Clear().LoadData();
+		Engine.LoadScene("LogoScene");
+		return GameHost.Continue("step 5", "step 400");
+	}
+
+	static List<Monster> Chain()
+	{
+		return MonsterListMgr.Instance.GetMyList();
+	}
+
+	static bool Shown(string path)
+	{
+		return GameObject.Find(path) != null;
+	}
 
 	static string Finger(string kind, Vector3 world)
 	{
@@ -16,17 +57,22 @@ public class LevelTests
 		return "finger " + kind + " " + (int)p.x + " " + (int)p.y;
 	}
 
-	// The first chain ball a shot toward target meets on its way from the cannon.
+	static string Shoot(Vector3 at)
+	{
+		return GameHost.Continue(Finger("down", at), Finger("up", at), "step 6");
+	}
+
+	// The chain ball a shot toward target meets first, as the player sees the balls.
 	static Monster FirstHit(Vector3 target)
 	{
 		Vector3 from = ShootPoint.Instance.transform.position;
 		float dx = target.x - from.x, dy = target.y - from.y, length = (float)Math.Sqrt(dx * dx + dy * dy);
 		Monster first = null;
 		float best = float.MaxValue;
-		foreach (Monster m in MonsterListMgr.Instance.GetMyList())
+		foreach (Monster m in Chain())
 		{
 			float mx = m.transform.position.x - from.x, my = m.transform.position.y - from.y;
-			float along = (mx * dx + my * dy) / length, off = Mathf.Abs(mx * dy - my * dx) / length;
+			float along = (mx * dx + my * dy) / length, off = Math.Abs(mx * dy - my * dx) / length;
 			if (along > 0 && along < length + 60 && off < 50 && along < best && m.GetStep() < LevelMgr.Instance.GetPathLength() - 200)
 			{
 				best = along;
@@ -36,45 +82,316 @@ public class LevelTests
 		return first;
 	}
 
-	// A ball of the cannon's colour next to another of it, which the shot reaches first; else any ball it reaches first.
-	static Monster Target()
+	// The front-most ball a shot reaches first that has the given colour, next to another of it when pair is set.
+	static Monster Target(int kind, bool pair)
 	{
-		List<Monster> list = MonsterListMgr.Instance.GetMyList();
-		int kind = ShootPoint.Instance.GetNowKind();
-		Monster any = null;
+		List<Monster> list = Chain();
 		for (int i = 0; i < list.Count; i++)
 		{
 			Monster m = list[i];
-			if (m.GetStep() < 20 || FirstHit(m.transform.position) != m) continue;
-			bool pair = (i > 0 && list[i - 1].GetKind() == kind) || (i + 1 < list.Count && list[i + 1].GetKind() == kind);
-			if (m.GetKind() == kind && pair) return m;
-			if (any == null || m.GetKind() == kind) any = m;
+			if (m.GetStep() < 20 || m.GetKind() != kind || FirstHit(m.transform.position) != m) continue;
+			if (!pair || (i > 0 && list[i - 1].GetKind() == kind && list[i - 1].GetStep() - m.GetStep() < 80)
+				|| (i + 1 < list.Count && list[i + 1].GetKind() == kind && m.GetStep() - list[i + 1].GetStep() < 80)) return m;
 		}
-		return any;
+		return null;
+	}
+
+	// The ball waiting at the given point of the cannon.
+	static Monster BallAt(Transform point)
+	{
+		return (Monster)Array.Find(Resources.FindObjectsOfTypeAll(typeof(Monster)), o => ((Monster)o).gameObject.activeInHierarchy
+			&& Math.Abs(((Monster)o).transform.position.x - point.position.x) < 0.01f && Math.Abs(((Monster)o).transform.position.y - point.position.y) < 0.01f);
+	}
+
+	// A player's move: shoot a pair of the cannon's colour; else swap when the next ball has a pair; else, while the chain
+	// is short or far from its end, shoot one ball of the colour; else shoot into the open to spend the ball.
+	static string Move()
+	{
+		int kind = ShootPoint.Instance.GetNowKind();
+		Monster m = Target(kind, true), next = BallAt(ShootPoint.Instance.nextPoint);
+		if (m != null) return Shoot(m.transform.position);
+		if (next != null && Target(next.GetKind(), true) != null) return GameHost.Continue(Finger("down", Vector3.zero), Finger("up", Vector3.zero));
+		m = Target(kind, false);
+		if (m != null && (Chain().Count < 8 || Chain()[0].GetStep() < LevelMgr.Instance.GetPathLength() - 500)) return Shoot(m.transform.position);
+		for (int a = 0; a < 360; a += 10)
+		{
+			Vector3 open = new Vector3(600 * Mathf.Cos(a * Mathf.Deg2Rad), 600 * Mathf.Sin(a * Mathf.Deg2Rad), 0);
+			if (FirstHit(open) == null) return Shoot(open);
+		}
+		return GameHost.Continue("step 5");
+	}
+
+	// No ball in flight or pushed into place, no gap being closed and no gem flying to the score.
+	static bool Quiet()
+	{
+		return Running() && !MonsterListMgr.Instance.IsSpeedUp && MonsterListMgr.Instance.AttractCount() == 0
+			&& Array.TrueForAll(Resources.FindObjectsOfTypeAll(typeof(Monster)), o => !((Monster)o).gameObject.activeInHierarchy || (((Monster)o).myState != MonsterState.FLYING && ((Monster)o).myState != MonsterState.PUSHING))
+			&& Array.TrueForAll(Resources.FindObjectsOfTypeAll(typeof(FlyMonster)), o => !((FlyMonster)o).gameObject.activeInHierarchy);
+	}
+
+	static string PlayOn(Func<bool> done)
+	{
+		string output = "";
+		for (int i = 0; i < 1000 && !done() && Time.timeScale > 0 && GameStateController.Instance.GetGameState() != GameState.END; i++)
+			output += Running() ? Move() : GameHost.Continue("step 10");
+		return output;
+	}
+
+	// Plays the level to its end, up to its result; a lost try is declined, restarted from the result panel and played again.
+	static string PlayToWin()
+	{
+		string output = "";
+		for (int tries = 0; tries < 4; tries++)
+		{
+			output += PlayOn(() => false) + Until(() => Shown(UI + "/LostPanel") || Shown(UI + "/ReLifePanel")) + GameHost.Continue("step 90");
+			if (!Shown(UI + "/ReLifePanel")) break;
+			output += GameHost.Continue("tap " + UI + "/ReLifePanel/Cancel", "step 100", "tap " + UI + "/LostPanel/Restart", "step 80") + Until(Running);
+		}
+		return output;
+	}
+
+	// Level 1 started the player's way: from the map, its button and Play.
+	static string FromMap()
+	{
+		List<string> lines = new List<string>(ToMap);
+		lines.AddRange(new string[] { "tap " + Map + "/Buttons/LevelButton1", "send " + Prepare + " Play", "step 100" });
+		return GameHost.Run(lines.ToArray());
+	}
+
+	// The seconds on the level's clock as last printed.
+	static int Clock(string output)
+	{
+		string label = output.Substring(output.LastIndexOf(UI + "/Time label: ") + (UI + "/Time label: ").Length, 5);
+		return int.Parse(label.Substring(0, 2)) * 60 + int.Parse(label.Substring(3));
 	}
 
 	[Fact]
-	public void Explore()
+	public void LevelOneStartsFromItsButtonOnTheMapAndShowsItsGoalBeforeTheChainRuns()
 	{
-		GameHost.Fresh();
-		LevelMgr.Instance.LoadLevelByLoading("1");
-		string output = GameHost.Continue("step 80");
-		int shots = 0;
-		for (int i = 0; i < 400 && Time.timeScale > 0; i++)
+		string output = FromMap() + GameHost.Continue("print " + UI);
+
+		Assert.Equal("1", Application.loadedLevelName);
+		Assert.Equal(GameState.TALK, GameStateController.Instance.GetGameState());
+		Assert.Contains(UI + "/Score label: 0\n", output);
+		Assert.Contains(UI + "/SpecialReminder/Text label: 第1关\n\n把所有小球消除在到达终点之前\n", output);
+
+		output += Until(Running);
+		Assert.True(Running());
+		Assert.NotEmpty(Chain());
+		Assert.DoesNotContain("Exception:", output);
+	}
+
+	[Fact]
+	public void TheChainRollsForwardAlongTheLevelsTrack()
+	{
+		string output = Play("1");
+		string[] track = ((TextAsset)Resources.Load("GamePath/path11", typeof(TextAsset))).text.Split('\n');
+		Monster front = Chain()[0];
+		float step = front.GetStep();
+
+		output += GameHost.Continue("step 60");
+
+		Assert.Same(front, Chain()[0]);
+		Assert.True(front.GetStep() > step + 30, step + " -> " + front.GetStep());
+		for (int i = 0; i < Chain().Count; i++)
 		{
-			if (GameStateController.Instance.GetGameState() != GameState.RUN) { output += GameHost.Continue("step 10"); continue; }
-			Monster t = Target();
-			if (t == null) { output += GameHost.Continue("step 10"); continue; }
-			output += GameHost.Continue(Finger("down", t.transform.position), Finger("up", t.transform.position), "step 12");
-			shots++;
-			List<Monster> list = MonsterListMgr.Instance.GetMyList();
-			StringBuilder sb = new StringBuilder();
-			sb.Append(Time.time.ToString("F1") + " score " + ScoreMgr.Instance.GetScore() + " n=" + list.Count + ": ");
-			foreach (Monster m in list) sb.Append(m.GetKind() + "@" + (int)m.GetStep() + " ");
-			log.WriteLine(sb.ToString());
+			string[] xyz = track[(int)Chain()[i].GetStep()].Split(',');
+			Assert.Equal(new Vector3(float.Parse(xyz[0]), float.Parse(xyz[1]), float.Parse(xyz[2])), Chain()[i].transform.position);
+			if (i > 0) Assert.True(Chain()[i - 1].GetStep() - Chain()[i].GetStep() >= 49);
 		}
-		output += GameHost.Continue("step 200", "print /UIRoot/InGameUI");
-		log.WriteLine("shots " + shots);
-		log.WriteLine(output);
+		Assert.DoesNotContain("Exception:", output);
+	}
+
+	[Fact]
+	public void ADragAimsTheCannonAndReleasingFiresTheBallIntoTheChain()
+	{
+		string output = Play("1");
+		Monster target = null;
+		int kind = 0;
+		output += Until(() =>
+		{
+			List<Monster> list = Chain();
+			kind = ShootPoint.Instance.GetNowKind();
+			target = list.Find(m =>
+			{
+				int i = list.IndexOf(m);
+				return i > 0 && i + 1 < list.Count && m.GetStep() > 100 && FirstHit(m.transform.position) == m && m.GetKind() != kind
+					&& list[i - 1].GetKind() != kind && list[i + 1].GetKind() != kind && list[i - 1].GetKind() != 0 && list[i + 1].GetKind() != 0;
+			});
+			return target != null && !MonsterListMgr.Instance.IsSpeedUp;
+		});
+		Monster ball = BallAt(ShootPoint.Instance.firePoint);
+
+		Vector3 at = target.transform.position;
+		output += GameHost.Continue(Finger("down", Vector3.down * 300), Finger("drag", Vector3.down * 200), Finger("drag", at));
+		Assert.True(Vector3.Angle(ShootPoint.Instance.transform.rotation * Vector3.up, new Vector3(at.x, at.y, 0) - ShootPoint.Instance.transform.position) < 1);
+		Assert.Same(ball, BallAt(ShootPoint.Instance.firePoint));
+		Assert.Equal(-1, MonsterListMgr.Instance.GetId(ball));
+
+		output += GameHost.Continue(Finger("up", target.transform.position), "step 20");
+
+		Assert.Equal(kind, ball.GetKind());
+		Assert.Equal(1, Math.Abs(MonsterListMgr.Instance.GetId(ball) - MonsterListMgr.Instance.GetId(target)));
+		Assert.NotSame(ball, BallAt(ShootPoint.Instance.firePoint));
+		Assert.DoesNotContain("Exception:", output);
+	}
+
+	[Fact]
+	public void ThreeOfAColourClearForScoreAndTheGoldGoalCounts()
+	{
+		string output = Play("6") + GameHost.Continue("print " + UI + "/Mission1");
+		Assert.Contains(UI + "/Mission1 label: 0/60\n" + UI + "/Mission1 sprite: gold\n", output);
+
+		Monster target = null;
+		for (int i = 0; i < 400 && !(Quiet() && (target = Target(ShootPoint.Instance.GetNowKind(), true)) != null && target.Special == SpecialState.NULL); i++)
+			output += Quiet() ? Move() : GameHost.Continue("step 3");
+		int score = ScoreMgr.Instance.GetScore();
+		output += GameHost.Continue(Finger("down", target.transform.position), Finger("up", target.transform.position));
+		for (int i = 0; i < 60 && ScoreMgr.Instance.GetScore() < score + 300; i++) output += GameHost.Continue("step 1");
+
+		Assert.Equal(-1, MonsterListMgr.Instance.GetId(target));
+		Assert.True(ScoreMgr.Instance.GetScore() >= score + 300);
+		output += GameHost.Continue("print " + UI + "/Score");
+		Assert.Contains(UI + "/Score label: " + ScoreMgr.Instance.GetScore() + "\n", output);
+
+		output += PlayOn(() => LevelConfig.NowGold > 0) + GameHost.Continue("step 60", "print " + UI + "/Mission1");
+		Assert.True(LevelConfig.NowGold > 0);
+		Assert.EndsWith(UI + "/Mission1 label: " + LevelConfig.NowGold + "/60\n" + UI + "/Mission1 sprite: gold\n", output);
+		Assert.DoesNotContain("Exception:", output);
+	}
+
+	[Fact]
+	public void ATimedLevelsClockRunsDownAndAtZeroWithTheGoalUnmetTheLevelIsLost()
+	{
+		string output = Play("4") + GameHost.Continue("step 30", "print " + UI + "/Time");
+		int start = Clock(output);
+		output += GameHost.Continue("step 150", "print " + UI + "/Time");
+		Assert.InRange(start - Clock(output), 4, 5);
+
+		output += Until(() => Shown(UI + "/ReLifePanel")) + GameHost.Continue("print " + UI);
+
+		Assert.Contains(UI + "/Time label: 00:00\n", output);
+		Assert.Contains(UI + "/GameOverReminder/TimeBonus sprite: 4\n", output);
+		Assert.Contains(UI + "/ReLifePanel/Tip sprite: d3\n", output);
+		Assert.NotEmpty(Chain());
+		Assert.True(Chain()[0].GetPercent() < 0.99f);
+		Assert.DoesNotContain("Exception:", output);
+	}
+
+	[Fact]
+	public void WinningLevelOneGivesStarsGoldAndExpAndTheMapKeepsItPassedAfterARestart()
+	{
+		string output = FromMap();
+		int gold = Player.Instance.Gold, exp = Player.Instance.Exp;
+		output += PlayToWin() + GameHost.Continue("print " + UI + "/LostPanel");
+		int score = ScoreMgr.Instance.GetScore(), star = LevelConfig.Star;
+
+		Assert.InRange(star, 1, 3);
+		Assert.Contains(UI + "/LostPanel/Win/Title label: 第 1 关\n", output);
+		Assert.Contains(UI + "/LostPanel/Win/Score label: 得分:" + score + "\n", output);
+		Assert.Contains(UI + "/LostPanel/Win/Exp label: +" + score / 100 + "\n", output);
+		Assert.Contains(UI + "/LostPanel/Win/Gold label: 0\n", output);
+		Assert.Equal(star, Array.FindAll(new[] { 1, 2, 3 }, n => Shown(UI + "/LostPanel/Win/Stars/Star" + n)).Length);
+		Assert.Equal(gold, Player.Instance.Gold);
+		Assert.Equal(exp + score / 100, Player.Instance.Exp);
+		Assert.Equal(star, Player.Instance.GetPlayerStage(1).Star);
+
+		output += GameHost.Continue("tap " + UI + "/LostPanel/Button", "step 100", "print " + Prepare + "/Level");
+		Assert.Equal("mainScene", Application.loadedLevelName);
+		Assert.EndsWith(Prepare + "/Level label: Level  2\n", output);
+		Assert.Equal(star, GameObject.Find(Map + "/Buttons/LevelButton1").GetComponent<LevelButton>().NumStars);
+
+		output += Relaunch();
+		Assert.Equal("mainScene", Application.loadedLevelName);
+		Assert.Equal(star, GameObject.Find(Map + "/Buttons/LevelButton1").GetComponent<LevelButton>().NumStars);
+		Assert.Equal(1, Player.Instance.MaxStageId);
+		Assert.Equal(exp + score / 100, Player.Instance.Exp);
+		Assert.DoesNotContain("Exception:", output);
+	}
+
+	[Fact]
+	public void WhenTheChainReachesTheEndTheReviveOfferComesAndDecliningItEndsTheGame()
+	{
+		string output = Play("1");
+		output += Until(() => Shown(UI + "/ReLifePanel")) + GameHost.Continue("print " + UI + "/ReLifePanel");
+
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Contains(UI + "/ReLifePanel/Timer sprite: s9\n", output);
+		Assert.Contains(UI + "/ReLifePanel/Tip sprite: d2\n", output);
+		output += GameHost.Continue("step 60", "print " + UI + "/ReLifePanel/Timer");
+		Assert.EndsWith(UI + "/ReLifePanel/Timer sprite: s7\n", output);
+
+		output += GameHost.Continue("tap " + UI + "/ReLifePanel/Cancel", "step 100", "print " + UI);
+
+		Assert.Equal(GameState.END, GameStateController.Instance.GetGameState());
+		Assert.False(Shown(UI + "/ReLifePanel"));
+		Assert.False(Shown(UI + "/LostPanel/Win"));
+		Assert.Contains(UI + "/GameOverReminder/WinLose sprite: 3\n", output);
+		Assert.Contains(UI + "/LostPanel/Button label: 再试一次\n", output);
+		Assert.Contains(UI + "/LostPanel/Lost/Score label: 得分:" + ScoreMgr.Instance.GetScore() + "\n", output);
+		Assert.Null(Player.Instance.GetPlayerStage(1));
+		Assert.DoesNotContain("Exception:", output);
+	}
+
+	[Fact]
+	public void PauseStopsTheChainAndTheClockUntilContinue()
+	{
+		string output = Play("4");
+		Monster front = Chain()[0];
+		output += GameHost.Continue("tap " + UI + "/PauseButton", "print " + UI + "/Time");
+		float step = front.GetStep();
+		int clock = Clock(output);
+
+		output += GameHost.Continue("step 90", "print " + UI + "/Time");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal(step, front.GetStep());
+		Assert.Equal(clock, Clock(output));
+
+		output += GameHost.Continue("tap " + UI + "/PauseMenu/Continue", "step 60", "print " + UI + "/Time");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(front.GetStep() > step);
+		Assert.True(Clock(output) < clock);
+		Assert.DoesNotContain("Exception:", output);
+	}
+
+	[Fact]
+	public void RestartAfterAGameOverPlaysTheLevelAgainFromItsStart()
+	{
+		string output = Play("1");
+		output += Until(() => Shown(UI + "/ReLifePanel"));
+		output += GameHost.Continue("tap " + UI + "/ReLifePanel/Cancel", "step 100", "tap " + UI + "/LostPanel/Restart", "step 80");
+
+		Assert.Equal("1", Application.loadedLevelName);
+		Assert.Equal(0, ScoreMgr.Instance.GetScore());
+		output += Until(Running);
+		Assert.True(Running());
+		Assert.True(Chain()[0].GetStep() < 600);
+		Assert.DoesNotContain("Exception:", output);
+	}
+
+	[Fact]
+	public void NextAfterAWinPlaysLevelTwo()
+	{
+		string output = Play("1") + PlayToWin();
+		Assert.True(Shown(UI + "/LostPanel/Win"));
+
+		output += GameHost.Continue("tap " + UI + "/LostPanel/Next", "step 80", "print " + UI + "/SpecialReminder");
+		Assert.Equal("2", Application.loadedLevelName);
+		Assert.Contains(UI + "/SpecialReminder/Text label: 第2关\n", output);
+		output += Until(Running);
+		Assert.True(Running());
+		Assert.DoesNotContain("Exception:", output);
+	}
+
+	[Fact]
+	public void TheMenuInThePauseMenuGoesBackToTheMap()
+	{
+		string output = Play("1");
+		output += GameHost.Continue("tap " + UI + "/PauseButton", "tap " + UI + "/PauseMenu/Menu", "step 100");
+
+		Assert.Equal("mainScene", Application.loadedLevelName);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(new Vector3(0, 1000, 0), GameObject.Find(Prepare).transform.localPosition);
+		Assert.DoesNotContain("Exception:", output);
 	}
 }
