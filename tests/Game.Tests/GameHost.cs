@@ -7,6 +7,9 @@ using Xunit;
 
 public static class GameHost
 {
+	// From LogoScene to the map; a new player first sees the boss's taunt, and a tap sends the boss off.
+	public static readonly string[] ToMap = { "step 200", "tap /UIRoot/Camera/Panel/CenterAnchor/BossPanel/BossTalkPanel", "step 200" };
+
 	public static string Fresh()
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));

@@ -9,8 +9,6 @@ public class LevelTests
 	const string Map = "/UIRoot/LevelChooseMap/LevelChooseController";
 	const string Prepare = "/UIRoot/Camera/LevelChooseMoudule/PreparePanel";
 
-	static readonly string[] ToMap = { "step 200", "tap /UIRoot/Camera/Panel/CenterAnchor/BossPanel/BossTalkPanel", "step 200" };
-
 	static string Until(Func<bool> done, params string[] first)
 	{
 		string output = GameHost.Continue(first);
@@ -153,7 +151,7 @@ public class LevelTests
 	// Level 1 started the player's way: from the map, its button and Play.
 	static string FromMap()
 	{
-		List<string> lines = new List<string>(ToMap);
+		List<string> lines = new List<string>(GameHost.ToMap);
 		lines.AddRange(new string[] { "tap " + Map + "/Buttons/LevelButton1", "send " + Prepare + " Play", "step 100" });
 		return GameHost.Run(lines.ToArray());
 	}

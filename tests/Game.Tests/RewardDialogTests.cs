@@ -14,8 +14,6 @@ public class RewardDialogTests
 	const string Complaint = C + "/Complaint";
 	const string Dialog = C + "/Dialog";
 
-	static string[] ToMap { get { return ServiceTests.ToMap; } }
-
 	// The reward the dialog shows first, as what it adds to the player's diamonds.
 	static int DiamondsShown(string output)
 	{
@@ -27,7 +25,7 @@ public class RewardDialogTests
 	[Fact]
 	public void TheWheelSpinsFreeOnceADayAndThenFor20Diamonds()
 	{
-		GameHost.Run(ToMap);
+		GameHost.Run(GameHost.ToMap);
 		Player player = Player.Instance;
 		player.AddDiamond(20);
 
@@ -66,7 +64,7 @@ public class RewardDialogTests
 	{
 		using (OwnServer server = new OwnServer())
 		{
-			GameHost.Run(ToMap);
+			GameHost.Run(GameHost.ToMap);
 			server.Use();
 
 			GameHost.Continue("tap " + P + "/TRAnchor/ButtonGrid/DailyLoginButton");
@@ -98,7 +96,7 @@ public class RewardDialogTests
 	{
 		using (OwnServer server = new OwnServer())
 		{
-			GameHost.Run(ToMap);
+			GameHost.Run(GameHost.ToMap);
 			server.Use();
 			Player.Instance.MaxStageId = 2;
 
@@ -124,7 +122,7 @@ public class RewardDialogTests
 	[Fact]
 	public void AStarTierIsClaimedOnceEnoughStarsAreHeld()
 	{
-		GameHost.Run(ToMap);
+		GameHost.Run(GameHost.ToMap);
 		string output = GameHost.Continue("tap " + P + "/TLAnchor/ButtonGrid/StarGiftButton", "tap " + Stars + "/Body/GetButton", "print " + Stars);
 		Assert.Contains(Stars + "/Body/Surplus label: 需要再收集10颗星星哦!\n", output);
 		Assert.Contains(Stars + "/Body/GetButton sprite: btn-gray\n", output);
@@ -157,7 +155,7 @@ public class RewardDialogTests
 	[Fact]
 	public void AComplaintIsSentAndThePlayerIsToldItWent()
 	{
-		GameHost.Run(ToMap);
+		GameHost.Run(GameHost.ToMap);
 		GameHost.Continue("tap " + P + "/BLAnchor/ComplaintButton");
 		Assert.True(OwnServer.Active(Complaint + "/Body"));
 

@@ -57,14 +57,12 @@ public class ServiceTests
 	const string Bonus = "/PlatformPay/BonusDialog";
 	const string MoneyShop = C + "/MoneyShop";
 
-	internal static readonly string[] ToMap = { "step 200", "tap " + C + "/BossPanel/BossTalkPanel", "step 200" };
-
 	[Fact]
 	public void TodaysLoginRewardIsClaimedOnceAndTheServerRefusesASecondClaim()
 	{
 		using (OwnServer server = new OwnServer())
 		{
-			GameHost.Run(ToMap);
+			GameHost.Run(GameHost.ToMap);
 			server.Use();
 			int gold = Player.Instance.Gold;
 
@@ -92,7 +90,7 @@ public class ServiceTests
 	{
 		using (OwnServer server = new OwnServer())
 		{
-			GameHost.Run(ToMap);
+			GameHost.Run(GameHost.ToMap);
 			server.Use();
 			Player.Instance.MaxStageId = 2;
 			int gold = Player.Instance.Gold;
@@ -104,7 +102,7 @@ public class ServiceTests
 			Assert.Equal(gold + 500, Player.Instance.Gold);
 
 			// The same player in a game started afresh: the task list comes from the server.
-			GameHost.Run(ToMap);
+			GameHost.Run(GameHost.ToMap);
 			server.Use();
 			GameHost.Continue("tap " + P + "/TLAnchor/WeekTasks");
 			OwnServer.StepUntil(() => OwnServer.Active(Tasks + "/Body/Grid/Task(Clone)"));
@@ -122,7 +120,7 @@ public class ServiceTests
 		List<string> heard = new List<string>();
 		Callback failed = () => heard.Add("PurchaseFailed");
 		Callback succeeded = () => heard.Add("PurchaseSuccess");
-		GameHost.Run(ToMap);
+		GameHost.Run(GameHost.ToMap);
 		Messenger.AddListener("PurchaseFailed", failed);
 		Messenger.AddListener("PurchaseSuccess", succeeded);
 		try

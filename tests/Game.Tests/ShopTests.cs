@@ -13,11 +13,9 @@ public class ShopTests
 	const string Page = Shop + "/RoleShop/RoleObjMgr/Grid/RoleObjCollection1";
 	const string GoldDialog = Shop + "/GoldShop";
 
-	static readonly string[] ToMap = { "step 200", "tap /UIRoot/Camera/Panel/CenterAnchor/BossPanel/BossTalkPanel", "step 200" };
-
 	static string[] After(params string[] lines)
 	{
-		List<string> all = new List<string>(ToMap);
+		List<string> all = new List<string>(GameHost.ToMap);
 		all.AddRange(lines);
 		return all.ToArray();
 	}
@@ -112,7 +110,7 @@ public class ShopTests
 	[Fact]
 	public void TheBagShowsTheItemsHeldInItsSlots()
 	{
-		GameHost.Run(ToMap);
+		GameHost.Run(GameHost.ToMap);
 		Player.Instance.AddItem(4, 2);
 		Player.Instance.AddItem(10, 1);
 
@@ -129,7 +127,7 @@ public class ShopTests
 	[Fact]
 	public void TheLivesDialogCreditsLivesThatCameBackAndCountsDownToTheNext()
 	{
-		GameHost.Run(ToMap);
+		GameHost.Run(GameHost.ToMap);
 		Player.Instance.Live = 27;
 		Player.Instance.LiveUpdateTime = DateTime.Now.AddMinutes(-6);
 

@@ -9,12 +9,9 @@ public class StartTests
 	const string Prepare = "/UIRoot/Camera/LevelChooseMoudule/PreparePanel";
 	const string MoreStar = "/UIRoot/Camera/Panel/CenterAnchor/MoreStarDialog";
 
-	// From LogoScene to the map; a new player first sees the boss's taunt, and a tap sends the boss off.
-	static readonly string[] ToMap = { "step 200", "tap /UIRoot/Camera/Panel/CenterAnchor/BossPanel/BossTalkPanel", "step 200" };
-
 	static string[] After(params string[] lines)
 	{
-		List<string> all = new List<string>(ToMap);
+		List<string> all = new List<string>(GameHost.ToMap);
 		all.AddRange(lines);
 		return all.ToArray();
 	}
