@@ -58,7 +58,6 @@ scene mainScene
 /UIRoot/Camera/Panel/TLAnchor/ButtonGrid/ValueBundleButton
 /UIRoot/Camera/Panel/TLAnchor/ButtonGrid/NewBeeGiftButton
 /UIRoot/Camera/Panel/TLAnchor/ButtonGrid/FirstPayButton
-/UIRoot/Camera/Panel/TLAnchor/WeekTasks
 /UIRoot/LevelChooseMap/LevelChooseController/Buttons/UI/HeadSprite/headSprite UISprite
 /UIRoot/Camera/Panel/BRAnchor/RoleShopButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/Shop/RoleShop:Open
 /UIRoot/Camera/Panel/BRAnchor/RoleShopButton/Background UISprite
@@ -233,7 +232,6 @@ scene mainScene
 /UIRoot/Camera/LevelChooseMoudule/PreparePanel/TaskBottom UIWidget
 /UIRoot/LevelChooseMap/BG/BGs/BackGround{1-13} tk2dSprite
 /UIRoot/LevelChooseMap/LevelChooseController LevelChooseController bgTransform=@/UIRoot/LevelChooseMap/BG headSprite=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/UI/HeadSprite guangquanPar=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/UI/GuangQuan passPar=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/UI/Pass buttons=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/LevelButton{1-96} chapters=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/Chapter{1-6}/Gate chaptersBoxCollider=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/Chapter{1-6}
-/UIRoot/LevelChooseMap/LevelChooseController/Buttons/UI/HeadSprite
 /UIRoot/LevelChooseMap/LevelChooseController/Buttons/UI/GuangQuan ParticleSystem
 /UIRoot/LevelChooseMap/LevelChooseController/Buttons/UI/Pass ParticleSystem
 /UIRoot/LevelChooseMap/LevelChooseController/Buttons/Chapter{1-6} BoxCollider tag=Chapters
@@ -423,13 +421,14 @@ prefab Prefabs/StarBonus
 	static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
 	static readonly Regex range = new Regex(@"\{(\d+)-(\d+)\}");
 
-	public static void Install()
+	// The table is read once; each Install (a fresh start of the host) hands it to the engine again.
+	static Scenes()
 	{
 		List<string> section = null;
 		foreach (string raw in Table.Split('\n'))
 		{
 			string line = raw.Trim();
-			if (line.Length == 0 || line.StartsWith("#")) continue;
+			if (line.Length == 0) continue;
 			if (line.StartsWith("scene "))
 			{
 				string[] names = line.Substring(6).Split('=');
@@ -447,6 +446,10 @@ prefab Prefabs/StarBonus
 		foreach (Assembly a in new Assembly[] { Assembly.Load("Game"), typeof(Object).Assembly })
 			foreach (Type t in a.GetTypes())
 				if (!types.ContainsKey(t.Name)) types[t.Name] = t;
+	}
+
+	public static void Install()
+	{
 		Engine.SceneBuilder = name =>
 		{
 			List<string> lines;

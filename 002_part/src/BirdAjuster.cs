@@ -8,7 +8,7 @@ using System.Collections.Generic;
 /// </summary>
 public class BirdAjuster : MonoBehaviour
 {
-	public float changeTime = 0.05f;
+	private const float changeTime = 0.05f;
 
 	private List<Monster> birds = new List<Monster>();
 	private List<int> kinds = new List<int>();

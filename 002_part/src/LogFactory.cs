@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// Uploads play logs to the game server. Nothing waits for the answer.
 /// </summary>
@@ -12,12 +10,7 @@ public class LogFactory
 		request.Put("star", star);
 		request.Put("score", score);
 		request.Put("isQuit", isQuit);
-		Map<string, object> counts = new Map<string, object>();
-		foreach (KeyValuePair<object, object> kv in detail)
-		{
-			counts.Put(kv.Key.ToString(), kv.Value);
-		}
-		request.Put("detail", counts);
+		request.Put("detail", detail);
 		Upload(CommandConstants.LOGSTAGEEND, request);
 	}
 

@@ -20,7 +20,6 @@ public class ResourcesMgr
 	private Dictionary<int, GoldStage> goldStageDic = new Dictionary<int, GoldStage>();
 	private Dictionary<int, SkillInfo> skillInfoDic = new Dictionary<int, SkillInfo>();
 	private Dictionary<int, Level> levelDic = new Dictionary<int, Level>();
-	private Dictionary<int, int> levelExpDic = new Dictionary<int, int>();
 	private Dictionary<int, string> errorMsgDic = new Dictionary<int, string>();
 
 	public List<Goods> GoodsList { get; private set; }
@@ -106,7 +105,6 @@ public class ResourcesMgr
 		foreach (Dictionary<string, object> data in Load("Levels"))
 		{
 			levelDic[ToInt(data, "Id")] = new Level(data);
-			levelExpDic[ToInt(data, "Id")] = ToInt(data, "Exp");
 		}
 		foreach (Dictionary<string, object> data in Load("ErrorMsgs"))
 		{
@@ -225,9 +223,8 @@ public class ResourcesMgr
 	/// </summary>
 	public int GetLevelExp(int level)
 	{
-		int exp;
-		levelExpDic.TryGetValue(level, out exp);
-		return exp;
+		Level levelData = Find(levelDic, level);
+		return levelData != null ? levelData.Exp : 0;
 	}
 
 	/// <summary>

@@ -3,11 +3,9 @@ using System;
 public class ResponseException : Exception {
 	
 	private int errorCode;
-	private string errorMsg;
 	
 	public ResponseException(int code, string msg) : base(msg) {
 		this.errorCode = code;
-		this.errorMsg = msg;
 	}
 	
 	public int ErrorCode {
@@ -18,7 +16,7 @@ public class ResponseException : Exception {
 	
 	public string ErrorMsg {
 		get {
-			return this.errorMsg;
+			return this.Message;
 		}
 	}
 }

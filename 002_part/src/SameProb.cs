@@ -10,10 +10,6 @@ public class SameProb
 	public int Prob;
 	public int ProbReduce;
 
-	public SameProb()
-	{
-	}
-
 	public SameProb(Dictionary<string, object> data)
 	{
 		OutSameProb = ResourcesMgr.ToInt(data, "OutSameProb");

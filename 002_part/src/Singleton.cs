@@ -30,6 +30,5 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 	public static T Instance
 	{
 		get { return mInstance; }
-		set { mInstance = value; }
 	}
 }

@@ -24,6 +24,5 @@ public class SingletonDestroyable<T> : MonoBehaviour where T : MonoBehaviour
 	public static T Instance
 	{
 		get { return mInstance; }
-		set { mInstance = value; }
 	}
 }

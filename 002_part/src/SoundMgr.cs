@@ -5,24 +5,8 @@ using UnityEngine;
 /// Plays the game's sounds by name, one AudioSource per loaded clip, on an object kept across scenes.
 /// Sounds are loaded from Resources/Sound, music from Resources/Music.
 /// </summary>
-public class SoundMgr : MonoBehaviour
+public class SoundMgr : Singleton<SoundMgr>
 {
-	private static SoundMgr instance;
-
-	public static SoundMgr Instance
-	{
-		get
-		{
-			if (instance == null)
-			{
-				GameObject go = new GameObject("SoundMgr");
-				DontDestroyOnLoad(go);
-				instance = go.AddComponent<SoundMgr>();
-			}
-			return instance;
-		}
-	}
-
 	private Dictionary<string, AudioSource> sources = new Dictionary<string, AudioSource>();
 
 	public void LoadSound(string name)

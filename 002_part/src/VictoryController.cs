@@ -1,22 +1,11 @@
-using UnityEngine;
-using System.Collections.Generic;
-
 /// <summary>
-/// Counts the birds cleared in the level, by kind.
+/// Told of each ball cleared in the level. The stage goals are counted by LevelConfig from the
+/// "normalClear", "buffClear" and "SpecialClear" messages sent beside this call, so nothing is
+/// kept here.
 /// </summary>
 public class VictoryController : SingletonDestroyable<VictoryController>
 {
-	private Dictionary<int, int> clearedDic = new Dictionary<int, int>();
-
 	public void OnBirdCleared(int kind)
 	{
-		if (clearedDic.ContainsKey(kind))
-		{
-			clearedDic[kind]++;
-		}
-		else
-		{
-			clearedDic.Add(kind, 1);
-		}
 	}
 }

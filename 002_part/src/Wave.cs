@@ -15,7 +15,7 @@ public class Wave
 	public float AddTime;
 	private float appearTime;
 	private int skillProb;
-	private SameProb sameProb = new SameProb();
+	private SameProb sameProb;
 	private int skillAppearReduceCount;
 
 	public Wave()

@@ -1,4 +1,5 @@
 // Stands in for FingerGestures, the touch gesture library: the host's finger input becomes the gesture messages the game's scripts receive.
+using System.Reflection;
 using UnityEngine;
 
 public class FingerGestures : MonoBehaviour
@@ -13,7 +14,6 @@ public class FingerGestures : MonoBehaviour
 
 	static FingerGestures instance;
 	static int fingersDown;
-	static readonly FingerList fingers = new FingerList();
 	static bool dragging;
 	static Vector2 downPosition;
 	static Vector2 lastPosition;
@@ -30,7 +30,7 @@ public class FingerGestures : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A tap on the given object: OnTap to every active object. The selection is the collider that the
+	/// A tap on the given object: OnTap to the receivers (see Handles). The selection is the collider that the
 	/// touch hits: the object's own, else its nearest parent's, else the object itself.
 	/// </summary>
 	public static void SendTap(GameObject selection)
@@ -85,18 +85,6 @@ public class FingerGestures : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// A two-finger pinch: a positive delta spreads the fingers.
-	/// </summary>
-	public static void SendPinch(float delta)
-	{
-		if (!Listening)
-		{
-			return;
-		}
-		Deliver("OnPinch", new PinchGesture { Delta = delta, Fingers = fingers });
-	}
-
 	static DragGesture Drag(ContinuousGesturePhase phase, Vector2 screenPos)
 	{
 		DragGesture drag = new DragGesture
@@ -126,15 +114,32 @@ public class FingerGestures : MonoBehaviour
 		{
 			return;
 		}
-		if (!Detects(go, message))
+		if (Detects(go, message) && Handles(go, message, gesture))
 		{
-			return;
+			go.SendMessage(message, gesture, SendMessageOptions.DontRequireReceiver);
 		}
-		go.SendMessage(message, gesture, SendMessageOptions.DontRequireReceiver);
 		foreach (Transform child in t)
 		{
 			Deliver(child, message, gesture);
 		}
+	}
+
+	/// <summary>
+	/// The library sends a gesture to the objects that carry its detector or recognizer, and the host's table
+	/// lists none: an object whose script has a handler taking the gesture stands for one. A method of the same
+	/// name without the parameter (TalkingPanel's OnFingerUp, a Messenger callback) does not make a receiver.
+	/// </summary>
+	static bool Handles(GameObject go, string message, object gesture)
+	{
+		foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+		{
+			MethodInfo m = Methods.Find(mb.GetType(), message, gesture);
+			if (m != null && m.GetParameters().Length == 1)
+			{
+				return true;
+			}
+		}
+		return false;
 	}
 
 	static bool Detects(GameObject go, string message)

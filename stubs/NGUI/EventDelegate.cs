@@ -34,9 +34,7 @@ public class EventDelegate
 		if (mCachedCallback == null)
 		{
 			if (mMethodName == null) return false;
-			MethodInfo method = null;
-			for (Type type = mTarget.GetType(); type != null && method == null; type = type.BaseType)
-				method = type.GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+			MethodInfo method = Methods.Find(mTarget.GetType(), mMethodName, Messages.NoArg);
 			if (method == null)
 			{
 				Debug.LogError("Could not find method '" + mMethodName + "' on " + mTarget.GetType());
@@ -56,20 +54,5 @@ public class EventDelegate
 			EventDelegate del = list[i];
 			if (del != null) del.Execute();
 		}
-	}
-
-	public static EventDelegate Add(List<EventDelegate> list, Callback callback)
-	{
-		if (list == null || callback == null) return null;
-		EventDelegate del = new EventDelegate(callback);
-		list.Add(del);
-		return del;
-	}
-
-	public static void Set(List<EventDelegate> list, Callback callback)
-	{
-		if (list == null) return;
-		list.Clear();
-		Add(list, callback);
 	}
 }

@@ -1,4 +1,4 @@
-// Stands in for NGUI's layout parts: UIPanel (clip region), UIScrollView, UIGrid, UICenterOnChild, SpringPanel, UIAnchor and UIRoot.
+// Stands in for NGUI's layout parts: UIPanel (clip region), UIScrollView, UIGrid (one row of cells), UICenterOnChild, SpringPanel, UIAnchor and UIRoot.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -93,18 +93,8 @@ public class UIScrollView : MonoBehaviour
 
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement
-	{
-		Horizontal,
-		Vertical,
-	}
-
-	public Arrangement arrangement = Arrangement.Horizontal;
-	public int maxPerLine;
 	public float cellWidth = 200f;
-	public float cellHeight = 200f;
 	public bool sorted;
-	public bool hideInactive = true;
 	public bool repositionNow;
 	bool mStarted;
 
@@ -145,29 +135,16 @@ public class UIGrid : MonoBehaviour
 		for (int i = 0; i < transform.childCount; ++i)
 		{
 			Transform t = transform.GetChild(i);
-			if (!hideInactive || t.gameObject.activeSelf) list.Add(t);
+			if (t.gameObject.activeSelf) list.Add(t);
 		}
 		if (sorted) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
-		int x = 0;
-		int y = 0;
-		foreach (Transform t in list)
-		{
-			float z = t.localPosition.z;
-			t.localPosition = arrangement == Arrangement.Horizontal ?
-				new Vector3(cellWidth * x, -cellHeight * y, z) :
-				new Vector3(cellWidth * y, -cellHeight * x, z);
-			if (++x >= maxPerLine && maxPerLine > 0)
-			{
-				x = 0;
-				++y;
-			}
-		}
+		for (int i = 0; i < list.Count; ++i)
+			list[i].localPosition = new Vector3(cellWidth * i, 0f, list[i].localPosition.z);
 	}
 }
 
 public class UICenterOnChild : MonoBehaviour
 {
-	public float springStrength = 8f;
 	public SpringPanel.OnFinished onFinished;
 	GameObject mCenteredObject;
 
@@ -204,7 +181,7 @@ public class UICenterOnChild : MonoBehaviour
 		if (closest == null) return;
 		mCenteredObject = closest.gameObject;
 		Vector3 offset = new Vector3(closestPos.x - center.x, closestPos.y - center.y, 0f);
-		SpringPanel.Begin(panel.gameObject, panel.transform.localPosition - offset, springStrength).onFinished = onFinished;
+		SpringPanel.Begin(panel.gameObject, panel.transform.localPosition - offset, 8f).onFinished = onFinished;
 	}
 }
 

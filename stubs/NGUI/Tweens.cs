@@ -4,25 +4,12 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Style
-	{
-		Once,
-		Loop,
-		PingPong,
-	}
-
-	public Style style = Style.Once;
-	public float delay;
 	public float duration = 1f;
-	public bool ignoreTimeScale = true;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	bool mStarted;
-	float mDelayLeft;
 	float mAmountPerDelta = 1000f;
 	float mFactor;
-
-	public float tweenFactor { get { return mFactor; } }
 
 	float amountPerDelta
 	{
@@ -40,41 +27,11 @@ public abstract class UITweener : MonoBehaviour
 
 	protected void Update()
 	{
-		float delta = ignoreTimeScale ? Engine.FrameTime : Time.deltaTime;
-		if (!mStarted)
-		{
-			mStarted = true;
-			mDelayLeft = delay;
-			delta = 0f;
-		}
-		if (mDelayLeft > 0f)
-		{
-			mDelayLeft -= delta;
-			if (mDelayLeft > 0f) return;
-			delta = -mDelayLeft;
-			mDelayLeft = 0f;
-		}
+		float delta = mStarted ? Engine.FrameTime : 0f;
+		mStarted = true;
 		mAmountPerDelta = amountPerDelta;
 		mFactor += mAmountPerDelta * delta;
-		if (style == Style.Loop)
-		{
-			if (mFactor > 1f) mFactor -= Mathf.Floor(mFactor);
-		}
-		else if (style == Style.PingPong)
-		{
-			if (mFactor > 1f)
-			{
-				mFactor = 1f - (mFactor - Mathf.Floor(mFactor));
-				mAmountPerDelta = -mAmountPerDelta;
-			}
-			else if (mFactor < 0f)
-			{
-				mFactor = -mFactor;
-				mFactor -= Mathf.Floor(mFactor);
-				mAmountPerDelta = -mAmountPerDelta;
-			}
-		}
-		if (style == Style.Once && (duration == 0f || mFactor > 1f || mFactor < 0f))
+		if (duration == 0f || mFactor > 1f || mFactor < 0f)
 		{
 			mFactor = Mathf.Clamp01(mFactor);
 			OnUpdate(mFactor);
@@ -121,15 +78,9 @@ public class TweenPosition : UITweener
 	public Vector3 from;
 	public Vector3 to;
 
-	public Vector3 value
-	{
-		get { return transform.localPosition; }
-		set { transform.localPosition = value; }
-	}
-
 	protected override void OnUpdate(float factor)
 	{
-		value = from + (to - from) * factor;
+		transform.localPosition = from + (to - from) * factor;
 	}
 }
 
@@ -138,15 +89,9 @@ public class TweenRotation : UITweener
 	public Vector3 from;
 	public Vector3 to;
 
-	public Quaternion value
-	{
-		get { return transform.localRotation; }
-		set { transform.localRotation = value; }
-	}
-
 	protected override void OnUpdate(float factor)
 	{
-		value = Quaternion.Euler(from + (to - from) * factor);
+		transform.localRotation = Quaternion.Euler(from + (to - from) * factor);
 	}
 }
 
@@ -155,15 +100,9 @@ public class TweenScale : UITweener
 	public Vector3 from = new Vector3(1f, 1f, 1f);
 	public Vector3 to = new Vector3(1f, 1f, 1f);
 
-	public Vector3 value
-	{
-		get { return transform.localScale; }
-		set { transform.localScale = value; }
-	}
-
 	protected override void OnUpdate(float factor)
 	{
-		value = from + (to - from) * factor;
+		transform.localScale = from + (to - from) * factor;
 	}
 }
 
@@ -171,18 +110,11 @@ public class TweenAlpha : UITweener
 {
 	public float from = 1f;
 	public float to = 1f;
-	float mAlpha = 1f;
 
 	public float value
 	{
-		get
-		{
-			UIWidget w = GetComponent<UIWidget>();
-			return w != null ? w.alpha : mAlpha;
-		}
 		set
 		{
-			mAlpha = value;
 			UIWidget w = GetComponent<UIWidget>();
 			if (w != null) w.alpha = value;
 		}

@@ -57,7 +57,7 @@ public class UISpriteData
 public class UIAtlas : MonoBehaviour
 {
 	public Material spriteMaterial = new Material();
-	public List<UISpriteData> spriteList = new List<UISpriteData>();
+	List<UISpriteData> spriteList = new List<UISpriteData>();
 
 	public UISpriteData GetSprite(string name)
 	{

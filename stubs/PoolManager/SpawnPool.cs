@@ -6,7 +6,7 @@ namespace PathologicalGames
 {
 	public class SpawnPool
 	{
-		public readonly string poolName;
+		readonly string poolName;
 		readonly List<Transform> spawned = new List<Transform>();
 		readonly Dictionary<Transform, Transform> prefabOf = new Dictionary<Transform, Transform>();
 		readonly Dictionary<Transform, List<Transform>> despawned = new Dictionary<Transform, List<Transform>>();
@@ -54,7 +54,6 @@ namespace PathologicalGames
 				Debug.Log("SpawnPool " + poolName + ": " + instance.name + " was not spawned by this pool");
 				return;
 			}
-			instance.gameObject.SendMessage("OnDespawned", SendMessageOptions.DontRequireReceiver);
 			instance.gameObject.SetActive(false);
 			Transform prefab = prefabOf[instance];
 			if (!despawned.ContainsKey(prefab))

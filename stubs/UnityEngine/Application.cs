@@ -72,7 +72,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Engine.Log(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Engine.Log("Warning: " + (message == null ? "Null" : message.ToString())); }
 		public static void LogError(object message) { Engine.Log("Error: " + (message == null ? "Null" : message.ToString())); }
 	}
 }

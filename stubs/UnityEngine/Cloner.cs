@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -82,7 +81,7 @@ namespace UnityEngine
 			object mapped;
 			if (v is Object) return map.TryGetValue(v, out mapped) ? mapped : v;
 			Type t = v.GetType();
-			if (t.IsPrimitive || t.IsEnum || v is string || t.IsValueType) return v;
+			if (t.IsValueType || v is string) return v;
 			if (depth > 7) return all ? v : Skip;
 			if (v is Array)
 			{

@@ -1,5 +1,4 @@
 // Stands in for the engine's Component and Behaviour: the parts attached to a GameObject.
-using System;
 
 namespace UnityEngine
 {
@@ -13,16 +12,12 @@ namespace UnityEngine
 		public Transform transform { get { return owner.transform; } }
 
 		public override string name { get { return owner.name; } set { owner.name = value; } }
-		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
-
 	}
 
 	public class Behaviour : Component

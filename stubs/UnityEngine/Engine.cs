@@ -11,7 +11,6 @@ namespace UnityEngine
 		public static Func<string, bool> SceneBuilder;
 		public static Func<string, Object> PrefabLoader;
 		public static float FrameTime = 1f / 30f;
-		public static Action<string> Log = Console.WriteLine;
 
 		internal static bool loadingAsset;
 		internal static int frame;
@@ -48,13 +47,6 @@ namespace UnityEngine
 		}
 
 		public static void PressKey(string key) { keysPressed.Add(key.ToLowerInvariant()); }
-
-		public static void SendToAll(string method, object arg)
-		{
-			foreach (GameObject go in objects.ToArray())
-				if (!go.destroyed && go.activeInHierarchy)
-					Messages.Send(go, method, arg, SendMessageOptions.DontRequireReceiver);
-		}
 
 		public static GameObject[] Roots
 		{
@@ -180,13 +172,18 @@ namespace UnityEngine
 			foreach (Component c in go.components.ToArray())
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
-				if (ReferenceEquals(mb, null)) continue;
-				StopCoroutines(mb, null, null);
-				if (mb.live)
-				{
-					mb.live = false;
-					Call(mb, "OnDisable", Messages.NoArg);
-				}
+				if (!ReferenceEquals(mb, null)) Disable(mb);
+			}
+		}
+
+		// A script that stops running with its object: its coroutines end and it gets OnDisable.
+		static void Disable(MonoBehaviour mb)
+		{
+			StopCoroutines(mb, null, null);
+			if (mb.live)
+			{
+				mb.live = false;
+				Call(mb, "OnDisable", Messages.NoArg);
 			}
 		}
 
@@ -248,15 +245,7 @@ namespace UnityEngine
 			if (!ReferenceEquals(comp, null))
 			{
 				MonoBehaviour mb = comp as MonoBehaviour;
-				if (!ReferenceEquals(mb, null))
-				{
-					StopCoroutines(mb, null, null);
-					if (mb.live)
-					{
-						mb.live = false;
-						Call(mb, "OnDisable", Messages.NoArg);
-					}
-				}
+				if (!ReferenceEquals(mb, null)) Disable(mb);
 				comp.gameObject.components.RemoveAll(c => ReferenceEquals(c, comp));
 				Kill(comp);
 				return;
@@ -326,11 +315,6 @@ namespace UnityEngine
 		internal static void CancelInvokes(MonoBehaviour mb, string method)
 		{
 			invokes.RemoveAll(i => ReferenceEquals(i.target, mb) && (method == null || i.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour mb, string method)
-		{
-			return invokes.Exists(i => ReferenceEquals(i.target, mb) && i.method == method);
 		}
 
 		static void RunInvokes()
@@ -463,6 +447,8 @@ namespace UnityEngine
 			}
 			Log(text);
 		}
+
+		internal static void Log(string text) { Console.WriteLine(text); }
 	}
 
 	static class Methods
@@ -510,22 +496,6 @@ namespace UnityEngine
 		internal static void Send(GameObject go, string method, object arg, SendMessageOptions options)
 		{
 			if (!Deliver(go, method, arg) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + method + " has no receiver!");
-		}
-
-		internal static void Broadcast(GameObject go, string method, object arg, SendMessageOptions options)
-		{
-			bool any = false;
-			foreach (GameObject g in go.ActiveTree()) any |= Deliver(g, method, arg);
-			if (!any && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + method + " has no receiver!");
-		}
-
-		internal static void Upwards(GameObject go, string method, object arg, SendMessageOptions options)
-		{
-			bool any = false;
-			for (Transform t = go.transform; !ReferenceEquals(t, null); t = t.parent) any |= Deliver(t.gameObject, method, arg);
-			if (!any && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + method + " has no receiver!");
 		}
 

@@ -131,28 +131,16 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value) { Messages.Send(this, methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { Messages.Send(this, methodName, Messages.NoArg, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { Messages.Send(this, methodName, value, options); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { Messages.Broadcast(this, methodName, value, options); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { Messages.Upwards(this, methodName, value, options); }
 
+		// "/A/B": B under the root object A; "A/B": B under any object named A.
 		public static GameObject Find(string name)
 		{
-			if (name.StartsWith("/"))
-			{
-				string[] parts = name.Substring(1).Split(new char[] { '/' }, 2);
-				foreach (GameObject go in Engine.Objects())
-					if (ReferenceEquals(go.tr.parent, null) && go.name == parts[0])
-					{
-						Transform t = parts.Length > 1 ? go.tr.Find(parts[1]) : go.tr;
-						if (!Dead(t) && t.gameObject.activeInHierarchy) return t.gameObject;
-					}
-				return null;
-			}
-			int slash = name.IndexOf('/');
-			string first = slash < 0 ? name : name.Substring(0, slash);
+			bool rooted = name.StartsWith("/");
+			string[] parts = (rooted ? name.Substring(1) : name).Split(new char[] { '/' }, 2);
 			foreach (GameObject go in Engine.Objects())
-				if (go.name == first)
+				if ((!rooted || ReferenceEquals(go.tr.parent, null)) && go.name == parts[0])
 				{
-					Transform t = slash < 0 ? go.tr : go.tr.Find(name.Substring(slash + 1));
+					Transform t = parts.Length > 1 ? go.tr.Find(parts[1]) : go.tr;
 					if (!Dead(t) && t.gameObject.activeInHierarchy) return t.gameObject;
 				}
 			return null;

@@ -1,5 +1,4 @@
 // Stands in for the engine's MonoBehaviour (Invoke, coroutines) and its yield instructions.
-using System;
 using System.Collections;
 
 namespace UnityEngine
@@ -12,7 +11,6 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { Engine.CancelInvokes(this, null); }
 		public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
-		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 
@@ -23,7 +21,6 @@ namespace UnityEngine
 		}
 
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName, null); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, null, null); }
 	}
 
 	public class YieldInstruction { }

@@ -19,8 +19,6 @@ namespace UnityEngine
 
 		internal static bool Dead(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 
-		public static implicit operator bool(Object o) { return !Dead(o); }
-
 		public static bool operator ==(Object a, Object b)
 		{
 			bool an = Dead(a), bn = Dead(b);

@@ -30,8 +30,6 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
-		public static int GetInt(string key) { return GetInt(key, 0); }
-
 		public static int GetInt(string key, int defaultValue)
 		{
 			string v;
@@ -42,16 +40,10 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { Set(key, value.ToString()); }
 		public static void SetString(string key, string value) { Set(key, value); }
 
-		public static void Save()
-		{
-			Dictionary<string, string> v = Values;
-			File.WriteAllText(file, JsonSerializer.Serialize(v));
-		}
-
 		static void Set(string key, string value)
 		{
 			Values[key] = value;
-			Save();
+			File.WriteAllText(file, JsonSerializer.Serialize(values));
 		}
 	}
 }

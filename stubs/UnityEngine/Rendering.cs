@@ -122,9 +122,7 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled { get; set; } = true;
 		public Material sharedMaterial { get; set; }
-		public Material material { get; set; }
 	}
 
 	public class Sprite : Object { }

@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : IDisposable
+	public class WWW
 	{
 		static readonly HttpClient client = new HttpClient();
 
@@ -33,7 +33,7 @@ namespace UnityEngine
 			return isDone;
 		}
 
-		public bool isDone
+		internal bool isDone
 		{
 			get
 			{
@@ -56,19 +56,14 @@ namespace UnityEngine
 			}
 		}
 
-		public float progress { get { return isDone ? 1f : 0f; } }
 		public string error { get { return isDone ? failure : null; } }
-		public byte[] bytes { get { return isDone ? data : new byte[0]; } }
 		public string text { get { return isDone ? Encoding.UTF8.GetString(data) : ""; } }
-
-		public void Dispose() { }
 	}
 
 	public class WWWForm
 	{
 		internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 
-		public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
-		public void AddField(string fieldName, string value, Encoding e) { AddField(fieldName, value); }
+		public void AddField(string fieldName, string value, Encoding e) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
 	}
 }

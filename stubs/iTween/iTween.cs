@@ -100,31 +100,24 @@ public class iTween : MonoBehaviour
 
 	public static void Stop(GameObject target)
 	{
-		foreach (iTween tween in tweens.ToArray())
-		{
-			if (tween.gameObject == target)
-			{
-				tween.Finish();
-			}
-		}
+		StopWhere(tween => tween.gameObject == target);
 	}
 
 	public static void StopByName(string name)
 	{
-		foreach (iTween tween in tweens.ToArray())
-		{
-			if (tween.tweenName == name)
-			{
-				tween.Finish();
-			}
-		}
+		StopWhere(tween => tween.tweenName == name);
 	}
 
 	public static void StopByName(GameObject target, string name)
 	{
+		StopWhere(tween => tween.gameObject == target && tween.tweenName == name);
+	}
+
+	static void StopWhere(Predicate<iTween> match)
+	{
 		foreach (iTween tween in tweens.ToArray())
 		{
-			if (tween.gameObject == target && tween.tweenName == name)
+			if (match(tween))
 			{
 				tween.Finish();
 			}

@@ -8,16 +8,21 @@ using Xunit;
 public static class GameHost
 {
 	// From LogoScene to the map; a new player first sees the boss's taunt, and a tap sends the boss off.
-	public static readonly string[] ToMap = { "step 200", "tap /UIRoot/Camera/Panel/CenterAnchor/BossPanel/BossTalkPanel", "step 200" };
+	static readonly string[] ToMap = { "step 200", "tap /UIRoot/Camera/Panel/CenterAnchor/BossPanel/BossTalkPanel", "step 200" };
 
-	public static string Fresh()
+	public static void Fresh()
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
+		Restart();
+	}
+
+	// The game closed and started again on the same saved data.
+	public static void Restart()
+	{
 		Engine.Reset();
 		Scenes.Install();
 		Player.Instance.Clear().LoadData();
-		return dir;
 	}
 
 	public static void Open(string scene)
@@ -31,6 +36,12 @@ public static class GameHost
 	{
 		Open("LogoScene");
 		return Continue(lines);
+	}
+
+	// A new game up to the map, then the given lines.
+	public static string RunOnMap(params string[] lines)
+	{
+		return Run(ToMap) + Continue(lines);
 	}
 
 	public static string Continue(params string[] lines)
@@ -52,5 +63,10 @@ public static class GameHost
 	public static string Send(string path, string method)
 	{
 		return Continue("send " + path + " " + method);
+	}
+
+	public static bool Shown(string path)
+	{
+		return GameObject.Find(path) != null;
 	}
 }

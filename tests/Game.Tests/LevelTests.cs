@@ -32,9 +32,7 @@ public class LevelTests
 	// The game closed and started again on the same saved data, up to the map.
 	static string Relaunch()
 	{
-		Engine.Reset();
-		Scenes.Install();
-		Player.Instance.Clear().LoadData();
+		GameHost.Restart();
 		Engine.LoadScene("LogoScene");
 		return GameHost.Continue("step 5", "step 400");
 	}
@@ -42,11 +40,6 @@ public class LevelTests
 	static List<Monster> Chain()
 	{
 		return MonsterListMgr.Instance.GetMyList();
-	}
-
-	static bool Shown(string path)
-	{
-		return GameObject.Find(path) != null;
 	}
 
 	static string Finger(string kind, Vector3 world)
@@ -141,19 +134,11 @@ public class LevelTests
 		string output = "";
 		for (int tries = 0; tries < 4; tries++)
 		{
-			output += PlayOn(() => false) + Until(() => Shown(UI + "/LostPanel") || Shown(UI + "/ReLifePanel")) + GameHost.Continue("step 90");
-			if (!Shown(UI + "/ReLifePanel")) break;
+			output += PlayOn(() => false) + Until(() => GameHost.Shown(UI + "/LostPanel") || GameHost.Shown(UI + "/ReLifePanel")) + GameHost.Continue("step 90");
+			if (!GameHost.Shown(UI + "/ReLifePanel")) break;
 			output += GameHost.Continue("tap " + UI + "/ReLifePanel/Cancel", "step 100", "tap " + UI + "/LostPanel/Restart", "step 80") + Until(Running);
 		}
 		return output;
-	}
-
-	// Level 1 started the player's way: from the map, its button and Play.
-	static string FromMap()
-	{
-		List<string> lines = new List<string>(GameHost.ToMap);
-		lines.AddRange(new string[] { "tap " + Map + "/Buttons/LevelButton1", "send " + Prepare + " Play", "step 100" });
-		return GameHost.Run(lines.ToArray());
 	}
 
 	// The seconds on the level's clock as last printed.
@@ -164,10 +149,22 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void LevelOneStartsFromItsButtonOnTheMapAndShowsItsGoalBeforeTheChainRuns()
+	public void LevelOneStartsFromTheMapThroughItsPreparePanelAndLoadingAndShowsItsGoalBeforeTheChainRuns()
 	{
-		string output = FromMap() + GameHost.Continue("print " + UI);
+		string output = GameHost.RunOnMap("tap " + Map + "/Buttons/LevelButton1", "print " + Prepare);
+		Assert.Contains(Prepare + "/Level label: Level  1\n", output);
+		Assert.Equal(Vector3.zero, GameObject.Find(Prepare).transform.localPosition);
 
+		output += GameHost.Send(Prepare, "Play") + GameHost.Continue("step 10");
+		Assert.Equal("loading", Application.loadedLevelName);
+		Assert.Equal("1", LevelMgr.Instance.LevelToLoad);
+
+		List<string> asked = new List<string>();
+		Func<string, bool> build = Engine.SceneBuilder;
+		Engine.SceneBuilder = name => { asked.Add(name); return build(name); };
+		output += GameHost.Continue("step 90", "print " + UI);
+
+		Assert.Equal(new[] { "1" }, asked);
 		Assert.Equal("1", Application.loadedLevelName);
 		Assert.Equal(GameState.TALK, GameStateController.Instance.GetGameState());
 		Assert.Contains(UI + "/Score label: 0\n", output);
@@ -266,7 +263,7 @@ public class LevelTests
 		output += GameHost.Continue("step 150", "print " + UI + "/Time");
 		Assert.InRange(start - Clock(output), 4, 5);
 
-		output += Until(() => Shown(UI + "/ReLifePanel")) + GameHost.Continue("print " + UI);
+		output += Until(() => GameHost.Shown(UI + "/ReLifePanel")) + GameHost.Continue("print " + UI);
 
 		Assert.Contains(UI + "/Time label: 00:00\n", output);
 		Assert.Contains(UI + "/GameOverReminder/TimeBonus sprite: 4\n", output);
@@ -279,7 +276,7 @@ public class LevelTests
 	[Fact]
 	public void WinningLevelOneGivesStarsGoldAndExpAndTheMapKeepsItPassedAfterARestart()
 	{
-		string output = FromMap();
+		string output = GameHost.RunOnMap("tap " + Map + "/Buttons/LevelButton1", "send " + Prepare + " Play", "step 100");
 		int gold = Player.Instance.Gold, exp = Player.Instance.Exp;
 		output += PlayToWin() + GameHost.Continue("print " + UI + "/LostPanel");
 		int score = ScoreMgr.Instance.GetScore(), star = LevelConfig.Star;
@@ -289,7 +286,7 @@ public class LevelTests
 		Assert.Contains(UI + "/LostPanel/Win/Score label: 得分:" + score + "\n", output);
 		Assert.Contains(UI + "/LostPanel/Win/Exp label: +" + score / 100 + "\n", output);
 		Assert.Contains(UI + "/LostPanel/Win/Gold label: 0\n", output);
-		Assert.Equal(star, Array.FindAll(new[] { 1, 2, 3 }, n => Shown(UI + "/LostPanel/Win/Stars/Star" + n)).Length);
+		Assert.Equal(star, Array.FindAll(new[] { 1, 2, 3 }, n => GameHost.Shown(UI + "/LostPanel/Win/Stars/Star" + n)).Length);
 		Assert.Equal(gold, Player.Instance.Gold);
 		Assert.Equal(exp + score / 100, Player.Instance.Exp);
 		Assert.Equal(star, Player.Instance.GetPlayerStage(1).Star);
@@ -308,10 +305,10 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void WhenTheChainReachesTheEndTheReviveOfferComesAndDecliningItEndsTheGame()
+	public void WhenTheChainReachesTheEndTheReviveOfferComesDecliningItEndsTheGameAndRestartPlaysTheLevelAgainFromItsStart()
 	{
 		string output = Play("1");
-		output += Until(() => Shown(UI + "/ReLifePanel")) + GameHost.Continue("print " + UI + "/ReLifePanel");
+		output += Until(() => GameHost.Shown(UI + "/ReLifePanel")) + GameHost.Continue("print " + UI + "/ReLifePanel");
 
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Contains(UI + "/ReLifePanel/Timer sprite: s9\n", output);
@@ -322,12 +319,19 @@ public class LevelTests
 		output += GameHost.Continue("tap " + UI + "/ReLifePanel/Cancel", "step 100", "print " + UI);
 
 		Assert.Equal(GameState.END, GameStateController.Instance.GetGameState());
-		Assert.False(Shown(UI + "/ReLifePanel"));
-		Assert.False(Shown(UI + "/LostPanel/Win"));
+		Assert.False(GameHost.Shown(UI + "/ReLifePanel"));
+		Assert.False(GameHost.Shown(UI + "/LostPanel/Win"));
 		Assert.Contains(UI + "/GameOverReminder/WinLose sprite: 3\n", output);
 		Assert.Contains(UI + "/LostPanel/Button label: 再试一次\n", output);
 		Assert.Contains(UI + "/LostPanel/Lost/Score label: 得分:" + ScoreMgr.Instance.GetScore() + "\n", output);
 		Assert.Null(Player.Instance.GetPlayerStage(1));
+
+		output += GameHost.Continue("tap " + UI + "/LostPanel/Restart", "step 80");
+		Assert.Equal("1", Application.loadedLevelName);
+		Assert.Equal(0, ScoreMgr.Instance.GetScore());
+		output += Until(Running);
+		Assert.True(Running());
+		Assert.True(Chain()[0].GetStep() < 600);
 		Assert.DoesNotContain("Exception:", output);
 	}
 
@@ -353,25 +357,10 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void RestartAfterAGameOverPlaysTheLevelAgainFromItsStart()
-	{
-		string output = Play("1");
-		output += Until(() => Shown(UI + "/ReLifePanel"));
-		output += GameHost.Continue("tap " + UI + "/ReLifePanel/Cancel", "step 100", "tap " + UI + "/LostPanel/Restart", "step 80");
-
-		Assert.Equal("1", Application.loadedLevelName);
-		Assert.Equal(0, ScoreMgr.Instance.GetScore());
-		output += Until(Running);
-		Assert.True(Running());
-		Assert.True(Chain()[0].GetStep() < 600);
-		Assert.DoesNotContain("Exception:", output);
-	}
-
-	[Fact]
 	public void NextAfterAWinPlaysLevelTwo()
 	{
 		string output = Play("1") + PlayToWin();
-		Assert.True(Shown(UI + "/LostPanel/Win"));
+		Assert.True(GameHost.Shown(UI + "/LostPanel/Win"));
 
 		output += GameHost.Continue("tap " + UI + "/LostPanel/Next", "step 80", "print " + UI + "/SpecialReminder");
 		Assert.Equal("2", Application.loadedLevelName);

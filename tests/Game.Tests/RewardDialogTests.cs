@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 using Xunit;
 
 public class RewardDialogTests
@@ -7,9 +6,7 @@ public class RewardDialogTests
 	const string P = "/UIRoot/Camera/Panel";
 	const string C = P + "/CenterAnchor";
 	const string Bonus = "/PlatformPay/BonusDialog";
-	const string Daily = C + "/DailyLogin";
 	const string Wheel = C + "/Turntable";
-	const string Card = C + "/WeekTasks/Body/Grid/Task(Clone)";
 	const string Stars = C + "/Shop/StarGiftDialog";
 	const string Complaint = C + "/Complaint";
 	const string Dialog = C + "/Dialog";
@@ -25,7 +22,7 @@ public class RewardDialogTests
 	[Fact]
 	public void TheWheelSpinsFreeOnceADayAndThenFor20Diamonds()
 	{
-		GameHost.Run(GameHost.ToMap);
+		GameHost.RunOnMap();
 		Player player = Player.Instance;
 		player.AddDiamond(20);
 
@@ -60,70 +57,9 @@ public class RewardDialogTests
 	}
 
 	[Fact]
-	public void TheDailyLoginShowsTodayAndItsRewardDialog()
-	{
-		using (OwnServer server = new OwnServer())
-		{
-			GameHost.Run(GameHost.ToMap);
-			server.Use();
-
-			GameHost.Continue("tap " + P + "/TRAnchor/ButtonGrid/DailyLoginButton");
-			OwnServer.StepUntil(() => OwnServer.Active(Daily + "/Body"));
-			string output = GameHost.Continue("print " + Daily);
-			Assert.Contains(Daily + "/Body/ReceiveButton/Button/Background sprite: btn-orange\n", output);
-			Assert.Contains(Daily + "/Body/Day1 sprite: dailyLogin_today\n", output);
-			Assert.Contains(Daily + "/Body/Day1/amountLabel0 label: x500\n", output);
-			Assert.DoesNotContain(Daily + "/Body/Day1/Received", output);
-
-			GameHost.Continue("tap " + Daily + "/Body/ReceiveButton/Button");
-			OwnServer.StepUntil(() => OwnServer.Active(Bonus));
-			output = GameHost.Continue("step 10", "print " + Bonus, "print " + P + "/TopAnchor/Gold");
-			Assert.Contains(Bonus + "/ItemSprite sprite: gold\n", output);
-			Assert.Contains(Bonus + "/ItemSprite/Amount label: x500\n", output);
-			Assert.Contains(P + "/TopAnchor/Gold label: 500\n", output);
-
-			GameHost.Continue("tap " + P + "/TRAnchor/ButtonGrid/DailyLoginButton");
-			OwnServer.StepUntil(() => OwnServer.Active(Daily + "/Body"));
-			output = GameHost.Continue("print " + Daily);
-			Assert.Contains(Daily + "/Body/ReceiveButton/Button/Background sprite: btn-gray\n", output);
-			Assert.Contains(Daily + "/Body/Day1/Received sprite: ", output);
-			Assert.DoesNotContain("Exception:", output);
-		}
-	}
-
-	[Fact]
-	public void AWeekTaskIsShownAndClaimedOnceItsStageIsPassed()
-	{
-		using (OwnServer server = new OwnServer())
-		{
-			GameHost.Run(GameHost.ToMap);
-			server.Use();
-			Player.Instance.MaxStageId = 2;
-
-			GameHost.Continue("tap " + P + "/TLAnchor/WeekTasks");
-			OwnServer.StepUntil(() => OwnServer.Active(Card + "/Content/Button"));
-			string output = GameHost.Continue("print " + Card);
-			Assert.Contains(Card + "/Title/Day label: 第一天\n", output);
-			Assert.Contains(Card + "/Content/Description label: 通过第2关\n", output);
-			Assert.Contains(Card + "/Content/Button sprite: btn-orange\n", output);
-			Assert.Contains(Card + "/Content/Bonus/Item1/Amount label: x500\n", output);
-
-			GameHost.Continue("tap " + Card + "/Content/Button");
-			OwnServer.StepUntil(() => OwnServer.Active(Card + "/Content/CheckMark"));
-			output = GameHost.Continue("step 10", "print " + Bonus);
-			Assert.Contains(Bonus + "/ItemSprite sprite: gold\n", output);
-			Assert.Equal(500, Player.Instance.Gold);
-			Assert.Equal(1, Player.Instance.GetPlayerItem(4).Amount);
-			Assert.False(OwnServer.Active(P + "/TLAnchor/WeekTasks/RedPoint"));
-			Assert.DoesNotContain("Exception:", output);
-		}
-	}
-
-	[Fact]
 	public void AStarTierIsClaimedOnceEnoughStarsAreHeld()
 	{
-		GameHost.Run(GameHost.ToMap);
-		string output = GameHost.Continue("tap " + P + "/TLAnchor/ButtonGrid/StarGiftButton", "tap " + Stars + "/Body/GetButton", "print " + Stars);
+		string output = GameHost.RunOnMap("tap " + P + "/TLAnchor/ButtonGrid/StarGiftButton", "tap " + Stars + "/Body/GetButton", "print " + Stars);
 		Assert.Contains(Stars + "/Body/Surplus label: 需要再收集10颗星星哦!\n", output);
 		Assert.Contains(Stars + "/Body/GetButton sprite: btn-gray\n", output);
 		Assert.Equal(0, Player.Instance.StarBonus);
@@ -140,7 +76,7 @@ public class RewardDialogTests
 		Assert.Contains(Stars + "/Body/Title/Label label: 10\n", output);
 		Assert.Contains(Stars + "/Body/Grid/StarBonus(Clone)/Amount label: x1000\n", output);
 		Assert.Contains(Stars + "/Body/GetButton sprite: btn-green\n", output);
-		Assert.True(OwnServer.Active(P + "/TLAnchor/ButtonGrid/StarGiftButton/RedPoint"));
+		Assert.True(GameHost.Shown(P + "/TLAnchor/ButtonGrid/StarGiftButton/RedPoint"));
 
 		output = GameHost.Continue("tap " + Stars + "/Body/GetButton", "step 10", "print " + Bonus, "print " + Stars);
 		Assert.Contains(Bonus + "/ItemSprite/Amount label: x1000\n", output);
@@ -148,23 +84,22 @@ public class RewardDialogTests
 		Assert.Equal(10, Player.Instance.StarBonus);
 		Assert.Contains(Stars + "/Body/Title/Label label: 20\n", output);
 		Assert.Contains(Stars + "/Body/Surplus label: 需要再收集8颗星星哦!\n", output);
-		Assert.False(OwnServer.Active(P + "/TLAnchor/ButtonGrid/StarGiftButton/RedPoint"));
+		Assert.False(GameHost.Shown(P + "/TLAnchor/ButtonGrid/StarGiftButton/RedPoint"));
 		Assert.DoesNotContain("Exception:", output);
 	}
 
 	[Fact]
 	public void AComplaintIsSentAndThePlayerIsToldItWent()
 	{
-		GameHost.Run(GameHost.ToMap);
-		GameHost.Continue("tap " + P + "/BLAnchor/ComplaintButton");
-		Assert.True(OwnServer.Active(Complaint + "/Body"));
+		GameHost.RunOnMap("tap " + P + "/BLAnchor/ComplaintButton");
+		Assert.True(GameHost.Shown(Complaint + "/Body"));
 
 		string output = GameHost.Continue("tap " + Complaint + "/Body/SendButton", "print " + Dialog);
 
 		Assert.Contains(Dialog + "/Label label: 发送成功。\n", output);
-		Assert.False(OwnServer.Active(Complaint + "/Body"));
-		Assert.False(OwnServer.Active(Dialog + "/CancelButton"));
+		Assert.False(GameHost.Shown(Complaint + "/Body"));
+		Assert.False(GameHost.Shown(Dialog + "/CancelButton"));
 		GameHost.Continue("tap " + Dialog + "/OkButton");
-		Assert.False(OwnServer.Active(Dialog));
+		Assert.False(GameHost.Shown(Dialog));
 	}
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using Billing;
-using UnityEngine;
 using Xunit;
 
 // A game server stand-in of the test's own, on a free port of this machine.
@@ -33,18 +32,6 @@ public sealed class OwnServer : IDisposable
 	{
 		server.Stop();
 	}
-
-	// Runs frames until the server's answer has shown.
-	public static void StepUntil(Func<bool> shown)
-	{
-		for (int i = 0; i < 300 && !shown(); i++) GameHost.Continue("step 1");
-		Assert.True(shown());
-	}
-
-	public static bool Active(string path)
-	{
-		return GameObject.Find(path) != null;
-	}
 }
 
 public class ServiceTests
@@ -53,63 +40,93 @@ public class ServiceTests
 	const string C = P + "/CenterAnchor";
 	const string Daily = C + "/DailyLogin";
 	const string Warn = C + "/WarnDialog";
-	const string Tasks = C + "/WeekTasks";
+	const string Card = C + "/WeekTasks/Body/Grid/Task(Clone)";
 	const string Bonus = "/PlatformPay/BonusDialog";
 	const string MoneyShop = C + "/MoneyShop";
 
+	// Runs frames until the server's answer has shown.
+	static void StepUntil(string path)
+	{
+		for (int i = 0; i < 300 && !GameHost.Shown(path); i++) GameHost.Continue("step 1");
+		Assert.True(GameHost.Shown(path));
+	}
+
 	[Fact]
-	public void TodaysLoginRewardIsClaimedOnceAndTheServerRefusesASecondClaim()
+	public void TodaysLoginRewardIsShownAndClaimedOnceAndTheServerRefusesASecondClaim()
 	{
 		using (OwnServer server = new OwnServer())
 		{
-			GameHost.Run(GameHost.ToMap);
+			GameHost.RunOnMap();
 			server.Use();
-			int gold = Player.Instance.Gold;
 
 			GameHost.Continue("tap " + P + "/TRAnchor/ButtonGrid/DailyLoginButton");
-			OwnServer.StepUntil(() => OwnServer.Active(Daily + "/Body"));
-			GameHost.Continue("tap " + Daily + "/Body/ReceiveButton/Button");
-			OwnServer.StepUntil(() => OwnServer.Active(Bonus));
+			StepUntil(Daily + "/Body");
+			string output = GameHost.Continue("print " + Daily);
+			Assert.Contains(Daily + "/Body/ReceiveButton/Button/Background sprite: btn-orange\n", output);
+			Assert.Contains(Daily + "/Body/Day1 sprite: dailyLogin_today\n", output);
+			Assert.Contains(Daily + "/Body/Day1/amountLabel0 label: x500\n", output);
+			Assert.DoesNotContain(Daily + "/Body/Day1/Received", output);
 
-			Assert.Equal(gold + 500, Player.Instance.Gold);
-			Assert.False(OwnServer.Active(Daily + "/Body"));
+			GameHost.Continue("tap " + Daily + "/Body/ReceiveButton/Button");
+			StepUntil(Bonus);
+			Assert.Equal(500, Player.Instance.Gold);
+			Assert.False(GameHost.Shown(Daily + "/Body"));
+			output = GameHost.Continue("step 10", "print " + Bonus, "print " + P + "/TopAnchor/Gold");
+			Assert.Contains(Bonus + "/ItemSprite sprite: gold\n", output);
+			Assert.Contains(Bonus + "/ItemSprite/Amount label: x500\n", output);
+			Assert.Contains(P + "/TopAnchor/Gold label: 500\n", output);
 
 			// The calendar still holds today as claimable until it is opened again; the server says no.
 			GameHost.Send(Daily, "Receive");
-			OwnServer.StepUntil(() => OwnServer.Active(Warn + "/Body"));
-			string output = GameHost.Continue("print " + Warn);
-
+			StepUntil(Warn + "/Body");
+			output = GameHost.Continue("print " + Warn);
 			Assert.Contains(Warn + "/Body/Label label: 今天的奖励已经领取过了！\n", output);
-			Assert.Equal(gold + 500, Player.Instance.Gold);
+			Assert.Equal(500, Player.Instance.Gold);
+
+			GameHost.Continue("tap " + P + "/TRAnchor/ButtonGrid/DailyLoginButton");
+			StepUntil(Daily + "/Body");
+			output = GameHost.Continue("print " + Daily);
+			Assert.Contains(Daily + "/Body/ReceiveButton/Button/Background sprite: btn-gray\n", output);
+			Assert.Contains(Daily + "/Body/Day1/Received sprite: ", output);
 			Assert.DoesNotContain("Exception:", output);
 		}
 	}
 
 	[Fact]
-	public void AWeekTaskClaimedThroughItsCardStaysClaimedOnTheServer()
+	public void AWeekTaskIsShownAndClaimedOnceItsStageIsPassedAndStaysClaimedOnTheServer()
 	{
 		using (OwnServer server = new OwnServer())
 		{
-			GameHost.Run(GameHost.ToMap);
+			GameHost.RunOnMap();
 			server.Use();
 			Player.Instance.MaxStageId = 2;
-			int gold = Player.Instance.Gold;
 
 			GameHost.Continue("tap " + P + "/TLAnchor/WeekTasks");
-			OwnServer.StepUntil(() => OwnServer.Active(Tasks + "/Body/Grid/Task(Clone)/Content/Button"));
-			GameHost.Continue("tap " + Tasks + "/Body/Grid/Task(Clone)/Content/Button");
-			OwnServer.StepUntil(() => OwnServer.Active(Bonus));
-			Assert.Equal(gold + 500, Player.Instance.Gold);
+			StepUntil(Card + "/Content/Button");
+			string output = GameHost.Continue("print " + Card);
+			Assert.Contains(Card + "/Title/Day label: 第一天\n", output);
+			Assert.Contains(Card + "/Content/Description label: 通过第2关\n", output);
+			Assert.Contains(Card + "/Content/Button sprite: btn-orange\n", output);
+			Assert.Contains(Card + "/Content/Bonus/Item1/Amount label: x500\n", output);
+
+			GameHost.Continue("tap " + Card + "/Content/Button");
+			StepUntil(Card + "/Content/CheckMark");
+			output = GameHost.Continue("step 10", "print " + Bonus);
+			Assert.Contains(Bonus + "/ItemSprite sprite: gold\n", output);
+			Assert.Equal(500, Player.Instance.Gold);
+			Assert.Equal(1, Player.Instance.GetPlayerItem(4).Amount);
+			Assert.False(GameHost.Shown(P + "/TLAnchor/WeekTasks/RedPoint"));
+			Assert.DoesNotContain("Exception:", output);
 
 			// The same player in a game started afresh: the task list comes from the server.
-			GameHost.Run(GameHost.ToMap);
+			GameHost.RunOnMap();
 			server.Use();
 			GameHost.Continue("tap " + P + "/TLAnchor/WeekTasks");
-			OwnServer.StepUntil(() => OwnServer.Active(Tasks + "/Body/Grid/Task(Clone)"));
-			string output = GameHost.Continue("print " + Tasks + "/Body/Grid/Task(Clone)");
+			StepUntil(Card);
+			output = GameHost.Continue("print " + Card);
 
-			Assert.Contains(Tasks + "/Body/Grid/Task(Clone)/Content/CheckMark sprite: ", output);
-			Assert.False(OwnServer.Active(Tasks + "/Body/Grid/Task(Clone)/Content/Button"));
+			Assert.Contains(Card + "/Content/CheckMark sprite: ", output);
+			Assert.False(GameHost.Shown(Card + "/Content/Button"));
 			Assert.Equal(1, Player.Instance.WeekTasksDic[1]);
 		}
 	}
@@ -120,7 +137,7 @@ public class ServiceTests
 		List<string> heard = new List<string>();
 		Callback failed = () => heard.Add("PurchaseFailed");
 		Callback succeeded = () => heard.Add("PurchaseSuccess");
-		GameHost.Run(GameHost.ToMap);
+		GameHost.RunOnMap();
 		Messenger.AddListener("PurchaseFailed", failed);
 		Messenger.AddListener("PurchaseSuccess", succeeded);
 		try
@@ -132,7 +149,7 @@ public class ServiceTests
 			Assert.Equal(new[] { "PurchaseFailed" }, heard);
 			Assert.Equal(gold, Player.Instance.Gold);
 			Assert.Equal(diamond, Player.Instance.Diamond);
-			Assert.False(OwnServer.Active(Bonus));
+			Assert.False(GameHost.Shown(Bonus));
 
 			BillingService.NextPurchasePays = true;
 			string output = GameHost.Continue("send " + MoneyShop + " Buy", "step 10", "print " + Bonus);

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
 using Billing;
@@ -13,32 +12,20 @@ public class ShopTests
 	const string Page = Shop + "/RoleShop/RoleObjMgr/Grid/RoleObjCollection1";
 	const string GoldDialog = Shop + "/GoldShop";
 
-	static string[] After(params string[] lines)
+	static string Saved()
 	{
-		List<string> all = new List<string>(GameHost.ToMap);
-		all.AddRange(lines);
-		return all.ToArray();
-	}
-
-	static bool Shown(string path)
-	{
-		return GameObject.Find(path) != null;
-	}
-
-	static string Saved(string dir)
-	{
-		return File.ReadAllText(Path.Combine(dir, "db"));
+		return File.ReadAllText(ResourcesMgr.dataPath + "/db");
 	}
 
 	[Fact]
 	public void AShortPlayerIsSentToTheGoldShopAndWithGoldBuysAndEquipsTheGoldCannon()
 	{
-		string output = GameHost.Run(After("tap " + P + "/BRAnchor/RoleShopButton", "step 30", "print " + Page, "tap " + Page + "/RoleObj3", "step 30"));
+		string output = GameHost.RunOnMap("tap " + P + "/BRAnchor/RoleShopButton", "step 30", "print " + Page, "tap " + Page + "/RoleObj3", "step 30");
 
 		Assert.Contains(Page + "/RoleObj3/NameLabel label: 神杖\n", output);
 		Assert.Contains(Page + "/RoleObj3/Button/PriceLabel label: 3000\n", output);
-		Assert.False(Shown(Shop + "/RoleShop"));
-		Assert.True(Shown(GoldDialog));
+		Assert.False(GameHost.Shown(Shop + "/RoleShop"));
+		Assert.True(GameHost.Shown(GoldDialog));
 		Assert.Null(Player.Instance.GetPlayerCannon(3));
 
 		Player.Instance.AddGold(3500);
@@ -48,8 +35,8 @@ public class ShopTests
 		Assert.Equal(3, Player.Instance.CurCannonId);
 		Assert.Contains(P + "/TopAnchor/Gold label: 500\n", output);
 		Assert.DoesNotContain(Page + "/RoleObj3/Button/PriceLabel", output);
-		Assert.True(Shown(Page + "/RoleObj3/Background/ChoiceFrame"));
-		Assert.False(Shown(Page + "/RoleObj1/Background/ChoiceFrame"));
+		Assert.True(GameHost.Shown(Page + "/RoleObj3/Background/ChoiceFrame"));
+		Assert.False(GameHost.Shown(Page + "/RoleObj1/Background/ChoiceFrame"));
 		Assert.Contains(P + "/BRAnchor/RoleShopButton/Background sprite: btn_cannon_3\n", output);
 		Assert.DoesNotContain("Exception:", output);
 
@@ -62,8 +49,8 @@ public class ShopTests
 	[Fact]
 	public void ALevelsUpgradeCannonButtonOpensTheCannonShopOnTheMap()
 	{
-		string output = GameHost.Run(After("tap /UIRoot/LevelChooseMap/LevelChooseController/Buttons/LevelButton1", "send /UIRoot/Camera/LevelChooseMoudule/PreparePanel Play", "step 150",
-			"send /UIRoot/InGameUI UpgradeCannonButton", "step 200", "print " + Page + "/RoleObj3"));
+		string output = GameHost.RunOnMap("tap /UIRoot/LevelChooseMap/LevelChooseController/Buttons/LevelButton1", "send /UIRoot/Camera/LevelChooseMoudule/PreparePanel Play", "step 150",
+			"send /UIRoot/InGameUI UpgradeCannonButton", "step 200", "print " + Page + "/RoleObj3");
 
 		Assert.Equal("mainScene", Application.loadedLevelName);
 		Assert.Contains(Page + "/RoleObj3/NameLabel label: 神杖\n", output);
@@ -72,34 +59,31 @@ public class ShopTests
 	[Fact]
 	public void TheGoldShopSwitchesTabsAndTheBillingStandInRefusesItsCards()
 	{
-		string dir = GameHost.Fresh();
-		Engine.LoadScene("LogoScene");
-		Engine.Step(5);
 		int refused = 0;
 		Callback count = () => refused++;
 		Messenger.AddListener("PurchaseFailed", count);
 		try
 		{
-			string output = GameHost.Continue(After("tap " + P + "/TopAnchor/Diamond/AddButton", "step 30", "print " + GoldDialog));
+			string output = GameHost.RunOnMap("tap " + P + "/TopAnchor/Diamond/AddButton", "step 30", "print " + GoldDialog);
 			Assert.Contains(GoldDialog + "/TitleSpr sprite: 购买钻石\n", output);
 			Assert.Contains(GoldDialog + "/Contents/Grid/Diamond/Item1/Name label: 60钻石\n", output);
 			Assert.Contains(GoldDialog + "/Contents/Grid/Diamond/Item1/PriceLabel label: 6 元\n", output);
 			Assert.Contains(GoldDialog + "/Background/Button/Label label: 我的钻石\n", output);
-			string before = Saved(dir);
+			string before = Saved();
 
 			output = GameHost.Continue("tap " + GoldDialog + "/Tabs/GoldButton", "step 60", "print " + GoldDialog, "tap " + GoldDialog + "/Contents/Grid/Gold/Item3/Button", "tap " + GoldDialog + "/Contents/Grid/Diamond/Item1/Button", "step 5");
 
 			Assert.Contains(GoldDialog + "/TitleSpr sprite: 购买金币\n", output);
 			Assert.Contains(GoldDialog + "/Background/Button/Label label: 我的金币\n", output);
 			Assert.Contains(GoldDialog + "/Contents/Grid/Gold/Item3/Name label: 15000金币\n", output);
-			Assert.True(Shown(GoldDialog + "/Tabs/GoldChoice"));
-			Assert.False(Shown(GoldDialog + "/Tabs/DiamondChoice"));
+			Assert.True(GameHost.Shown(GoldDialog + "/Tabs/GoldChoice"));
+			Assert.False(GameHost.Shown(GoldDialog + "/Tabs/DiamondChoice"));
 			Assert.Equal(39, GameObject.Find(GoldDialog + "/Tabs/GoldButton/Label").GetComponent<UILabel>().fontSize);
 			Assert.Equal(2, refused);
 			Assert.Equal(0, Player.Instance.Gold);
 			Assert.Equal(0, Player.Instance.Diamond);
-			Assert.Equal(before, Saved(dir));
-			Assert.False(Shown("/PlatformPay/BonusDialog"));
+			Assert.Equal(before, Saved());
+			Assert.False(GameHost.Shown("/PlatformPay/BonusDialog"));
 		}
 		finally
 		{
@@ -110,7 +94,7 @@ public class ShopTests
 	[Fact]
 	public void TheBagShowsTheItemsHeldInItsSlots()
 	{
-		GameHost.Run(GameHost.ToMap);
+		GameHost.RunOnMap();
 		Player.Instance.AddItem(4, 2);
 		Player.Instance.AddItem(10, 1);
 
@@ -127,7 +111,7 @@ public class ShopTests
 	[Fact]
 	public void TheLivesDialogCreditsLivesThatCameBackAndCountsDownToTheNext()
 	{
-		GameHost.Run(GameHost.ToMap);
+		GameHost.RunOnMap();
 		Player.Instance.Live = 27;
 		Player.Instance.LiveUpdateTime = DateTime.Now.AddMinutes(-6);
 
@@ -143,21 +127,21 @@ public class ShopTests
 	[Fact]
 	public void TheBundlesAndGiftDialogsShowWhatTheySell()
 	{
-		string output = GameHost.Run(After(
+		string output = GameHost.RunOnMap(
 			"send " + P + "/CenterAnchor/FirstPayBundle Open", "send " + P + "/CenterAnchor/LuckyGiftDialog Open", "send " + P + "/CenterAnchor/MoneyShop Open",
-			"send " + P + " OpenMist", "send " + Shop + " OpenGift 4", "tap " + P + "/TRAnchor/ButtonGrid/GoldListButton", "step 5", "print " + P));
+			"send " + P + " OpenMist", "send " + Shop + " OpenGift 4", "tap " + P + "/TRAnchor/ButtonGrid/GoldListButton", "step 5", "print " + P);
 
 		Assert.Contains(P + "/CenterAnchor/FirstPayBundle/Body/Price label: 1 元\n", output);
 		Assert.Contains(P + "/CenterAnchor/FirstPayBundle/Body/Item2/Label label: x2000\n", output);
 		Assert.Contains(P + "/CenterAnchor/LuckyGiftDialog/Body/Item1 sprite: FROZEN\n", output);
-		Assert.True(Shown(P + "/CenterAnchor/MoneyShop/Body"));
+		Assert.True(GameHost.Shown(P + "/CenterAnchor/MoneyShop/Body"));
 		Assert.Contains(Shop + "/BuyGiftDialog/Name label: 过关礼包6 元\n", output);
 		Assert.Contains(Shop + "/GiftConfirmDialog/Name label: 红利礼包10 元\n", output);
 		Assert.Contains(Shop + "/GiftConfirmDialog/Item1/Label label: x5000\n", output);
-		Assert.False(Shown(Shop + "/GiftConfirmDialog/Item3"));
+		Assert.False(GameHost.Shown(Shop + "/GiftConfirmDialog/Item3"));
 		Assert.Equal(3, Regex.Matches(output, P + "/CenterAnchor/GoldItemMgr/Grid/GoldItem\\(Clone\\)/Price label: ￥").Count);
-		Assert.True(Shown(P + "/TLAnchor/ButtonGrid/RoleBundleButton"));
-		Assert.True(Shown(P + "/TLAnchor/ButtonGrid/FirstPayButton"));
+		Assert.True(GameHost.Shown(P + "/TLAnchor/ButtonGrid/RoleBundleButton"));
+		Assert.True(GameHost.Shown(P + "/TLAnchor/ButtonGrid/FirstPayButton"));
 		Assert.DoesNotContain("Exception:", output);
 
 		output = GameHost.Continue("send " + P + " OpenOverFlowGiftDialog", "print " + Shop + "/BuyGiftDialog");
@@ -168,7 +152,7 @@ public class ShopTests
 	[Fact]
 	public void APaidFirstPayBundleGrantsItsItemsAndHidesItsButton()
 	{
-		GameHost.Run(After("send " + P + "/CenterAnchor/FirstPayBundle Open"));
+		GameHost.RunOnMap("send " + P + "/CenterAnchor/FirstPayBundle Open");
 
 		BillingService.NextPurchasePays = true;
 		GameHost.Continue("send " + P + "/CenterAnchor/FirstPayBundle Buy", "step 5");
@@ -176,8 +160,8 @@ public class ShopTests
 		Assert.Equal(60, Player.Instance.Diamond);
 		Assert.Equal(2000, Player.Instance.Gold);
 		Assert.Equal(3, Player.Instance.GetPlayerItem(5).Amount);
-		Assert.False(Shown(P + "/CenterAnchor/FirstPayBundle/Body"));
-		Assert.False(Shown(P + "/TLAnchor/ButtonGrid/FirstPayButton"));
+		Assert.False(GameHost.Shown(P + "/CenterAnchor/FirstPayBundle/Body"));
+		Assert.False(GameHost.Shown(P + "/TLAnchor/ButtonGrid/FirstPayButton"));
 		Player kept = Player.Instance.Clear();
 		kept.LoadData();
 		Assert.True(kept.IsBuyFirstPayGift);

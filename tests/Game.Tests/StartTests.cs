@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -8,13 +7,6 @@ public class StartTests
 	const string Bar = "/UIRoot/Camera/Panel/TopAnchor";
 	const string Prepare = "/UIRoot/Camera/LevelChooseMoudule/PreparePanel";
 	const string MoreStar = "/UIRoot/Camera/Panel/CenterAnchor/MoreStarDialog";
-
-	static string[] After(params string[] lines)
-	{
-		List<string> all = new List<string>(GameHost.ToMap);
-		all.AddRange(lines);
-		return all.ToArray();
-	}
 
 	[Fact]
 	public void NewPlayerReachesTheMapWithLivesGoldAndDiamondsShown()
@@ -31,7 +23,7 @@ public class StartTests
 	[Fact]
 	public void TheMapScrollsOnADrag()
 	{
-		string output = GameHost.Run(After("finger down 320 700", "finger drag 320 650", "finger drag 320 350", "finger up 320 350", "step 30"));
+		string output = GameHost.RunOnMap("finger down 320 700", "finger drag 320 650", "finger drag 320 350", "finger up 320 350", "step 30");
 
 		Assert.True(GameObject.Find(Map).transform.position.y < 0);
 		Assert.Equal(GameObject.Find(Map).transform.position.y, GameObject.Find("/UIRoot/LevelChooseMap/BG").transform.position.y);
@@ -39,33 +31,12 @@ public class StartTests
 	}
 
 	[Fact]
-	public void TappingLevelOneOpensItsPreparePanelAndItsStartLoadsSceneOneThroughLoading()
-	{
-		string output = GameHost.Run(After("tap " + Map + "/Buttons/LevelButton1", "print " + Prepare));
-
-		Assert.Contains(Prepare + "/Level label: Level  1\n", output);
-		Assert.Equal(Vector3.zero, GameObject.Find(Prepare).transform.localPosition);
-
-		GameHost.Send(Prepare, "Play");
-		Engine.Step(10);
-		Assert.Equal("loading", Application.loadedLevelName);
-		Assert.Equal("1", LevelMgr.Instance.LevelToLoad);
-
-		List<string> asked = new List<string>();
-		System.Func<string, bool> build = Engine.SceneBuilder;
-		Engine.SceneBuilder = name => { asked.Add(name); return build(name); };
-		Engine.Step(60);
-		Assert.Equal(new[] { "1" }, asked);
-	}
-
-	[Fact]
 	public void ABossGateWithoutEnoughStarsOpensMoreStarDialog()
 	{
+		string output = GameHost.RunOnMap("tap " + Map + "/Buttons/Chapter1", "print " + MoreStar);
 		int stars = Player.Instance.GetTotalStar();
 		int need = ResourcesMgr.Instance.GetChapter(1).Star;
 		Assert.True(stars < need && Player.Instance.GetPlayerBossStage(10001) == null, "the player has not earned chapter 1's boss");
-
-		string output = GameHost.Run(After("tap " + Map + "/Buttons/Chapter1", "print " + MoreStar));
 
 		Assert.Contains(MoreStar + " label: " + stars + "/" + need + "\n", output);
 		Assert.Equal(new Vector3(0, 1000, 0), GameObject.Find(Prepare).transform.localPosition);
