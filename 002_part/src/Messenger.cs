@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 /// <summary>
@@ -10,21 +11,12 @@ public static class Messenger
 
 	public static void AddListener(string eventType, Callback handler)
 	{
-		Callback d;
-		eventTable.TryGetValue(eventType, out d);
-		eventTable[eventType] = d + handler;
+		Add(eventTable, eventType, handler);
 	}
 
 	public static void RemoveListener(string eventType, Callback handler)
 	{
-		Callback d;
-		if (!eventTable.TryGetValue(eventType, out d))
-			return;
-		d -= handler;
-		if (d == null)
-			eventTable.Remove(eventType);
-		else
-			eventTable[eventType] = d;
+		Remove(eventTable, eventType, handler);
 	}
 
 	public static void Broadcast(string eventType)
@@ -32,6 +24,25 @@ public static class Messenger
 		Callback d;
 		if (eventTable.TryGetValue(eventType, out d))
 			d();
+	}
+
+	internal static void Add<D>(Dictionary<string, D> table, string eventType, D handler) where D : Delegate
+	{
+		D d;
+		table.TryGetValue(eventType, out d);
+		table[eventType] = (D)Delegate.Combine(d, handler);
+	}
+
+	internal static void Remove<D>(Dictionary<string, D> table, string eventType, D handler) where D : Delegate
+	{
+		D d;
+		if (!table.TryGetValue(eventType, out d))
+			return;
+		d = (D)Delegate.Remove(d, handler);
+		if (d == null)
+			table.Remove(eventType);
+		else
+			table[eventType] = d;
 	}
 }
 
@@ -41,21 +52,12 @@ public static class Messenger<T>
 
 	public static void AddListener(string eventType, Callback<T> handler)
 	{
-		Callback<T> d;
-		eventTable.TryGetValue(eventType, out d);
-		eventTable[eventType] = d + handler;
+		Messenger.Add(eventTable, eventType, handler);
 	}
 
 	public static void RemoveListener(string eventType, Callback<T> handler)
 	{
-		Callback<T> d;
-		if (!eventTable.TryGetValue(eventType, out d))
-			return;
-		d -= handler;
-		if (d == null)
-			eventTable.Remove(eventType);
-		else
-			eventTable[eventType] = d;
+		Messenger.Remove(eventTable, eventType, handler);
 	}
 
 	public static void Broadcast(string eventType, T arg1)
@@ -72,21 +74,12 @@ public static class Messenger<T, U>
 
 	public static void AddListener(string eventType, Callback<T, U> handler)
 	{
-		Callback<T, U> d;
-		eventTable.TryGetValue(eventType, out d);
-		eventTable[eventType] = d + handler;
+		Messenger.Add(eventTable, eventType, handler);
 	}
 
 	public static void RemoveListener(string eventType, Callback<T, U> handler)
 	{
-		Callback<T, U> d;
-		if (!eventTable.TryGetValue(eventType, out d))
-			return;
-		d -= handler;
-		if (d == null)
-			eventTable.Remove(eventType);
-		else
-			eventTable[eventType] = d;
+		Messenger.Remove(eventTable, eventType, handler);
 	}
 
 	public static void Broadcast(string eventType, T arg1, U arg2)
