@@ -110,36 +110,22 @@ public class ResourcesMgr
 		{
 			errorMsgDic[ToInt(data, "Code")] = ToText(data, "Msg");
 		}
-		DailyLoginList = new List<DailyLogin>();
-		foreach (Dictionary<string, object> data in Load("DailyLogins"))
+		DailyLoginList = LoadList("DailyLogins", data => new DailyLogin(data));
+		SpecialWaveList = LoadList("SpecialWaves", data => new SpecialWave(data));
+		StarList = LoadList("Stars", data => new Star(data));
+		TurntableList = LoadList("Turntables", data => new Turntable(data));
+		TurntablePropList = LoadList("TurntableProps", data => new TurntableProp(data));
+		WeekTasksList = LoadList("WeekTasks", data => new WeekTasks(data));
+	}
+
+	private static List<T> LoadList<T>(string name, Func<Dictionary<string, object>, T> make)
+	{
+		List<T> list = new List<T>();
+		foreach (Dictionary<string, object> data in Load(name))
 		{
-			DailyLoginList.Add(new DailyLogin(data));
+			list.Add(make(data));
 		}
-		SpecialWaveList = new List<SpecialWave>();
-		foreach (Dictionary<string, object> data in Load("SpecialWaves"))
-		{
-			SpecialWaveList.Add(new SpecialWave(data));
-		}
-		StarList = new List<Star>();
-		foreach (Dictionary<string, object> data in Load("Stars"))
-		{
-			StarList.Add(new Star(data));
-		}
-		TurntableList = new List<Turntable>();
-		foreach (Dictionary<string, object> data in Load("Turntables"))
-		{
-			TurntableList.Add(new Turntable(data));
-		}
-		TurntablePropList = new List<TurntableProp>();
-		foreach (Dictionary<string, object> data in Load("TurntableProps"))
-		{
-			TurntablePropList.Add(new TurntableProp(data));
-		}
-		WeekTasksList = new List<WeekTasks>();
-		foreach (Dictionary<string, object> data in Load("WeekTasks"))
-		{
-			WeekTasksList.Add(new WeekTasks(data));
-		}
+		return list;
 	}
 
 	public IEnumerable<Chapter> ChapterList
