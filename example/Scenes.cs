@@ -236,6 +236,7 @@ scene mainScene
 /UIRoot/LevelChooseMap/LevelChooseController/Buttons/UI/Pass ParticleSystem
 /UIRoot/LevelChooseMap/LevelChooseController/Buttons/Chapter{1-6} BoxCollider tag=Chapters
 /UIRoot/LevelChooseMap/LevelChooseController/Buttons/Chapter{1-6}/Gate tk2dSpriteAnimator
+/UIRoot/LevelChooseMap/LevelChooseController/Buttons/Chapter1/Gate/AnimatedSprite tk2dSpriteAnimator
 /UIRoot/LevelChooseMap/LevelChooseController/Buttons/Chapter{1-6}/Boss
 /UIRoot/LevelChooseMap/LevelChooseController/Buttons/Chapter{1-6}/VFX_xingMen
 /UIRoot/LevelChooseMap/LevelChooseController/Buttons/LevelButton{1-96} LevelButton tag=LevelButtons myAnim=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/LevelButton{1-96}/AnimatedSprite textMesh=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/LevelButton{1-96}/Label
@@ -410,6 +411,20 @@ prefab Prefabs/GoldShop
 prefab Prefabs/InGameBoss
 /InGameBoss NormalBoss mySpr=@/InGameBoss monsterPrefab=@prefab:Prefabs/Monster healthSprs=[3] yunObj=@/InGameBoss/Yun
 /InGameBoss/Yun
+
+prefab Prefabs/BullBoss
+/BullBoss BullBoss mySpr=@/BullBoss healthSprs=[3] yunObj=@/BullBoss/Yun bulletPrefab=@prefab:Prefabs/BullBullet
+/BullBoss/Yun
+
+prefab Prefabs/BullBullet
+/BullBullet BullBullet myPar=@/BullBullet
+
+prefab Prefabs/TweenBoss
+/TweenBoss TweenBoss mySpr=@/TweenBoss monsterPrefab=@prefab:Prefabs/Monster healthSprs=[3] yunObj=@/TweenBoss/Yun
+/TweenBoss/Yun
+
+prefab Prefabs/ChangeBullet
+/ChangeBullet ChangeBullet myPar=@/ChangeBullet
 
 prefab Prefabs/StarBonus
 /StarBonus StarBonus UISprite itemSprite=@/StarBonus amountLabel=@/StarBonus/Amount

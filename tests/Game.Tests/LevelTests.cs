@@ -9,20 +9,20 @@ public class LevelTests
 	const string Map = "/UIRoot/LevelChooseMap/LevelChooseController";
 	const string Prepare = "/UIRoot/Camera/LevelChooseMoudule/PreparePanel";
 
-	static string Until(Func<bool> done, params string[] first)
+	internal static string Until(Func<bool> done, params string[] first)
 	{
 		string output = GameHost.Continue(first);
 		for (int i = 0; i < 600 && !done(); i++) output += GameHost.Continue("step 5");
 		return output;
 	}
 
-	static bool Running()
+	internal static bool Running()
 	{
 		return GameStateController.Instance != null && GameStateController.Instance.GetGameState() == GameState.RUN;
 	}
 
 	// A level started as the game starts it (PreparePanel's Play), up to its chain's run.
-	static string Play(string level)
+	internal static string Play(string level)
 	{
 		GameHost.Fresh();
 		LevelMgr.Instance.LoadLevelByLoading(level);
@@ -30,14 +30,14 @@ public class LevelTests
 	}
 
 	// The game closed and started again on the same saved data, up to the map.
-	static string Relaunch()
+	internal static string Relaunch()
 	{
 		GameHost.Restart();
 		Engine.LoadScene("LogoScene");
 		return GameHost.Continue("step 5", "step 400");
 	}
 
-	static List<Monster> Chain()
+	internal static List<Monster> Chain()
 	{
 		return MonsterListMgr.Instance.GetMyList();
 	}
