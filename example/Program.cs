@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Reflection;
 using UnityEngine;
 
 // The host: builds the first scene, runs frames and passes typed input on; the game's log goes to the console.
@@ -53,10 +54,19 @@ public static class Program
 			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			FingerGestures.SendTap(go);
 		}
-		else if (p[0] == "send" && p.Length > 3) go.SendMessage(p[2], int.TryParse(p[3], out int n) ? (object)n : p[3]);
+		else if (p[0] == "send" && p.Length > 3) go.SendMessage(p[2], Arg(go, p[2], p[3]));
 		else if (p[0] == "send") go.SendMessage(p[2]);
 		else if (p[0] == "print") Print(go.transform);
 		else throw new Exception("unknown command " + p[0]);
+	}
+
+	// A number goes as one unless the script's method of that name takes text (LoadLevelByLoading -2).
+	static object Arg(GameObject go, string method, string text)
+	{
+		foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+			foreach (MethodInfo m in mb.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				if (m.Name == method && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(string)) return text;
+		return int.TryParse(text, out int n) ? (object)n : text;
 	}
 
 	static void Print(Transform t)

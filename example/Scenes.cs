@@ -356,6 +356,10 @@ scene -1 = 1
 /LevelConfig NeedTiming=true
 
 scene -2 = 1
+/UIRoot/InGameUI inGameHand=@/InGameHand
+/UIRoot/InGameUI/TalkingPanel/Talk UIButton onClick=@/UIRoot/InGameUI/TalkingPanel:OnButtonPress
+/InGameHand HandMover active=false
+/InGameHand/hand tk2dSprite
 
 prefab Prefabs/LevelCommonObj
 /LevelCommonObj GameStateController BossMgr TowerMgr SkillBonusMgr VictoryController TutorialMgr timePar=@/LevelCommonObj

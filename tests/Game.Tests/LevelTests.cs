@@ -9,7 +9,7 @@ public class LevelTests
 	const string Map = "/UIRoot/LevelChooseMap/LevelChooseController";
 	const string Prepare = "/UIRoot/Camera/LevelChooseMoudule/PreparePanel";
 
-	static string Until(Func<bool> done, params string[] first)
+	internal static string Until(Func<bool> done, params string[] first)
 	{
 		string output = GameHost.Continue(first);
 		for (int i = 0; i < 600 && !done(); i++) output += GameHost.Continue("step 5");
@@ -48,7 +48,7 @@ public class LevelTests
 		return "finger " + kind + " " + (int)p.x + " " + (int)p.y;
 	}
 
-	static string Shoot(Vector3 at)
+	internal static string Shoot(Vector3 at)
 	{
 		return GameHost.Continue(Finger("down", at), Finger("up", at), "step 6");
 	}
