@@ -48,7 +48,7 @@ public class LevelTests
 		return "finger " + kind + " " + (int)p.x + " " + (int)p.y;
 	}
 
-	static string Shoot(Vector3 at)
+	internal static string Shoot(Vector3 at)
 	{
 		return GameHost.Continue(Finger("down", at), Finger("up", at), "step 6");
 	}
