@@ -19,7 +19,7 @@ public static class Program
 
 	public static bool Run(string line)
 	{
-		string[] p = line.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		string[] p = Scenes.Tokens(line).ToArray();
 		if (p.Length == 0) return true;
 		if (p[0] == "quit") return false;
 		try

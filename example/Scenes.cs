@@ -263,7 +263,7 @@ scene 1 2 3 5 6 7 9 10 11 13 14 15 16
 ""/Main Camera"" Camera BackgroundHeightAdaption tag=MainCamera orthographicSize=480
 /LevelConfig LevelConfig MIssions=[0] BallSpeedConfig=0.3 FirstMinRushBalls=8 FirstMaxRushBalls=8 StarConditionScores=0,10000,15000
 /UIRoot/Camera Camera tag=UICamera orthographicSize=480
-/UIRoot/InGameUI InGameUI pauseTween=@/UIRoot/InGameUI/PauseMenu myScoreText=@/UIRoot/InGameUI/Score myWaveText=@/UIRoot/InGameUI/Wave timeText=@/UIRoot/InGameUI/Time timeProgressBar=@/UIRoot/InGameUI/Time goldText=@/UIRoot/InGameUI/Diamond missionShowers=@/UIRoot/InGameUI/Mission{1-2} overFriendObj=@/UIRoot/InGameUI/Friend pauseBtnObj=@/UIRoot/InGameUI/PauseButton sb=@/UIRoot/InGameUI/Shield niceTween=@/UIRoot/InGameUI/Nice skillShower=@/UIRoot/InGameUI/SkillShower paySkillHand=@/UIRoot/InGameUI/SkillShower/Hand skillButton=[0] lostPanel=@/UIRoot/InGameUI/LostPanel reLifePanel=@/UIRoot/InGameUI/ReLifePanel levelUpPanel=@/UIRoot/InGameUI/LevelUpPanel tutorialPanel=@/UIRoot/InGameUI/TutorialPanel overFriendPanel=@/UIRoot/InGameUI/OverFriendPanel ballShower=@/UIRoot/InGameUI/BallShower talkingPanel=@/UIRoot/InGameUI/TalkingPanel
+/UIRoot/InGameUI InGameUI pauseTween=@/UIRoot/InGameUI/PauseMenu myScoreText=@/UIRoot/InGameUI/Score myWaveText=@/UIRoot/InGameUI/Wave timeText=@/UIRoot/InGameUI/Time timeProgressBar=@/UIRoot/InGameUI/Time goldText=@/UIRoot/InGameUI/Diamond missionShowers=@/UIRoot/InGameUI/Mission{1-2} overFriendObj=@/UIRoot/InGameUI/Friend pauseBtnObj=@/UIRoot/InGameUI/PauseButton sb=@/UIRoot/InGameUI/Shield niceTween=@/UIRoot/InGameUI/Nice skillShower=@/UIRoot/InGameUI/SkillShower paySkillHand=@/UIRoot/InGameUI/SkillShower/Hand skillButton=@/UIRoot/InGameUI/Skill{1-3} cannonSkillSprite=@/UIRoot/InGameUI/SkillShower load=@/UIRoot/InGameUI/Load lostPanel=@/UIRoot/InGameUI/LostPanel reLifePanel=@/UIRoot/InGameUI/ReLifePanel levelUpPanel=@/UIRoot/InGameUI/LevelUpPanel tutorialPanel=@/UIRoot/InGameUI/TutorialPanel overFriendPanel=@/UIRoot/InGameUI/OverFriendPanel ballShower=@/UIRoot/InGameUI/BallShower talkingPanel=@/UIRoot/InGameUI/TalkingPanel
 /UIRoot/InGameUI/Score UILabel
 /UIRoot/InGameUI/Wave UILabel
 /UIRoot/InGameUI/Time UILabel UISlider
@@ -277,7 +277,12 @@ scene 1 2 3 5 6 7 9 10 11 13 14 15 16
 /UIRoot/InGameUI/Shield ShieldButton
 /UIRoot/InGameUI/Nice TweenPosition
 /UIRoot/InGameUI/Friend
-/UIRoot/InGameUI/SkillShower SkillShower stars=[3] progSpr=@/UIRoot/InGameUI/SkillShower progAlpha=@/UIRoot/InGameUI/SkillShower skillSpr=@/UIRoot/InGameUI/SkillShower lightObj=@/UIRoot/InGameUI/SkillShower/Light hand=@/UIRoot/InGameUI/SkillShower/Hand
+/UIRoot/InGameUI/SkillShower SkillShower UIButton onClick=@/UIRoot/InGameUI:OnSkillButton stars=[3] progSpr=@/UIRoot/InGameUI/SkillShower progAlpha=@/UIRoot/InGameUI/SkillShower skillSpr=@/UIRoot/InGameUI/SkillShower lightObj=@/UIRoot/InGameUI/SkillShower/Light hand=@/UIRoot/InGameUI/SkillShower/Hand
+/UIRoot/InGameUI/Skill{1-3} InGameSkill SkillCd UIButton onClick=@/UIRoot/InGameUI/Skill{1-3}:UseSkill buttonObj=@/UIRoot/InGameUI/Skill{1-3} BgSprite=@/UIRoot/InGameUI/Skill{1-3} numberLabel=@/UIRoot/InGameUI/Skill{1-3}/Number priceLabel=@/UIRoot/InGameUI/Skill{1-3}/Price priceObj=@/UIRoot/InGameUI/Skill{1-3}/Price tweenScale1=@/UIRoot/InGameUI/Skill{1-3} tweenScale2=@/UIRoot/InGameUI/Skill{1-3}/Price skillCd=@/UIRoot/InGameUI/Skill{1-3} sprite=@/UIRoot/InGameUI/Skill{1-3}/Cd
+/UIRoot/InGameUI/Skill{1-3}/Number UILabel
+/UIRoot/InGameUI/Skill{1-3}/Price UILabel
+/UIRoot/InGameUI/Skill{1-3}/Cd UISprite
+/UIRoot/InGameUI/Load Load active=false rollSprite=@/UIRoot/InGameUI/Load maskCollider=@/UIRoot/InGameUI/Load
 /UIRoot/InGameUI/SkillShower/Light
 /UIRoot/InGameUI/SkillShower/Hand
 /UIRoot/InGameUI/SpecialReminder SpecialReminder girl=@/UIRoot/InGameUI/SpecialReminder/Girl bank=@/UIRoot/InGameUI/SpecialReminder/Bank text=@/UIRoot/InGameUI/SpecialReminder/Text timeText=@/UIRoot/InGameUI/SpecialReminder/Time bossBank=@/UIRoot/InGameUI/SpecialReminder/Boss mSprs=[3] textSpr=@/UIRoot/InGameUI/SpecialReminder/Title psReminder=@/UIRoot/InGameUI/SpecialReminder/Prepare
@@ -312,6 +317,7 @@ scene 1 2 3 5 6 7 9 10 11 13 14 15 16
 /UIRoot/InGameUI/ReLifePanel/Price UILabel
 /UIRoot/InGameUI/ReLifePanel/CancelButton2
 /UIRoot/InGameUI/ReLifePanel/Cancel UIButton onClick=@/UIRoot/InGameUI/ReLifePanel:OnBack
+/UIRoot/InGameUI/ReLifePanel/ReLife UIButton onClick=@/UIRoot/InGameUI/ReLifePanel:OnReLife
 /UIRoot/InGameUI/LostPanel LostPanel UIPanel active=false nowScoreLabel=@/UIRoot/InGameUI/LostPanel/Win/Points nowScoreLabel2=@/UIRoot/InGameUI/LostPanel/Win/Score maxScoreLabel=@/UIRoot/InGameUI/LostPanel/Win/Title levelLabel=@/UIRoot/InGameUI/LostPanel/Win/Level levelProg=@/UIRoot/InGameUI/LostPanel/Win/Level addExpLabel=@/UIRoot/InGameUI/LostPanel/Win/Exp goldLabel=@/UIRoot/InGameUI/LostPanel/Win/Gold goldAdd=@/UIRoot/InGameUI/LostPanel/Win/GoldAdd scoreAdd=@/UIRoot/InGameUI/LostPanel/Win/ScoreAdd liveLabel=@/UIRoot/InGameUI/LostPanel/Win/Live lostLabel=@/UIRoot/InGameUI/LostPanel/Button overPar=@/UIRoot/InGameUI/LostPanel winPanel=@/UIRoot/InGameUI/LostPanel/Win lostPanel=@/UIRoot/InGameUI/LostPanel/Lost starUI=@/UIRoot/InGameUI/LostPanel/Win/Stars myLostShower=@/UIRoot/InGameUI/LostPanel/Lost histroyHighestSprite=@/UIRoot/InGameUI/LostPanel/History histroyAnim=@/UIRoot/InGameUI/LostPanel/History weekHighestSprite=@/UIRoot/InGameUI/LostPanel/Week weekAnim=@/UIRoot/InGameUI/LostPanel/Week giftPanel=@/UIRoot/InGameUI/LostPanel/Gift
 /UIRoot/InGameUI/LostPanel/Win/Points UILabel
 /UIRoot/InGameUI/LostPanel/Win/Title UILabel
@@ -358,12 +364,12 @@ scene -1 = 1
 scene -2 = 1
 
 prefab Prefabs/LevelCommonObj
-/LevelCommonObj GameStateController BossMgr TowerMgr SkillBonusMgr VictoryController TutorialMgr timePar=@/LevelCommonObj
+/LevelCommonObj GameStateController BossMgr TowerMgr SkillBonusMgr VictoryController TutorialMgr timePar=@/LevelCommonObj skillBonusPrefab=@prefab:Prefabs/SkillBonus
 /LevelCommonObj/Score ScoreMgr scoreTextPrefab=@prefab:Prefabs/ScoreText
 /LevelCommonObj/Effects ExplosionMgr birdExpPrefab=@prefab:Prefabs/BirdExp colorEraseExpPrefab=@prefab:Prefabs/BirdExp colorChangeExpPrefab=@prefab:Prefabs/BirdExp bombExpPrefab=@prefab:Prefabs/Effect electricPrefab=@prefab:Prefabs/Effect iceBreakPrefab=@prefab:Prefabs/Effect iceExpPrefab=@prefab:Prefabs/Effect fireBombPrefab=@prefab:Prefabs/Effect crystalPrefab=@prefab:Prefabs/Effect coinPrefab=@prefab:Prefabs/Coin timeAddPrefab=@prefab:Prefabs/TimeAdd timeVFXPrefab=@prefab:Prefabs/TimeVFX pathParPrefab=@prefab:Prefabs/PathPar iceObj=@/LevelCommonObj/Effects/Ice
 /LevelCommonObj/Effects/Ice active=false
 /LevelCommonObj/Monsters MonsterCreator MonsterListMgr BirdAjuster monsterPrefab=@prefab:Prefabs/Monster myAjuster=@/LevelCommonObj/Monsters
-/LevelCommonObj/ShootPoint ShootPoint monsterPrefab=@prefab:Prefabs/Monster cannon=@/LevelCommonObj/ShootPoint/cannon firePoint=@/LevelCommonObj/ShootPoint/Fire nextPoint=@/LevelCommonObj/ShootPoint/Next mySkillPar=@/LevelCommonObj/ShootPoint myBallPar=@/LevelCommonObj/ShootPoint raySpr=@/LevelCommonObj/ShootPoint/Ray lockObj=@/LevelCommonObj/ShootPoint/Lock
+/LevelCommonObj/ShootPoint ShootPoint monsterPrefab=@prefab:Prefabs/Monster bulletPerfab=@prefab:Prefabs/FireBullet cannon=@/LevelCommonObj/ShootPoint/cannon firePoint=@/LevelCommonObj/ShootPoint/Fire nextPoint=@/LevelCommonObj/ShootPoint/Next mySkillPar=@/LevelCommonObj/ShootPoint myBallPar=@/LevelCommonObj/ShootPoint raySpr=@/LevelCommonObj/ShootPoint/Ray lockObj=@/LevelCommonObj/ShootPoint/Lock
 /LevelCommonObj/ShootPoint/cannon tk2dSpriteAnimator BoxCollider size=80,80,1
 /LevelCommonObj/ShootPoint/Fire localPosition=0,40,0
 /LevelCommonObj/ShootPoint/Next localPosition=0,-40,0
@@ -377,8 +383,21 @@ prefab Prefabs/Monster
 /Monster/TuiQiu
 /Monster/Fire
 /Monster/Electric
+""/Monster/Electric/CFX3 Electricity"" ParticleSystem
+""/Monster/Electric/CFX3 Electricity Anim"" ParticleSystem
+""/Monster/Electric/CFX3 Sparkles"" ParticleSystem
+""/Monster/Electric/Particle System"" ParticleSystem
 /Monster/Ring
-/Monster/Color
+/Monster/Color ColorChangeBall ParticleSystem pars=[6]
+/Monster/Color/XuanZhuan ParticleSystem
+/Monster/Color/XiRu ParticleSystem
+/Monster/Color/Wu ParticleSystem
+
+prefab Prefabs/FireBullet
+/FireBullet FireBullet par=@/FireBullet
+
+prefab Prefabs/SkillBonus
+/SkillBonus SkillBonus bonusSpr=@/SkillBonus
 
 prefab Prefabs/ScoreText
 /ScoreText tk2dTextMesh
@@ -406,6 +425,37 @@ prefab Prefabs/Gold
 
 prefab Prefabs/GoldShop
 /GoldShop GoldShop
+/GoldShop/Contents UIScrollView
+/GoldShop/Contents/Grid UICenterOnChild
+/GoldShop/Contents/Grid/Diamond/Item{1-3} GoldShopItem
+/GoldShop/Contents/Grid/Diamond/Item{1-3}/Name UILabel
+/GoldShop/Contents/Grid/Diamond/Item{1-3}/PriceLabel UILabel
+/GoldShop/Contents/Grid/Diamond/Item{1-3}/Button UIButton
+/GoldShop/Contents/Grid/Diamond/Item{1-3}/Diamond/DiamondSprite
+/GoldShop/Contents/Grid/Diamond/Item{1-3}/Diamond/NumberLabel UILabel
+/GoldShop/Contents/Grid/Diamond/Item{1-3}/Diamond/SpriteY/GiveLabel UILabel
+/GoldShop/Contents/Grid/Diamond/Item{1-3}/Gold/GoldSprite
+/GoldShop/Contents/Grid/Diamond/Item{1-3}/Gold/NumberLabel
+/GoldShop/Contents/Grid/Diamond/Item{1-3}/Gold/GiveLabel
+/GoldShop/Contents/Grid/Gold/Item{1-3} GoldShopItem
+/GoldShop/Contents/Grid/Gold/Item{1-3}/Name UILabel
+/GoldShop/Contents/Grid/Gold/Item{1-3}/PriceLabel UILabel
+/GoldShop/Contents/Grid/Gold/Item{1-3}/Button UIButton
+/GoldShop/Contents/Grid/Gold/Item{1-3}/Diamond/DiamondSprite
+/GoldShop/Contents/Grid/Gold/Item{1-3}/Diamond/NumberLabel UILabel
+/GoldShop/Contents/Grid/Gold/Item{1-3}/Diamond/SpriteY/GiveLabel UILabel
+/GoldShop/Contents/Grid/Gold/Item{1-3}/Gold/GoldSprite
+/GoldShop/Contents/Grid/Gold/Item{1-3}/Gold/NumberLabel
+/GoldShop/Contents/Grid/Gold/Item{1-3}/Gold/GiveLabel
+/GoldShop/TitleSpr UISprite
+/GoldShop/Tabs/DiamondButton/Label UILabel
+/GoldShop/Tabs/GoldButton/Label UILabel
+/GoldShop/Tabs/DiamondChoice
+/GoldShop/Tabs/GoldChoice
+/GoldShop/Background/Button/DiamondNum UILabel
+/GoldShop/Background/Button/Label UILabel
+/GoldShop/Background/Button/Sprite UISprite
+/GoldShop/CloseButton UIButton onClick=@/GoldShop:Close
 
 prefab Prefabs/InGameBoss
 /InGameBoss NormalBoss mySpr=@/InGameBoss monsterPrefab=@prefab:Prefabs/Monster healthSprs=[3] yunObj=@/InGameBoss/Yun
@@ -499,7 +549,7 @@ prefab Prefabs/StarBonus
 	}
 
 	// Split at spaces outside double quotes; the quotes themselves are dropped.
-	static List<string> Tokens(string line)
+	internal static List<string> Tokens(string line)
 	{
 		List<string> parts = new List<string>();
 		string cur = "";

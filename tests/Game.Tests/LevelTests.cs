@@ -9,22 +9,23 @@ public class LevelTests
 	const string Map = "/UIRoot/LevelChooseMap/LevelChooseController";
 	const string Prepare = "/UIRoot/Camera/LevelChooseMoudule/PreparePanel";
 
-	static string Until(Func<bool> done, params string[] first)
+	internal static string Until(Func<bool> done, params string[] first)
 	{
 		string output = GameHost.Continue(first);
 		for (int i = 0; i < 600 && !done(); i++) output += GameHost.Continue("step 5");
 		return output;
 	}
 
-	static bool Running()
+	internal static bool Running()
 	{
 		return GameStateController.Instance != null && GameStateController.Instance.GetGameState() == GameState.RUN;
 	}
 
-	// A level started as the game starts it (PreparePanel's Play), up to its chain's run.
-	static string Play(string level)
+	// A level started as the game starts it (PreparePanel's Play), up to its chain's run; held is what the player holds before.
+	internal static string Play(string level, Action held = null)
 	{
 		GameHost.Fresh();
+		if (held != null) held();
 		LevelMgr.Instance.LoadLevelByLoading(level);
 		return Until(Running, "step 5");
 	}
@@ -37,7 +38,7 @@ public class LevelTests
 		return GameHost.Continue("step 5", "step 400");
 	}
 
-	static List<Monster> Chain()
+	internal static List<Monster> Chain()
 	{
 		return MonsterListMgr.Instance.GetMyList();
 	}
@@ -48,13 +49,13 @@ public class LevelTests
 		return "finger " + kind + " " + (int)p.x + " " + (int)p.y;
 	}
 
-	static string Shoot(Vector3 at)
+	internal static string Shoot(Vector3 at)
 	{
 		return GameHost.Continue(Finger("down", at), Finger("up", at), "step 6");
 	}
 
 	// The chain ball a shot toward target meets first, as the player sees the balls.
-	static Monster FirstHit(Vector3 target)
+	internal static Monster FirstHit(Vector3 target)
 	{
 		Vector3 from = ShootPoint.Instance.transform.position;
 		float dx = target.x - from.x, dy = target.y - from.y, length = (float)Math.Sqrt(dx * dx + dy * dy);

@@ -1,0 +1,178 @@
+using System;
+using System.Collections.Generic;
+using Billing;
+using UnityEngine;
+using Xunit;
+
+public class SkillTests
+{
+	const string UI = "/UIRoot/InGameUI";
+	// The level's gold shop, under a root whose name has spaces: host lines quote it.
+	const string Shop = "/UI Root (2D)/InGameUI/Panel/GoldShop(Clone)";
+
+	static List<Monster> Chain()
+	{
+		return LevelTests.Chain();
+	}
+
+	static bool Steady()
+	{
+		return Chain().Count > 12 && !MonsterListMgr.Instance.IsSpeedUp;
+	}
+
+	// How far the front ball runs in the given frames.
+	static float Advance(int frames)
+	{
+		Monster front = Chain()[0];
+		float step = front.GetStep();
+		GameHost.Continue("step " + frames);
+		return front.GetStep() - step;
+	}
+
+	static float Charge()
+	{
+		return GameObject.Find(UI + "/SkillShower").GetComponent<UISprite>().fillAmount;
+	}
+
+	[Fact]
+	public void SkillButtonsUseAStockedSkillBuyOneWithDiamondsWhenNoneIsLeftAndOpenTheGoldShopWhenDiamondsAreShort()
+	{
+		// The player comes with 15 diamonds and one frozen (item 4) in stock for the stage.
+		string output = LevelTests.Play("1", () =>
+		{
+			Player.Instance.AddDiamond(15);
+			Player.Instance.AddItem(4, 1);
+			Player.Instance.AddPlayerGameItem(4, 1);
+		});
+		output += LevelTests.Until(() => Steady() && Chain().Count > 20) + GameHost.Continue("print " + UI);
+		Assert.Contains(UI + "/Skill1 sprite: FROZEN\n" + UI + "/Skill1/Number label: x1\n" + UI + "/Skill2 sprite: BOMB\n" + UI + "/Skill2/Price label: 10\n"
+			+ UI + "/Skill3 sprite: AJUST\n" + UI + "/Skill3/Price label: 8\n", output);
+
+		// The frozen is used and the chain stops; a second tap in the cooldown buys nothing.
+		output += GameHost.Continue("tap " + UI + "/Skill1");
+		float step = Chain()[0].GetStep();
+		output += GameHost.Continue("step 30", "tap " + UI + "/Skill1", "print " + UI + "/Skill1");
+		Assert.Equal(step, Chain()[0].GetStep());
+		Assert.Contains(UI + "/Skill1/Number label: x0\n", output);
+		Assert.True(GameHost.Shown(UI + "/Skill1/Cd"));
+		Assert.Null(Player.Instance.GetPlayerItem(4));
+		Assert.Equal(15, Player.Instance.Diamond);
+
+		// No bomb left: one is bought for 10 diamonds and goes off.
+		int count = Chain().Count, score = ScoreMgr.Instance.GetScore();
+		output += GameHost.Continue("tap " + UI + "/Skill2", "step 60", "print " + UI + "/Diamond");
+		Assert.Contains(UI + "/Diamond label: 5\n", output);
+		Assert.Equal(5, Player.Instance.Diamond);
+		Assert.Null(Player.Instance.GetPlayerItem(5));
+		Assert.True(Chain().Count < count - 5);
+		Assert.True(ScoreMgr.Instance.GetScore() > score);
+
+		// The tidy-up costs 8: short of diamonds, the game stops on the gold shop until it is closed.
+		output += GameHost.Continue("tap " + UI + "/Skill3", "print \"" + Shop + "\"");
+		Assert.Contains("/GoldShop(Clone)/TitleSpr sprite: 购买钻石\n", output);
+		Assert.Contains("/GoldShop(Clone)/Background/Button/DiamondNum label: 5\n", output);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal(5, Player.Instance.Diamond);
+		output += GameHost.Continue("tap \"" + Shop + "/CloseButton\"", "step 10");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(GameHost.Shown(Shop));
+		Assert.DoesNotContain("Exception:", output);
+	}
+
+	[Fact]
+	public void AFullChargeTurnsTheCannonsBallToLightningThatClearsBallsAlongTheChain()
+	{
+		string output = LevelTests.Play("1") + LevelTests.Until(() => Steady() && Chain().Count > 20);
+		int kind = ShootPoint.Instance.GetNowKind();
+		// Before the gauge is full a touch on it does nothing; a touch ends in a release that the cannon does not fire.
+		output += GameHost.Continue("tap " + UI + "/SkillShower", "finger up 0 0");
+		Assert.Equal(kind, ShootPoint.Instance.GetNowKind());
+
+		// The charge that combo gems bring in.
+		ShootPoint.Instance.AddSkillTarget(200);
+		output += GameHost.Continue("step 40", "print " + UI + "/SkillShower");
+		Assert.Contains(UI + "/SkillShower sprite: ERASE2\n", output);
+		Assert.Equal(1f, Charge());
+		Assert.True(GameHost.Shown(UI + "/SkillShower/Light"));
+
+		output += GameHost.Continue("tap " + UI + "/SkillShower", "finger up 0 0");
+		Assert.Equal(14, ShootPoint.Instance.GetNowKind());
+		Assert.Equal(0f, Charge());
+		Assert.False(GameHost.Shown(UI + "/SkillShower/Light"));
+
+		int count = Chain().Count, score = ScoreMgr.Instance.GetScore();
+		Monster target = Chain().Find(m => m.GetStep() > 100 && LevelTests.FirstHit(m.transform.position) == m);
+		output += LevelTests.Shoot(target.transform.position) + GameHost.Continue("step 30");
+		Assert.True(Chain().Count <= count - 3, count + " -> " + Chain().Count);
+		Assert.True(ScoreMgr.Instance.GetScore() > score);
+		Assert.DoesNotContain("Exception:", output);
+	}
+
+	[Fact]
+	public void TheRandomSkillItemLaysTwoOfTheStagesSkillOrbsAndAShotIntoOneFiresItsSkill()
+	{
+		// The random-skill item (8) held for the stage.
+		string output = LevelTests.Play("1", () => Player.Instance.AddPlayerGameItem(8, 1)) + LevelTests.Until(Steady);
+		List<SkillBonus> orbs = new List<SkillBonus>();
+		foreach (SkillBonus b in Resources.FindObjectsOfTypeAll(typeof(SkillBonus)))
+			if (b.gameObject.activeInHierarchy) orbs.Add(b);
+		Assert.Equal(2, orbs.Count);
+		Assert.All(orbs, b => Assert.Contains(b.bonusSpr.CurrentClip.name, new[] { "ERASE", "COLORERASE", "SLOW" }));
+
+		// The shot takes the first orb on its way.
+		Monster front = Chain()[0];
+		float run = Advance(15);
+		output += LevelTests.Shoot(orbs.Find(b => LevelTests.FirstHit(b.transform.position) == null).transform.position) + GameHost.Continue("step 10");
+
+		SkillBonus taken = orbs.Find(b => !b.gameObject.activeInHierarchy);
+		Assert.Equal(1, SkillBonusMgr.Instance.GetNumBonus());
+		string skill = taken.bonusSpr.CurrentClip.name;
+		if (skill == "ERASE") Assert.Equal(-1, MonsterListMgr.Instance.GetId(front));
+		else if (skill == "COLORERASE") Assert.Equal(10, ShootPoint.Instance.GetNowKind());
+		else Assert.True(Advance(15) < 0.8f * run);
+		Assert.DoesNotContain("Exception:", output);
+	}
+
+	[Fact]
+	public void BoostsBoughtBeforeTheRoundFlyInAndTheTimeOneAddsThirtySeconds()
+	{
+		// The score boost (29) and the time boost (30) held for the timed level 4, whose clock is 30 seconds.
+		GameHost.Fresh();
+		Player.Instance.AddPlayerGameItem(29, 1);
+		Player.Instance.AddPlayerGameItem(30, 1);
+		LevelMgr.Instance.LoadLevelByLoading("4");
+		string output = LevelTests.Until(() => GameHost.Shown(UI + "/SpecialReminder/Prepare/Time"), "step 5");
+		Assert.Equal(GameState.TALK, GameStateController.Instance.GetGameState());
+		Assert.True(GameHost.Shown(UI + "/SpecialReminder/Prepare/Score"));
+
+		output += LevelTests.Until(() => GameStateController.Instance.GetGameState() != GameState.TALK) + GameHost.Continue("print " + UI + "/Time");
+		Assert.False(GameHost.Shown(UI + "/SpecialReminder/Prepare/Time"));
+		Assert.False(GameHost.Shown(UI + "/SpecialReminder/Prepare/Score"));
+		Assert.EndsWith(UI + "/Time label: 01:00\n", output);
+		Assert.DoesNotContain("Exception:", output);
+	}
+
+	[Fact]
+	public void TheReviveUsesARevivePotionOrBuysOneAndADeclinedPaymentEndsTheGame()
+	{
+		// A revive potion (item 9) is used first, then one is bought and paid, then the payment is declined.
+		string output = LevelTests.Play("1", () => Player.Instance.AddItem(9, 1));
+		for (int round = 0; round < 3; round++)
+		{
+			output += LevelTests.Until(() => GameHost.Shown(UI + "/ReLifePanel"));
+			float front = Chain()[0].GetStep();
+			BillingService.NextPurchasePays = round == 1;
+			output += GameHost.Continue("tap " + UI + "/ReLifePanel/ReLife", "step 60");
+			Assert.Null(Player.Instance.GetPlayerItem(9));
+			Assert.False(GameHost.Shown(UI + "/ReLifePanel"));
+			if (round == 2) break;
+			Assert.Equal(1f, Time.timeScale);
+			Assert.Equal(GameState.RUN, GameStateController.Instance.GetGameState());
+			Assert.True(Chain()[0].GetStep() < front - 100);
+		}
+		output += GameHost.Continue("step 60");
+		Assert.Equal(GameState.END, GameStateController.Instance.GetGameState());
+		Assert.True(GameHost.Shown(UI + "/LostPanel/Lost"));
+		Assert.DoesNotContain("Exception:", output);
+	}
+}
