@@ -252,7 +252,7 @@ public class LevelTests
 
 		output += PlayOn(() => LevelConfig.NowGold > 0) + GameHost.Continue("step 60", "print " + UI + "/Mission1");
 		Assert.True(LevelConfig.NowGold > 0);
-		Assert.EndsWith(UI + "/Mission1 label: " + LevelConfig.NowGold + "/60\n" + UI + "/Mission1 sprite: gold\n", output);
+		Assert.EndsWith(UI + "/Mission1 label: " + Math.Min(LevelConfig.NowGold, 60) + "/60\n" + UI + "/Mission1 sprite: gold\n", output);
 		Assert.DoesNotContain("Exception:", output);
 	}
 
