@@ -21,10 +21,11 @@ public class LevelTests
 		return GameStateController.Instance != null && GameStateController.Instance.GetGameState() == GameState.RUN;
 	}
 
-	// A level started as the game starts it (PreparePanel's Play), up to its chain's run.
-	internal static string Play(string level)
+	// A level started as the game starts it (PreparePanel's Play), up to its chain's run; held is what the player holds before.
+	internal static string Play(string level, Action held = null)
 	{
 		GameHost.Fresh();
+		if (held != null) held();
 		LevelMgr.Instance.LoadLevelByLoading(level);
 		return Until(Running, "step 5");
 	}
@@ -54,7 +55,7 @@ public class LevelTests
 	}
 
 	// The chain ball a shot toward target meets first, as the player sees the balls.
-	static Monster FirstHit(Vector3 target)
+	internal static Monster FirstHit(Vector3 target)
 	{
 		Vector3 from = ShootPoint.Instance.transform.position;
 		float dx = target.x - from.x, dy = target.y - from.y, length = (float)Math.Sqrt(dx * dx + dy * dy);
@@ -251,7 +252,7 @@ public class LevelTests
 
 		output += PlayOn(() => LevelConfig.NowGold > 0) + GameHost.Continue("step 60", "print " + UI + "/Mission1");
 		Assert.True(LevelConfig.NowGold > 0);
-		Assert.EndsWith(UI + "/Mission1 label: " + LevelConfig.NowGold + "/60\n" + UI + "/Mission1 sprite: gold\n", output);
+		Assert.EndsWith(UI + "/Mission1 label: " + Math.Min(LevelConfig.NowGold, 60) + "/60\n" + UI + "/Mission1 sprite: gold\n", output);
 		Assert.DoesNotContain("Exception:", output);
 	}
 
