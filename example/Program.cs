@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Reflection;
 using UnityEngine;
 
 // The host: builds the first scene, runs frames and passes typed input on; the game's log goes to the console.
@@ -53,10 +54,18 @@ public static class Program
 			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			FingerGestures.SendTap(go);
 		}
-		else if (p[0] == "send" && p.Length > 3) go.SendMessage(p[2], int.TryParse(p[3], out int n) ? (object)n : p[3]);
+		else if (p[0] == "send" && p.Length > 3) go.SendMessage(p[2], int.TryParse(p[3], out int n) && !TakesText(go, p[2]) ? (object)n : p[3]);
 		else if (p[0] == "send") go.SendMessage(p[2]);
 		else if (p[0] == "print") Print(go.transform);
 		else throw new Exception("unknown command " + p[0]);
+	}
+
+	// A method written to take text gets the argument as typed, digits or not (a level's scene name "-1").
+	static bool TakesText(GameObject go, string method)
+	{
+		foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+			if (mb.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(string) }, null) != null) return true;
+		return false;
 	}
 
 	static void Print(Transform t)

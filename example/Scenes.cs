@@ -353,12 +353,13 @@ scene 10001 = 1
 /LevelConfig/Boss localPosition=0,250,0
 
 scene -1 = 1
-/LevelConfig NeedTiming=true
+/LevelConfig RingRunPathChanger NeedTiming=true TheLevelName=无尽模式
+/UIRoot/InGameUI/LostPanel/Over UIButton onClick=@/UIRoot/InGameUI:OnOverButton
 
 scene -2 = 1
 
 prefab Prefabs/LevelCommonObj
-/LevelCommonObj GameStateController BossMgr TowerMgr SkillBonusMgr VictoryController TutorialMgr timePar=@/LevelCommonObj
+/LevelCommonObj GameStateController BossMgr TowerMgr SkillBonusMgr VictoryController TutorialMgr timePar=@/LevelCommonObj skillBonusPrefab=@prefab:Prefabs/SkillBonus
 /LevelCommonObj/Score ScoreMgr scoreTextPrefab=@prefab:Prefabs/ScoreText
 /LevelCommonObj/Effects ExplosionMgr birdExpPrefab=@prefab:Prefabs/BirdExp colorEraseExpPrefab=@prefab:Prefabs/BirdExp colorChangeExpPrefab=@prefab:Prefabs/BirdExp bombExpPrefab=@prefab:Prefabs/Effect electricPrefab=@prefab:Prefabs/Effect iceBreakPrefab=@prefab:Prefabs/Effect iceExpPrefab=@prefab:Prefabs/Effect fireBombPrefab=@prefab:Prefabs/Effect crystalPrefab=@prefab:Prefabs/Effect coinPrefab=@prefab:Prefabs/Coin timeAddPrefab=@prefab:Prefabs/TimeAdd timeVFXPrefab=@prefab:Prefabs/TimeVFX pathParPrefab=@prefab:Prefabs/PathPar iceObj=@/LevelCommonObj/Effects/Ice
 /LevelCommonObj/Effects/Ice active=false
@@ -410,6 +411,9 @@ prefab Prefabs/GoldShop
 prefab Prefabs/InGameBoss
 /InGameBoss NormalBoss mySpr=@/InGameBoss monsterPrefab=@prefab:Prefabs/Monster healthSprs=[3] yunObj=@/InGameBoss/Yun
 /InGameBoss/Yun
+
+prefab Prefabs/SkillBonus
+/SkillBonus SkillBonus tk2dSpriteAnimator bonusSpr=@/SkillBonus
 
 prefab Prefabs/StarBonus
 /StarBonus StarBonus UISprite itemSprite=@/StarBonus amountLabel=@/StarBonus/Amount

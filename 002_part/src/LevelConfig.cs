@@ -281,6 +281,7 @@ public class LevelConfig:MonoBehaviour {
 
         // 显示任务
         if (LevelMgr.Instance.GetCurLevel() > 0) Invoke("ShowMission", 0.2f);
+        else if (LevelMgr.Instance.IsEndlessLevel()) Invoke("ShowLevelName", 0.2f);
     }
 
     // 上传数据
@@ -316,6 +317,10 @@ public class LevelConfig:MonoBehaviour {
         }
 
         LogFactory.LogStageEnd(LevelMgr.Instance.GetCurLevel(), Star, ScoreMgr.Instance.GetScore(), _isQuit, dic);
+    }
+
+    private void ShowLevelName() {
+        Messenger<string>.Broadcast("SpecialReminder", TheLevelName);
     }
 
     // 显示任务

@@ -4,8 +4,9 @@ using System.Collections.Generic;
 /// <summary>
 /// Puts the chain on the ring track for ring-run rounds. A ring-run mission plays rounds 1 to 5 on
 /// it, the first once the game enters RINGRUN and each next one when the round banner closes. On
-/// the endless level, "PathChange" true enters a round and false goes back to a normal track.
-/// Round is the current round; older round reports are ignored by their listeners.
+/// the endless level, "PathChange" true enters RINGRUN, whose round starts on the next frame (the
+/// message comes from inside the chain's own pass over its balls), and false goes back to a normal
+/// track. Round is the current round; older round reports are ignored by their listeners.
 /// </summary>
 public class RingRunPathChanger : MonoBehaviour
 {
@@ -33,9 +34,9 @@ public class RingRunPathChanger : MonoBehaviour
 
 	private void Update()
 	{
-		if (!isRing && LevelConfig.IsRingRunMission && GameStateController.Instance.GetGameState() == GameState.RINGRUN)
+		if (!isRing && GameStateController.Instance.GetGameState() == GameState.RINGRUN)
 		{
-			StartRound(1);
+			StartRound(LevelConfig.IsRingRunMission ? 1 : Round + 1);
 		}
 	}
 
@@ -54,7 +55,6 @@ public class RingRunPathChanger : MonoBehaviour
 		if (toRing)
 		{
 			GameStateController.Instance.ChangeToState(GameState.RINGRUN);
-			StartRound(Round + 1);
 		}
 		else
 		{

@@ -66,7 +66,9 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			foreach (GameObject go in Roots) DestroyNow(go);
+			// An OnDestroy that reaches for a singleton makes a new object while the others go; it goes too.
+			while (Roots.Length > 0)
+				foreach (GameObject go in Roots) DestroyNow(go);
 			objects.Clear();
 			behaviours.Clear();
 			invokes.Clear();

@@ -9,14 +9,14 @@ public class LevelTests
 	const string Map = "/UIRoot/LevelChooseMap/LevelChooseController";
 	const string Prepare = "/UIRoot/Camera/LevelChooseMoudule/PreparePanel";
 
-	static string Until(Func<bool> done, params string[] first)
+	internal static string Until(Func<bool> done, params string[] first)
 	{
 		string output = GameHost.Continue(first);
 		for (int i = 0; i < 600 && !done(); i++) output += GameHost.Continue("step 5");
 		return output;
 	}
 
-	static bool Running()
+	internal static bool Running()
 	{
 		return GameStateController.Instance != null && GameStateController.Instance.GetGameState() == GameState.RUN;
 	}
@@ -37,12 +37,12 @@ public class LevelTests
 		return GameHost.Continue("step 5", "step 400");
 	}
 
-	static List<Monster> Chain()
+	internal static List<Monster> Chain()
 	{
 		return MonsterListMgr.Instance.GetMyList();
 	}
 
-	static string Finger(string kind, Vector3 world)
+	internal static string Finger(string kind, Vector3 world)
 	{
 		Vector3 p = Camera.main.WorldToScreenPoint(world);
 		return "finger " + kind + " " + (int)p.x + " " + (int)p.y;
@@ -96,7 +96,7 @@ public class LevelTests
 
 	// A player's move: shoot a pair of the cannon's colour; else swap when the next ball has a pair; else, while the chain
 	// is short or far from its end, shoot one ball of the colour; else shoot into the open to spend the ball.
-	static string Move()
+	internal static string Move()
 	{
 		int kind = ShootPoint.Instance.GetNowKind();
 		Monster m = Target(kind, true), next = BallAt(ShootPoint.Instance.nextPoint);
