@@ -360,7 +360,8 @@ scene 10001 = 1
 /LevelConfig/Boss localPosition=0,250,0
 
 scene -1 = 1
-/LevelConfig NeedTiming=true
+/LevelConfig RingRunPathChanger NeedTiming=true TheLevelName=无尽模式
+/UIRoot/InGameUI/LostPanel/Over UIButton onClick=@/UIRoot/InGameUI:OnOverButton
 
 scene -2 = 1
 /UIRoot/InGameUI inGameHand=@/InGameHand

@@ -43,7 +43,7 @@ public class LevelTests
 		return MonsterListMgr.Instance.GetMyList();
 	}
 
-	static string Finger(string kind, Vector3 world)
+	internal static string Finger(string kind, Vector3 world)
 	{
 		Vector3 p = Camera.main.WorldToScreenPoint(world);
 		return "finger " + kind + " " + (int)p.x + " " + (int)p.y;
@@ -97,7 +97,7 @@ public class LevelTests
 
 	// A player's move: shoot a pair of the cannon's colour; else swap when the next ball has a pair; else, while the chain
 	// is short or far from its end, shoot one ball of the colour; else shoot into the open to spend the ball.
-	static string Move()
+	internal static string Move()
 	{
 		int kind = ShootPoint.Instance.GetNowKind();
 		Monster m = Target(kind, true), next = BallAt(ShootPoint.Instance.nextPoint);
