@@ -388,6 +388,10 @@ prefab Prefabs/Monster
 /Monster/Effect
 /Monster/TuiQiu
 /Monster/Fire
+/Monster/Fire/WaiKe ParticleSystem
+/Monster/Fire/HuoQiu_New ParticleSystem
+/Monster/Fire/DiSe ParticleSystem
+/Monster/Fire/TuoWeiQuan ParticleSystem
 /Monster/Electric
 ""/Monster/Electric/CFX3 Electricity"" ParticleSystem
 ""/Monster/Electric/CFX3 Electricity Anim"" ParticleSystem
