@@ -47,14 +47,7 @@ public class BossTests
 	public void TheChapterGateOpensTheBossStageWhoseBossesShootIntoTheChainAndBombingThemAllWinsIt()
 	{
 		string output = GameHost.RunOnMap();
-		for (int stage = 1; stage <= 16; stage++)
-		{
-			PlayerStage won = new PlayerStage();
-			won.StageId = stage;
-			won.ChapterId = 1;
-			won.Star = 3;
-			Player.Instance.AddPlayerStage(1, won);
-		}
+		GameHost.WinStages(16);
 		Player.Instance.MaxStageId = 16;
 		Player.Instance.SaveData();
 		output += LevelTests.Relaunch() + GameHost.Continue("tap " + Map + "/Buttons/Chapter1", "print " + Prepare);

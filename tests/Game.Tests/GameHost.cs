@@ -60,6 +60,19 @@ public static class GameHost
 		return output.ToString();
 	}
 
+	// Stages 1 to last of chapter 1 kept as won with three stars.
+	public static void WinStages(int last)
+	{
+		for (int stage = 1; stage <= last; stage++)
+		{
+			PlayerStage won = new PlayerStage();
+			won.StageId = stage;
+			won.ChapterId = 1;
+			won.Star = 3;
+			Player.Instance.AddPlayerStage(1, won);
+		}
+	}
+
 	public static string Send(string path, string method)
 	{
 		return Continue("send " + path + " " + method);

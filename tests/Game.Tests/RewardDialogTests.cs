@@ -64,14 +64,7 @@ public class RewardDialogTests
 		Assert.Contains(Stars + "/Body/GetButton sprite: btn-gray\n", output);
 		Assert.Equal(0, Player.Instance.StarBonus);
 
-		for (int stage = 1; stage <= 4; stage++)
-		{
-			PlayerStage won = new PlayerStage();
-			won.StageId = stage;
-			won.ChapterId = 1;
-			won.Star = 3;
-			Player.Instance.AddPlayerStage(1, won);
-		}
+		GameHost.WinStages(4);
 		output = GameHost.Continue("tap " + P + "/TLAnchor/ButtonGrid/StarGiftButton", "print " + Stars);
 		Assert.Contains(Stars + "/Body/Title/Label label: 10\n", output);
 		Assert.Contains(Stars + "/Body/Grid/StarBonus(Clone)/Amount label: x1000\n", output);
