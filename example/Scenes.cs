@@ -52,12 +52,13 @@ scene mainScene
 /UIRoot/Camera/Panel/CenterAnchor/Shop/GoldShop GoldShop active=false
 /UIRoot/Camera/Panel/CenterAnchor/Shop/BuyGiftDialog BuyGiftDialog active=false giftGoodsIds=20,4,57 giftName=@/UIRoot/Camera/Panel/CenterAnchor/Shop/BuyGiftDialog/Name
 /UIRoot/Camera/Panel/CenterAnchor/Shop/BuyGiftDialog/Name UILabel
+/UIRoot/Camera/Panel/CenterAnchor/Shop/BuyGiftDialog/BuyButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/Shop/BuyGiftDialog:Buy
 /UIRoot/Camera Camera orthographicSize=480
 /UIRoot/Camera/Panel LocalButtonMgr MainScenesBtnsMgr roleBundleButton=@/UIRoot/Camera/Panel/TLAnchor/ButtonGrid/RoleBundleButton valueBundleButton=@/UIRoot/Camera/Panel/TLAnchor/ButtonGrid/ValueBundleButton newBeeGiftButton=@/UIRoot/Camera/Panel/TLAnchor/ButtonGrid/NewBeeGiftButton firstPayButton=@/UIRoot/Camera/Panel/TLAnchor/ButtonGrid/FirstPayButton
 /UIRoot/Camera/Panel/TLAnchor/ButtonGrid/RoleBundleButton RoleBundleBtn
-/UIRoot/Camera/Panel/TLAnchor/ButtonGrid/ValueBundleButton
+/UIRoot/Camera/Panel/TLAnchor/ButtonGrid/ValueBundleButton UIButton onClick=@/UIRoot/Camera/Panel:OpenOverFlowGiftDialog
 /UIRoot/Camera/Panel/TLAnchor/ButtonGrid/NewBeeGiftButton
-/UIRoot/Camera/Panel/TLAnchor/ButtonGrid/FirstPayButton
+/UIRoot/Camera/Panel/TLAnchor/ButtonGrid/FirstPayButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/FirstPayBundle:Open
 /UIRoot/LevelChooseMap/LevelChooseController/Buttons/UI/HeadSprite/headSprite UISprite
 /UIRoot/Camera/Panel/BRAnchor/RoleShopButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/Shop/RoleShop:Open
 /UIRoot/Camera/Panel/BRAnchor/RoleShopButton/Background UISprite
@@ -81,6 +82,7 @@ scene mainScene
 /UIRoot/Camera/Panel/CenterAnchor/Shop/RoleShop/RoleObjMgr/Grid UIGrid UICenterOnChild sorted=true cellWidth=560
 /UIRoot/Camera/Panel/CenterAnchor/Shop/RoleShop/Keys/LeftButton UIButton
 /UIRoot/Camera/Panel/CenterAnchor/Shop/RoleShop/Keys/RightButton UIButton
+/UIRoot/Camera/Panel/CenterAnchor/Shop/RoleShop/CloseButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/Shop/RoleShop:Close
 /UIRoot/Camera/Panel/TopAnchor/Diamond/AddButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/Shop/GoldShop:Open
 /UIRoot/Camera/Panel/TopAnchor/Gold/AddButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/Shop/GoldShop:OpenGold
 /UIRoot/Camera/Panel/CenterAnchor/Shop/GoldShop/Contents UIScrollView UIPanel clipRange=0,0,620,700
@@ -115,6 +117,7 @@ scene mainScene
 /UIRoot/Camera/Panel/CenterAnchor/Shop/GoldShop/Background/Button/DiamondNum UILabel
 /UIRoot/Camera/Panel/CenterAnchor/Shop/GoldShop/Background/Button/Label UILabel
 /UIRoot/Camera/Panel/CenterAnchor/Shop/GoldShop/Background/Button/Sprite UISprite
+/UIRoot/Camera/Panel/CenterAnchor/Shop/GoldShop/CloseButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/Shop/GoldShop:Close
 /UIRoot/Camera/Panel/TopAnchor/Live/AddButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/Shop/BuyLiveDialog:PlayForward,@/UIRoot/Camera/Panel/CenterAnchor/Shop/BuyLiveDialog/TimeLabel:Refresh
 /UIRoot/Camera/Panel/CenterAnchor/Shop/BuyLiveDialog TweenPosition BuyLiveDialog enabled=false duration=0.3 from=0,1000,0 to=0,0,0 localPosition=0,1000,0 liveLabel=@/UIRoot/Camera/Panel/CenterAnchor/Shop/BuyLiveDialog/Live
 /UIRoot/Camera/Panel/CenterAnchor/Shop/BuyLiveDialog/Live UILabel
@@ -125,6 +128,7 @@ scene mainScene
 /UIRoot/Camera/Panel/CenterAnchor/Bag/Body/Grid/Prop Prop itemSprite=@/UIRoot/Camera/Panel/CenterAnchor/Bag/Body/Grid/Prop/Sprite amountLabel=@/UIRoot/Camera/Panel/CenterAnchor/Bag/Body/Grid/Prop/Amount
 /UIRoot/Camera/Panel/CenterAnchor/Bag/Body/Grid/Prop/Sprite UISprite
 /UIRoot/Camera/Panel/CenterAnchor/Bag/Body/Grid/Prop/Amount UILabel
+/UIRoot/Camera/Panel/CenterAnchor/Bag/Body/CloseButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/Bag:CloseBag
 /UIRoot/Atlas UIAtlas
 /UIRoot/Camera/Panel/CenterAnchor/FirstPayBundle FirstPayBundle itemSprite1=@/UIRoot/Camera/Panel/CenterAnchor/FirstPayBundle/Body/Item1 itemSprite2=@/UIRoot/Camera/Panel/CenterAnchor/FirstPayBundle/Body/Item2 itemSprite3=@/UIRoot/Camera/Panel/CenterAnchor/FirstPayBundle/Body/Item3 itemSprite4=@/UIRoot/Camera/Panel/CenterAnchor/FirstPayBundle/Body/Item4 itemLabel1=@/UIRoot/Camera/Panel/CenterAnchor/FirstPayBundle/Body/Item1/Label itemLabel2=@/UIRoot/Camera/Panel/CenterAnchor/FirstPayBundle/Body/Item2/Label itemLabel3=@/UIRoot/Camera/Panel/CenterAnchor/FirstPayBundle/Body/Item3/Label itemLabel4=@/UIRoot/Camera/Panel/CenterAnchor/FirstPayBundle/Body/Item4/Label newPriceLabel=@/UIRoot/Camera/Panel/CenterAnchor/FirstPayBundle/Body/Price
 /UIRoot/Camera/Panel/CenterAnchor/FirstPayBundle/Body active=false
@@ -132,13 +136,17 @@ scene mainScene
 /UIRoot/Camera/Panel/CenterAnchor/FirstPayBundle/Body/Item{1-4} UISprite atlas=@/UIRoot/Atlas
 /UIRoot/Camera/Panel/CenterAnchor/FirstPayBundle/Body/Item{1-4}/Label UILabel
 /UIRoot/Camera/Panel/CenterAnchor/FirstPayBundle/Body/Price UILabel
-/UIRoot/Camera/Panel/CenterAnchor/FirstPayBundle/Close active=false
+/UIRoot/Camera/Panel/CenterAnchor/FirstPayBundle/Body/BuyButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/FirstPayBundle:Buy
+/UIRoot/Camera/Panel/CenterAnchor/FirstPayBundle/Close UIButton active=false onClick=@/UIRoot/Camera/Panel/CenterAnchor/FirstPayBundle:Close
 /UIRoot/Camera/Panel/CenterAnchor/LuckyGiftDialog LuckyGiftDialog itemSprite1=@/UIRoot/Camera/Panel/CenterAnchor/LuckyGiftDialog/Body/Item1 itemSprite2=@/UIRoot/Camera/Panel/CenterAnchor/LuckyGiftDialog/Body/Item2 itemSprite3=@/UIRoot/Camera/Panel/CenterAnchor/LuckyGiftDialog/Body/Item3
 /UIRoot/Camera/Panel/CenterAnchor/LuckyGiftDialog/Body active=false
 /UIRoot/Camera/Panel/CenterAnchor/LuckyGiftDialog/Body/Item{1-3} UISprite
-/UIRoot/Camera/Panel/CenterAnchor/LuckyGiftDialog/Close active=false
+/UIRoot/Camera/Panel/CenterAnchor/LuckyGiftDialog/Body/BuyButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/LuckyGiftDialog:Buy
+/UIRoot/Camera/Panel/CenterAnchor/LuckyGiftDialog/Close UIButton active=false onClick=@/UIRoot/Camera/Panel/CenterAnchor/LuckyGiftDialog:Close
 /UIRoot/Camera/Panel/CenterAnchor/MoneyShop MoneyShop
 /UIRoot/Camera/Panel/CenterAnchor/MoneyShop/Body active=false
+/UIRoot/Camera/Panel/CenterAnchor/MoneyShop/Body/BuyButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/MoneyShop:Buy
+/UIRoot/Camera/Panel/CenterAnchor/MoneyShop/Body/CloseButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/MoneyShop:Close
 /UIRoot/Camera/Panel/CenterAnchor/Shop ShopManager giftConfirmDialog=@/UIRoot/Camera/Panel/CenterAnchor/Shop/GiftConfirmDialog tapRecognizer=@/UIRoot/Camera/Panel/CenterAnchor/Shop/TapRecognizer
 /UIRoot/Camera/Panel/CenterAnchor/Shop/TapRecognizer
 /UIRoot/Camera/Panel/CenterAnchor/Shop/GiftConfirmDialog GiftConfirmDialog active=false itemSprite1=@/UIRoot/Camera/Panel/CenterAnchor/Shop/GiftConfirmDialog/Item1 itemSprite2=@/UIRoot/Camera/Panel/CenterAnchor/Shop/GiftConfirmDialog/Item2 itemSprite3=@/UIRoot/Camera/Panel/CenterAnchor/Shop/GiftConfirmDialog/Item3 itemLabel1=@/UIRoot/Camera/Panel/CenterAnchor/Shop/GiftConfirmDialog/Item1/Label itemLabel2=@/UIRoot/Camera/Panel/CenterAnchor/Shop/GiftConfirmDialog/Item2/Label itemLabel3=@/UIRoot/Camera/Panel/CenterAnchor/Shop/GiftConfirmDialog/Item3/Label item3=@/UIRoot/Camera/Panel/CenterAnchor/Shop/GiftConfirmDialog/Item3 newPriceLabel=@/UIRoot/Camera/Panel/CenterAnchor/Shop/GiftConfirmDialog/Price buttonCollider=@/UIRoot/Camera/Panel/CenterAnchor/Shop/GiftConfirmDialog/BuyButton giftName=@/UIRoot/Camera/Panel/CenterAnchor/Shop/GiftConfirmDialog/Name closeBtn=@/UIRoot/Camera/Panel/CenterAnchor/Shop/GiftConfirmDialog/CloseButton buyBtn=@/UIRoot/Camera/Panel/CenterAnchor/Shop/GiftConfirmDialog/BuyButton
@@ -146,8 +154,9 @@ scene mainScene
 /UIRoot/Camera/Panel/CenterAnchor/Shop/GiftConfirmDialog/Item{1-3}/Label UILabel
 /UIRoot/Camera/Panel/CenterAnchor/Shop/GiftConfirmDialog/Price UILabel
 /UIRoot/Camera/Panel/CenterAnchor/Shop/GiftConfirmDialog/Name UILabel
+/UIRoot/Camera/Panel/CenterAnchor/Shop/GiftConfirmDialog/CloseButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/Shop/GiftConfirmDialog:Close
 /UIRoot/Camera/Panel/CenterAnchor/Shop/GiftConfirmDialog/CloseButton/Background UISprite
-/UIRoot/Camera/Panel/CenterAnchor/Shop/GiftConfirmDialog/BuyButton BoxCollider
+/UIRoot/Camera/Panel/CenterAnchor/Shop/GiftConfirmDialog/BuyButton BoxCollider UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/Shop/GiftConfirmDialog:Buy
 /UIRoot/Camera/Panel/TRAnchor/ButtonGrid/GoldListButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/GoldItemMgr:Open
 /UIRoot/Camera/Panel/CenterAnchor/GoldItemMgr GoldItemMgr UIPanel active=false goldItemPar=@/UIRoot/Camera/Panel/CenterAnchor/GoldItemMgr/Grid/GoldItem grid=@/UIRoot/Camera/Panel/CenterAnchor/GoldItemMgr/Grid panel=@/UIRoot/Camera/Panel/CenterAnchor/GoldItemMgr bonus=@/PlatformPay/BonusDialog
 /UIRoot/Camera/Panel/CenterAnchor/GoldItemMgr/Grid UIGrid
@@ -155,7 +164,10 @@ scene mainScene
 /UIRoot/Camera/Panel/CenterAnchor/GoldItemMgr/Grid/GoldItem/Sprite UISprite
 /UIRoot/Camera/Panel/CenterAnchor/GoldItemMgr/Grid/GoldItem/Number UILabel
 /UIRoot/Camera/Panel/CenterAnchor/GoldItemMgr/Grid/GoldItem/Price UILabel
+/UIRoot/Camera/Panel/CenterAnchor/GoldItemMgr/Grid/GoldItem/Button UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/GoldItemMgr/Grid/GoldItem:BuyGold
+/UIRoot/Camera/Panel/CenterAnchor/GoldItemMgr/CloseButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/GoldItemMgr:Close
 /UIRoot/Camera/Panel/CenterAnchor/MoreStarDialog MoreStarDialog UILabel starLabel=@/UIRoot/Camera/Panel/CenterAnchor/MoreStarDialog active=false
+/UIRoot/Camera/Panel/CenterAnchor/MoreStarDialog/CloseButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/MoreStarDialog:Close
 /UIRoot/Camera/Panel/CenterAnchor/BossPanel/BossTalkPanel BossTalkPanel active=false
 /UIRoot/Camera/Panel/CenterAnchor/BossPanel/BossTalkPanel/Label UILabel
 /UIRoot/Camera/Panel/CenterAnchor/BossPanel/BossTalkPanel/Boss
@@ -178,6 +190,7 @@ scene mainScene
 /UIRoot/Camera/Panel/CenterAnchor/DailyLogin/Body active=false
 /UIRoot/Camera/Panel/CenterAnchor/DailyLogin/Body/ReceiveButton/Button UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/DailyLogin:Receive
 /UIRoot/Camera/Panel/CenterAnchor/DailyLogin/Body/ReceiveButton/Button/Background UISprite
+/UIRoot/Camera/Panel/CenterAnchor/DailyLogin/Body/CloseButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/DailyLogin:Close
 /UIRoot/Camera/Panel/CenterAnchor/DailyLogin/Body/Day{1-7} DailyItem UISprite daySprite=@/UIRoot/Camera/Panel/CenterAnchor/DailyLogin/Body/Day{1-7} receiveSprite=@/UIRoot/Camera/Panel/CenterAnchor/DailyLogin/Body/Day{1-7}/Received offSprite=@/UIRoot/Camera/Panel/CenterAnchor/DailyLogin/Body/Day{1-7}/Off itemSprite=[2] paopaoSprite=[2] amountLabel=[2]
 /UIRoot/Camera/Panel/CenterAnchor/DailyLogin/Body/Day{1-7}/Received UISprite
 /UIRoot/Camera/Panel/CenterAnchor/DailyLogin/Body/Day{1-7}/Off UISprite
@@ -207,6 +220,7 @@ scene mainScene
 /UIRoot/Camera/Panel/CenterAnchor/WeekTasks/Body/Grid/Task/Content/Button/Again active=false
 /UIRoot/Camera/Panel/CenterAnchor/WeekTasks/Body/Grid/Task/Content/Time UILabel active=false
 /UIRoot/Camera/Panel/CenterAnchor/WeekTasks/Body/Grid/Task/Content/NextDayTime UILabel active=false
+/UIRoot/Camera/Panel/CenterAnchor/WeekTasks/Body/CloseButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/WeekTasks:Close
 /UIRoot/Camera/Panel/CenterAnchor/Shop/StarGiftDialog StarsBonusMgr titleSprite=@/UIRoot/Camera/Panel/CenterAnchor/Shop/StarGiftDialog/Body/Title titleLabel=@/UIRoot/Camera/Panel/CenterAnchor/Shop/StarGiftDialog/Body/Title/Label surplusLabel=@/UIRoot/Camera/Panel/CenterAnchor/Shop/StarGiftDialog/Body/Surplus tipLabel=@/UIRoot/Camera/Panel/CenterAnchor/Shop/StarGiftDialog/Body/Tip bonusPre=@prefab:Prefabs/StarBonus grid=@/UIRoot/Camera/Panel/CenterAnchor/Shop/StarGiftDialog/Body/Grid getButton=@/UIRoot/Camera/Panel/CenterAnchor/Shop/StarGiftDialog/Body/GetButton buttonSprite=@/UIRoot/Camera/Panel/CenterAnchor/Shop/StarGiftDialog/Body/GetButton buttonMoveSprite=@/UIRoot/Camera/Panel/CenterAnchor/Shop/StarGiftDialog/Body/GetButton
 /UIRoot/Camera/Panel/CenterAnchor/Shop/StarGiftDialog/Body active=false
 /UIRoot/Camera/Panel/CenterAnchor/Shop/StarGiftDialog/Body/Title UISprite
@@ -215,9 +229,11 @@ scene mainScene
 /UIRoot/Camera/Panel/CenterAnchor/Shop/StarGiftDialog/Body/Tip UILabel active=false
 /UIRoot/Camera/Panel/CenterAnchor/Shop/StarGiftDialog/Body/Grid UIGrid
 /UIRoot/Camera/Panel/CenterAnchor/Shop/StarGiftDialog/Body/GetButton UIButton UISprite onClick=@/UIRoot/Camera/Panel/CenterAnchor/Shop/StarGiftDialog:GetButton
+/UIRoot/Camera/Panel/CenterAnchor/Shop/StarGiftDialog/Body/CloseButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/Shop/StarGiftDialog:Close
 /UIRoot/Camera/Panel/CenterAnchor/Complaint ComplaintPanel dialog=@/UIRoot/Camera/Panel/CenterAnchor/Dialog
 /UIRoot/Camera/Panel/CenterAnchor/Complaint/Body/SendButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/Complaint:Send
 /UIRoot/Camera/Panel/CenterAnchor/Complaint/Body active=false
+/UIRoot/Camera/Panel/CenterAnchor/Complaint/Body/CloseButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/Complaint:Close
 /UIRoot/Camera/Panel/CenterAnchor/Dialog Dialog label=@/UIRoot/Camera/Panel/CenterAnchor/Dialog/Label OkButton=@/UIRoot/Camera/Panel/CenterAnchor/Dialog/OkButton CancelButton=@/UIRoot/Camera/Panel/CenterAnchor/Dialog/CancelButton buttonPosition=@/UIRoot/Camera/Panel/CenterAnchor/Dialog/OkAlone active=false
 /UIRoot/Camera/Panel/CenterAnchor/Dialog/Label UILabel
 /UIRoot/Camera/Panel/CenterAnchor/Dialog/OkButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/Dialog:OK
@@ -230,6 +246,8 @@ scene mainScene
 /UIRoot/Camera/LevelChooseMoudule/PreparePanel/ShieldButton ShieldButton
 /UIRoot/Camera/LevelChooseMoudule/PreparePanel/Task{1-3} UILabel
 /UIRoot/Camera/LevelChooseMoudule/PreparePanel/TaskBottom UIWidget
+/UIRoot/Camera/LevelChooseMoudule/PreparePanel/StartButton UIButton onClick=@/UIRoot/Camera/LevelChooseMoudule/PreparePanel:Play
+/UIRoot/Camera/LevelChooseMoudule/PreparePanel/CloseButton UIButton onClick=@/UIRoot/Camera/LevelChooseMoudule/PreparePanel:Close
 /UIRoot/LevelChooseMap/BG/BGs/BackGround{1-13} tk2dSprite
 /UIRoot/LevelChooseMap/LevelChooseController LevelChooseController bgTransform=@/UIRoot/LevelChooseMap/BG headSprite=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/UI/HeadSprite guangquanPar=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/UI/GuangQuan passPar=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/UI/Pass buttons=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/LevelButton{1-96} chapters=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/Chapter{1-6}/Gate chaptersBoxCollider=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/Chapter{1-6}
 /UIRoot/LevelChooseMap/LevelChooseController/Buttons/UI/GuangQuan ParticleSystem

@@ -7,4 +7,8 @@ public class MoreStarDialog : MonoBehaviour {
 		starLabel.text = haveStars + "/" + needStars;
 		gameObject.SetActive(true);
 	}
+
+	public void Close() {
+		gameObject.SetActive(false);
+	}
 }

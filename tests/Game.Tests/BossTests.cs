@@ -54,7 +54,7 @@ public class BossTests
 		Assert.Contains(Prepare + "/Level label: Level  10001\n", output);
 		Assert.Contains(Prepare + "/Task1 label: 击败Boss\n", output);
 
-		output += GameHost.Send(Prepare, "Play") + GameHost.Continue("step 100") + LevelTests.Until(LevelTests.Running) + GameHost.Continue("print " + UI + "/Mission1");
+		output += GameHost.Continue("tap " + Prepare + "/StartButton") + GameHost.Continue("step 100") + LevelTests.Until(LevelTests.Running) + GameHost.Continue("print " + UI + "/Mission1");
 		Assert.Equal("10001", Application.loadedLevelName);
 		Assert.Contains(UI + "/Mission1 label: 击杀\n" + UI + "/Mission1 sprite: Boss\n", output);
 		List<InGameBoss> bosses = Bosses();

@@ -156,7 +156,7 @@ public class LevelTests
 		Assert.Contains(Prepare + "/Level label: Level  1\n", output);
 		Assert.Equal(Vector3.zero, GameObject.Find(Prepare).transform.localPosition);
 
-		output += GameHost.Send(Prepare, "Play") + GameHost.Continue("step 10");
+		output += GameHost.Continue("tap " + Prepare + "/StartButton", "step 10");
 		Assert.Equal("loading", Application.loadedLevelName);
 		Assert.Equal("1", LevelMgr.Instance.LevelToLoad);
 
@@ -277,7 +277,7 @@ public class LevelTests
 	[Fact]
 	public void WinningLevelOneGivesStarsGoldAndExpAndTheMapKeepsItPassedAfterARestart()
 	{
-		string output = GameHost.RunOnMap("tap " + Map + "/Buttons/LevelButton1", "send " + Prepare + " Play", "step 100");
+		string output = GameHost.RunOnMap("tap " + Map + "/Buttons/LevelButton1", "tap " + Prepare + "/StartButton", "step 100");
 		int gold = Player.Instance.Gold, exp = Player.Instance.Exp;
 		output += PlayToWin() + GameHost.Continue("print " + UI + "/LostPanel");
 		int score = ScoreMgr.Instance.GetScore(), star = LevelConfig.Star;

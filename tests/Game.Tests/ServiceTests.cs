@@ -144,7 +144,7 @@ public class ServiceTests
 		{
 			int gold = Player.Instance.Gold, diamond = Player.Instance.Diamond;
 
-			GameHost.Continue("send " + MoneyShop + " Open", "send " + MoneyShop + " Buy", "step 5");
+			GameHost.Continue("send " + MoneyShop + " Open", "tap " + MoneyShop + "/Body/BuyButton", "step 5");
 
 			Assert.Equal(new[] { "PurchaseFailed" }, heard);
 			Assert.Equal(gold, Player.Instance.Gold);
@@ -152,7 +152,7 @@ public class ServiceTests
 			Assert.False(GameHost.Shown(Bonus));
 
 			BillingService.NextPurchasePays = true;
-			string output = GameHost.Continue("send " + MoneyShop + " Buy", "step 10", "print " + Bonus);
+			string output = GameHost.Continue("tap " + MoneyShop + "/Body/BuyButton", "step 10", "print " + Bonus);
 
 			Assert.Equal(new[] { "PurchaseFailed", "PurchaseSuccess" }, heard);
 			Assert.Equal(gold + 5000, Player.Instance.Gold);

@@ -49,7 +49,7 @@ public class ShopTests
 	[Fact]
 	public void ALevelsUpgradeCannonButtonOpensTheCannonShopOnTheMap()
 	{
-		string output = GameHost.RunOnMap("tap /UIRoot/LevelChooseMap/LevelChooseController/Buttons/LevelButton1", "send /UIRoot/Camera/LevelChooseMoudule/PreparePanel Play", "step 150",
+		string output = GameHost.RunOnMap("tap /UIRoot/LevelChooseMap/LevelChooseController/Buttons/LevelButton1", "tap /UIRoot/Camera/LevelChooseMoudule/PreparePanel/StartButton", "step 150",
 			"send /UIRoot/InGameUI UpgradeCannonButton", "step 200", "print " + Page + "/RoleObj3");
 
 		Assert.Equal("mainScene", Application.loadedLevelName);
@@ -128,7 +128,7 @@ public class ShopTests
 	public void TheBundlesAndGiftDialogsShowWhatTheySell()
 	{
 		string output = GameHost.RunOnMap(
-			"send " + P + "/CenterAnchor/FirstPayBundle Open", "send " + P + "/CenterAnchor/LuckyGiftDialog Open", "send " + P + "/CenterAnchor/MoneyShop Open",
+			"tap " + P + "/TLAnchor/ButtonGrid/FirstPayButton", "send " + P + "/CenterAnchor/LuckyGiftDialog Open", "send " + P + "/CenterAnchor/MoneyShop Open",
 			"send " + P + " OpenMist", "send " + Shop + " OpenGift 4", "tap " + P + "/TRAnchor/ButtonGrid/GoldListButton", "step 5", "print " + P);
 
 		Assert.Contains(P + "/CenterAnchor/FirstPayBundle/Body/Price label: 1 元\n", output);
@@ -144,7 +144,7 @@ public class ShopTests
 		Assert.True(GameHost.Shown(P + "/TLAnchor/ButtonGrid/FirstPayButton"));
 		Assert.DoesNotContain("Exception:", output);
 
-		output = GameHost.Continue("send " + P + " OpenOverFlowGiftDialog", "print " + Shop + "/BuyGiftDialog");
+		output = GameHost.Continue("tap " + P + "/TLAnchor/ButtonGrid/ValueBundleButton", "print " + Shop + "/BuyGiftDialog");
 		Assert.Contains(Shop + "/BuyGiftDialog/Name label: 红利礼包10 元\n", output);
 		Assert.DoesNotContain("Exception:", output);
 	}
@@ -152,10 +152,10 @@ public class ShopTests
 	[Fact]
 	public void APaidFirstPayBundleGrantsItsItemsAndHidesItsButton()
 	{
-		GameHost.RunOnMap("send " + P + "/CenterAnchor/FirstPayBundle Open");
+		GameHost.RunOnMap("tap " + P + "/TLAnchor/ButtonGrid/FirstPayButton");
 
 		BillingService.NextPurchasePays = true;
-		GameHost.Continue("send " + P + "/CenterAnchor/FirstPayBundle Buy", "step 5");
+		GameHost.Continue("tap " + P + "/CenterAnchor/FirstPayBundle/Body/BuyButton", "step 5");
 
 		Assert.Equal(60, Player.Instance.Diamond);
 		Assert.Equal(2000, Player.Instance.Gold);
