@@ -1708,11 +1708,13 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
     /// <summary>
     /// A ball may spawn only when all of these hold: the path is not resting, and the total count
     /// is not exceeded. The newest ball on that path must be at least 50 steps (one spacing) from
-    /// the start. Nothing may be being pushed back, and the game must not have ended.
+    /// the start. Nothing may be being pushed back, and the game must not have ended. During an
+    /// endless ring round only parked balls re-enter, so no wave's ball joins the round's chain.
     /// </summary>
     private bool CanAddMonster(int pathId = 0)
     {
         if (waveRest[pathId]) return false;
+        if (LevelMgr.Instance.IsEndlessLevel() && GameStateController.Instance.GetGameState() == GameState.RINGRUN && removedList.Count < 1) return false;
         bool t = true;
         Vector3 pos = LevelMgr.Instance.GetPosByStep(1,pathId);
 

@@ -1571,6 +1571,7 @@ public class Player {
 		dic.Add("isBuyOverflowGift",player.IsBuyOverflowGift);
 		dic.Add("curCannonId",player.CurCannonId);
 		dic.Add("playStageCount",player.PlayStageCount);
+		dic.Add("maxScore",player.MaxScore);
 		dic.Add("luckyTime",player.LuckyTime);
 		dic.Add("starTime",player.StarTime);
 		dic.Add("registerTime",player.RegisterTime);
@@ -1770,6 +1771,9 @@ public class Player {
 			player.PlayStageCount  = int.Parse(dic["playStageCount"] + string.Empty);
 		}else{
 			player.PlayStageCount  = 0;
+		}
+		if(dic.ContainsKey("maxScore")){
+			player.MaxScore = int.Parse(dic["maxScore"] + string.Empty);
 		}
 		if(dic.ContainsKey("registerTime")){
 			try{

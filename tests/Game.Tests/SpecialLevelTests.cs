@@ -49,6 +49,10 @@ public class SpecialLevelTests
 		Assert.Equal(2, MonsterCreator.Instance.GetWaveIndex());
 		Assert.Equal(LevelMgr.Instance.GetPathLength(), ((TextAsset)Resources.Load("GamePath/path00", typeof(TextAsset))).text.Trim().Split('\n').Length);
 		Assert.True(GameHost.Shown(UI + "/BallShower"));
+		// Unshot, the round's chain takes in no wave's ball.
+		int roundBalls = LevelTests.Chain().Count;
+		output += GameHost.Continue("step 120");
+		Assert.Equal(roundBalls, LevelTests.Chain().Count);
 
 		output += PlayUntil(() => State() == GameState.RUN) + GameHost.Continue("step 30");
 		Assert.Equal(GameState.RUN, State());
@@ -63,11 +67,14 @@ public class SpecialLevelTests
 		Assert.Contains(UI + "/LostPanel/Win/Points label: " + score + "\n", output);
 		Assert.Contains(UI + "/LostPanel/Win/Title label: 历史最高分:" + Player.Instance.MaxScore + "\n", output);
 		Assert.True(Player.Instance.MaxScore >= score);
+		int best = Player.Instance.MaxScore;
 
 		output += GameHost.Continue("tap " + UI + "/LostPanel/Over", "step 100");
 		Assert.False(GameHost.Shown(UI + "/OverFriendPanel"));
 		Assert.Equal("mainscene", Application.loadedLevelName.ToLowerInvariant());
 		Assert.DoesNotContain("Exception:", output);
+		LevelTests.Relaunch();
+		Assert.Equal(best, Player.Instance.MaxScore);
 	}
 
 	[Fact]
