@@ -365,7 +365,7 @@ scene -1 = 1
 
 scene -2 = 1
 /UIRoot/InGameUI inGameHand=@/InGameHand
-/UIRoot/InGameUI/TalkingPanel/Talk UIButton onClick=@/UIRoot/InGameUI/TalkingPanel:OnButtonPress
+/UIRoot/InGameUI/TutorialPanel/Menu UIButton onClick=@/UIRoot/InGameUI:OnMenuButton
 /InGameHand HandMover active=false
 /InGameHand/hand tk2dSprite
 

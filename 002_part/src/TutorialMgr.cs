@@ -3,11 +3,11 @@ using UnityEngine;
 
 /// <summary>
 /// Drives the tutorial level (scene "-2"). Step counts the "StepAdd" messages: shots and cannon taps,
-/// cleared wave markers and lost balls. A talk with the stage's text opens the level, and a tap on it
+/// cleared wave markers and lost balls. A talk with the stage's text opens the level, and a touch anywhere
 /// ends the intro as on other levels (PrepareSkillReminder: TutorialStart, then START). Below step 10
 /// the chain stops once its front is halfway, a second after the last move, with the hand on a ball of
-/// the cannon's colour until the next move; up to step 8 an emptied chain brings the talk back and a tap
-/// on it lets the next wave in. At step 10 shots no longer count, and the next step ends the tutorial as
+/// the cannon's colour until the next move; up to step 8 an emptied chain brings the talk back and a touch
+/// anywhere lets the next wave in. At step 10 shots no longer count, and the next step ends the tutorial as
 /// a lost level, which here shows the TutorialPanel.
 /// </summary>
 public class TutorialMgr : MonoBehaviour
@@ -23,7 +23,7 @@ public class TutorialMgr : MonoBehaviour
 		Step = 0;
 		Messenger.AddListener("StepAdd", OnStepAdd);
 		Messenger.AddListener("TutorialStart", OnTutorialStart);
-		Messenger.AddListener("OnTalkingPanelButton", OnTalkingPanelButton);
+		Messenger.AddListener("FingerMessage", OnTalkClosed);
 		// Shown as LevelConfig shows other levels' missions, after the panels have hidden themselves.
 		if (LevelMgr.Instance.IsTutorialLevel())
 		{
@@ -35,7 +35,7 @@ public class TutorialMgr : MonoBehaviour
 	{
 		Messenger.RemoveListener("StepAdd", OnStepAdd);
 		Messenger.RemoveListener("TutorialStart", OnTutorialStart);
-		Messenger.RemoveListener("OnTalkingPanelButton", OnTalkingPanelButton);
+		Messenger.RemoveListener("FingerMessage", OnTalkClosed);
 	}
 
 	private void ShowTalk()
@@ -44,7 +44,7 @@ public class TutorialMgr : MonoBehaviour
 		InGameUI.Instance.ShowTalkAt(Vector3.zero, stage.Description.Replace("|", "\n\n"));
 	}
 
-	private void OnTalkingPanelButton()
+	private void OnTalkClosed()
 	{
 		if (!LevelMgr.Instance.IsTutorialLevel())
 		{

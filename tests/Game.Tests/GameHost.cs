@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -7,11 +8,13 @@ using Xunit;
 
 public static class GameHost
 {
-	// From LogoScene to the map; a new player first sees the boss's taunt, and a tap sends the boss off.
+	// From LogoScene to the map; a player who has not met chapter 1's boss first sees its taunt, and a tap sends the boss off.
 	static readonly string[] ToMap = { "step 200", "tap /UIRoot/Camera/Panel/CenterAnchor/BossPanel/BossTalkPanel", "step 200" };
 
 	public static void Fresh()
 	{
+		// Player loads and writes a save when the class is first used: that goes to the folder before this one.
+		RuntimeHelpers.RunClassConstructor(typeof(Player).TypeHandle);
 		string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
 		Restart();
@@ -32,13 +35,18 @@ public static class GameHost
 		Engine.Step(5);
 	}
 
+	// From LogoScene as a returning player, on the save the game's first start wrote, then the given lines.
 	public static string Run(params string[] lines)
 	{
-		Open("LogoScene");
+		Fresh();
+		Player.Instance.SaveData();
+		Restart();
+		Engine.LoadScene("LogoScene");
+		Engine.Step(5);
 		return Continue(lines);
 	}
 
-	// A new game up to the map, then the given lines.
+	// A returning player up to the map, then the given lines.
 	public static string RunOnMap(params string[] lines)
 	{
 		return Run(ToMap) + Continue(lines);

@@ -9,7 +9,7 @@ public class StartTests
 	const string MoreStar = "/UIRoot/Camera/Panel/CenterAnchor/MoreStarDialog";
 
 	[Fact]
-	public void NewPlayerReachesTheMapWithLivesGoldAndDiamondsShown()
+	public void AReturningPlayerReachesTheMapWithLivesGoldAndDiamondsShown()
 	{
 		string output = GameHost.Run("step 200", "print /UIRoot");
 

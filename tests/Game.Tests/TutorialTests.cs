@@ -7,11 +7,13 @@ public class TutorialTests
 	const string Talk = UI + "/TalkingPanel/Talk";
 	const string Hand = "/InGameHand";
 
-	// The player taps each talk and shoots where the hand points; once no hand comes, the chain runs to its end.
+	// A new player starts in the tutorial, touches beside each talk and shoots where the hand points; once no hand
+	// comes, the chain runs to its end, the panel's button leads to the map, and the next start goes straight there.
 	[Fact]
-	public void TheTutorialTalksPointsWhereToShootAndEndsOnItsPanel()
+	public void ANewPlayerPlaysTheTutorialFirstAndGoesOnToTheMapFromItsPanel()
 	{
-		string output = GameHost.RunOnMap("send /LevelMgr LoadLevelByLoading -2") + LevelTests.Until(() => TalkingPanel.IsShowing && GameHost.Shown(Talk), "step 5");
+		GameHost.Open("LogoScene");
+		string output = LevelTests.Until(() => TalkingPanel.IsShowing && GameHost.Shown(Talk), "step 5");
 		output += GameHost.Continue("print " + Talk);
 		Assert.Contains(Talk + " label: 新手教学\n\n跟着提示发射小球\n", output);
 		int talks = 0, hands = 0;
@@ -20,8 +22,7 @@ public class TutorialTests
 			if (TalkingPanel.IsShowing && GameHost.Shown(Talk))
 			{
 				talks++;
-				// A touch on the talk: its button's click and the finger lifting.
-				output += GameHost.Continue("tap " + Talk, "finger down 0 0", "finger up 0 0", "step 5");
+				output += GameHost.Continue("finger down 554 450", "finger up 554 450", "step 5");
 			}
 			else if (GameHost.Shown(Hand))
 			{
@@ -38,6 +39,10 @@ public class TutorialTests
 		}
 		Assert.True(GameHost.Shown(UI + "/TutorialPanel"));
 		Assert.True(talks >= 2 && hands >= 5, talks + " talks, " + hands + " hands");
+		output += GameHost.Continue("tap " + UI + "/TutorialPanel/Menu", "step 200");
+		Assert.Equal("mainScene", Application.loadedLevelName, true);
+		output += LevelTests.Relaunch();
+		Assert.Equal("mainScene", Application.loadedLevelName, true);
 		Assert.DoesNotContain("Exception:", output);
 	}
 }
