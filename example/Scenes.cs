@@ -115,7 +115,7 @@ scene mainScene
 /UIRoot/Camera/Panel/CenterAnchor/Shop/GoldShop/Background/Button/DiamondNum UILabel
 /UIRoot/Camera/Panel/CenterAnchor/Shop/GoldShop/Background/Button/Label UILabel
 /UIRoot/Camera/Panel/CenterAnchor/Shop/GoldShop/Background/Button/Sprite UISprite
-/UIRoot/Camera/Panel/TopAnchor/Live/AddButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/Shop/BuyLiveDialog:PlayForward,@/UIRoot/Camera/Panel/CenterAnchor/Shop/BuyLiveDialog/TimeLabel:Refresh
+/UIRoot/Camera/Panel/TopAnchor/Live/AddButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/Shop/BuyLiveDialog:PlayForward,@/UIRoot/Camera/Panel/CenterAnchor/Shop/BuyLiveDialog/TimeLabel:Refresh,@/UIRoot/Camera/Panel/CenterAnchor/Shop/BuyLiveDialog:Refresh
 /UIRoot/Camera/Panel/CenterAnchor/Shop/BuyLiveDialog TweenPosition BuyLiveDialog enabled=false duration=0.3 from=0,1000,0 to=0,0,0 localPosition=0,1000,0 liveLabel=@/UIRoot/Camera/Panel/CenterAnchor/Shop/BuyLiveDialog/Live
 /UIRoot/Camera/Panel/CenterAnchor/Shop/BuyLiveDialog/Live UILabel
 /UIRoot/Camera/Panel/CenterAnchor/Shop/BuyLiveDialog/TimeLabel UILabel BuyLiveTimeLabel
@@ -230,10 +230,18 @@ scene mainScene
 /UIRoot/Camera/LevelChooseMoudule/PreparePanel/ShieldButton ShieldButton
 /UIRoot/Camera/LevelChooseMoudule/PreparePanel/Task{1-3} UILabel
 /UIRoot/Camera/LevelChooseMoudule/PreparePanel/TaskBottom UIWidget
+/UIRoot/Camera/LevelChooseMoudule/PreparePanel/Skills UIGrid SkillInfoMgr skillInfoPre=@/UIRoot/Camera/LevelChooseMoudule/PreparePanel/Skills/SkillInfo grid=@/UIRoot/Camera/LevelChooseMoudule/PreparePanel/Skills
+/UIRoot/Camera/LevelChooseMoudule/PreparePanel/Skills/SkillInfo SkillInfos skillSprite=@/UIRoot/Camera/LevelChooseMoudule/PreparePanel/Skills/SkillInfo/Sprite nameLabel=@/UIRoot/Camera/LevelChooseMoudule/PreparePanel/Skills/SkillInfo/Name infoLabel=@/UIRoot/Camera/LevelChooseMoudule/PreparePanel/Skills/SkillInfo/Info
+/UIRoot/Camera/LevelChooseMoudule/PreparePanel/Skills/SkillInfo/Sprite UISprite
+/UIRoot/Camera/LevelChooseMoudule/PreparePanel/Skills/SkillInfo/Name UILabel
+/UIRoot/Camera/LevelChooseMoudule/PreparePanel/Skills/SkillInfo/Info UILabel
 /UIRoot/LevelChooseMap/BG/BGs/BackGround{1-13} tk2dSprite
-/UIRoot/LevelChooseMap/LevelChooseController LevelChooseController bgTransform=@/UIRoot/LevelChooseMap/BG headSprite=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/UI/HeadSprite guangquanPar=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/UI/GuangQuan passPar=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/UI/Pass buttons=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/LevelButton{1-96} chapters=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/Chapter{1-6}/Gate chaptersBoxCollider=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/Chapter{1-6}
+/UIRoot/LevelChooseMap/LevelChooseController LevelChooseController bgTransform=@/UIRoot/LevelChooseMap/BG headSprite=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/UI/HeadSprite guangquanPar=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/UI/GuangQuan passPar=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/UI/Pass buttons=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/LevelButton{1-96} chapters=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/Chapter{1-6}/Gate chaptersBoxCollider=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/Chapter{1-6} smallStar=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/UI/SmallStar midStar=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/UI/MidStar bigStar=@/UIRoot/LevelChooseMap/LevelChooseController/Buttons/UI/BigStar
 /UIRoot/LevelChooseMap/LevelChooseController/Buttons/UI/GuangQuan ParticleSystem
 /UIRoot/LevelChooseMap/LevelChooseController/Buttons/UI/Pass ParticleSystem
+/UIRoot/LevelChooseMap/LevelChooseController/Buttons/UI/SmallStar active=false
+/UIRoot/LevelChooseMap/LevelChooseController/Buttons/UI/MidStar active=false
+/UIRoot/LevelChooseMap/LevelChooseController/Buttons/UI/BigStar active=false
 /UIRoot/LevelChooseMap/LevelChooseController/Buttons/Chapter{1-6} BoxCollider tag=Chapters
 /UIRoot/LevelChooseMap/LevelChooseController/Buttons/Chapter{1-6}/Gate tk2dSpriteAnimator
 /UIRoot/LevelChooseMap/LevelChooseController/Buttons/Chapter1/Gate/AnimatedSprite tk2dSpriteAnimator
@@ -275,6 +283,7 @@ scene 1 2 3 5 6 7 9 10 11 13 14 15 16
 /UIRoot/InGameUI/PauseMenu TweenPosition
 /UIRoot/InGameUI/PauseMenu/Continue UIButton onClick=@/UIRoot/InGameUI:OnContinue
 /UIRoot/InGameUI/PauseMenu/Menu UIButton onClick=@/UIRoot/InGameUI:OnMenuButtonInGame
+/UIRoot/InGameUI/PauseMenu/Restart UIButton onClick=@/UIRoot/InGameUI:OnRestartButtonInGame
 /UIRoot/InGameUI/Shield ShieldButton
 /UIRoot/InGameUI/Nice TweenPosition
 /UIRoot/InGameUI/Friend
@@ -319,7 +328,7 @@ scene 1 2 3 5 6 7 9 10 11 13 14 15 16
 /UIRoot/InGameUI/ReLifePanel/CancelButton2
 /UIRoot/InGameUI/ReLifePanel/Cancel UIButton onClick=@/UIRoot/InGameUI/ReLifePanel:OnBack
 /UIRoot/InGameUI/ReLifePanel/ReLife UIButton onClick=@/UIRoot/InGameUI/ReLifePanel:OnReLife
-/UIRoot/InGameUI/LostPanel LostPanel UIPanel active=false nowScoreLabel=@/UIRoot/InGameUI/LostPanel/Win/Points nowScoreLabel2=@/UIRoot/InGameUI/LostPanel/Win/Score maxScoreLabel=@/UIRoot/InGameUI/LostPanel/Win/Title levelLabel=@/UIRoot/InGameUI/LostPanel/Win/Level levelProg=@/UIRoot/InGameUI/LostPanel/Win/Level addExpLabel=@/UIRoot/InGameUI/LostPanel/Win/Exp goldLabel=@/UIRoot/InGameUI/LostPanel/Win/Gold goldAdd=@/UIRoot/InGameUI/LostPanel/Win/GoldAdd scoreAdd=@/UIRoot/InGameUI/LostPanel/Win/ScoreAdd liveLabel=@/UIRoot/InGameUI/LostPanel/Win/Live lostLabel=@/UIRoot/InGameUI/LostPanel/Button overPar=@/UIRoot/InGameUI/LostPanel winPanel=@/UIRoot/InGameUI/LostPanel/Win lostPanel=@/UIRoot/InGameUI/LostPanel/Lost starUI=@/UIRoot/InGameUI/LostPanel/Win/Stars myLostShower=@/UIRoot/InGameUI/LostPanel/Lost histroyHighestSprite=@/UIRoot/InGameUI/LostPanel/History histroyAnim=@/UIRoot/InGameUI/LostPanel/History weekHighestSprite=@/UIRoot/InGameUI/LostPanel/Week weekAnim=@/UIRoot/InGameUI/LostPanel/Week giftPanel=@/UIRoot/InGameUI/LostPanel/Gift
+/UIRoot/InGameUI/LostPanel LostPanel UIPanel active=false nowScoreLabel=@/UIRoot/InGameUI/LostPanel/Win/Points nowScoreLabel2=@/UIRoot/InGameUI/LostPanel/Win/Score maxScoreLabel=@/UIRoot/InGameUI/LostPanel/Win/Title levelLabel=@/UIRoot/InGameUI/LostPanel/Win/Level levelProg=@/UIRoot/InGameUI/LostPanel/Win/Level addExpLabel=@/UIRoot/InGameUI/LostPanel/Win/Exp goldLabel=@/UIRoot/InGameUI/LostPanel/Win/Gold goldAdd=@/UIRoot/InGameUI/LostPanel/Win/GoldAdd scoreAdd=@/UIRoot/InGameUI/LostPanel/Win/ScoreAdd liveLabel=@/UIRoot/InGameUI/LostPanel/Win/Live lostLabel=@/UIRoot/InGameUI/LostPanel/Button overPar=@/UIRoot/InGameUI/LostPanel/OverPar winPanel=@/UIRoot/InGameUI/LostPanel/Win lostPanel=@/UIRoot/InGameUI/LostPanel/Lost starUI=@/UIRoot/InGameUI/LostPanel/Win/Stars myLostShower=@/UIRoot/InGameUI/LostPanel/Lost histroyHighestSprite=@/UIRoot/InGameUI/LostPanel/History histroyAnim=@/UIRoot/InGameUI/LostPanel/History weekHighestSprite=@/UIRoot/InGameUI/LostPanel/Week weekAnim=@/UIRoot/InGameUI/LostPanel/Week giftPanel=@/UIRoot/InGameUI/LostPanel/Gift
 /UIRoot/InGameUI/LostPanel/Win/Points UILabel
 /UIRoot/InGameUI/LostPanel/Win/Title UILabel
 /UIRoot/InGameUI/LostPanel/Win/Level UILabel UISlider
@@ -331,8 +340,10 @@ scene 1 2 3 5 6 7 9 10 11 13 14 15 16
 /UIRoot/InGameUI/LostPanel/Week UISprite Animation active=false
 /UIRoot/InGameUI/LostPanel/Gift
 /UIRoot/InGameUI/LostPanel/Button UILabel UIButton onClick=@/UIRoot/InGameUI:ContinueStage
-/UIRoot/InGameUI/LostPanel/Next UIButton onClick=@/UIRoot/InGameUI:OnNextButton
+/UIRoot/InGameUI/LostPanel/Win/Next UIButton onClick=@/UIRoot/InGameUI:OnNextButton
 /UIRoot/InGameUI/LostPanel/Restart UIButton onClick=@/UIRoot/InGameUI:OnRestartLevelButton
+/UIRoot/InGameUI/LostPanel/Share UIButton onClick=@/UIRoot/InGameUI/LostPanel:ShareScore
+/UIRoot/InGameUI/LostPanel/OverPar ParticleSystem
 /UIRoot/InGameUI/LostPanel/Win/Score UILabel
 /UIRoot/InGameUI/LostPanel/Win/Live UILabel
 /UIRoot/InGameUI/LostPanel/Win/Stars StarShower IsUI=true starsUI=@/UIRoot/InGameUI/LostPanel/Win/Stars/Star{1-3} bombPar=@/UIRoot/InGameUI/LostPanel/Win/Stars live=@/UIRoot/InGameUI/LostPanel/Win/Live liveTrans=@/UIRoot/InGameUI/LostPanel/Win/Live goalTrans=@/UIRoot/InGameUI/LostPanel/Win/Gold goldPre=@prefab:Prefabs/Gold livePar=@/UIRoot/InGameUI/LostPanel/Win/Live

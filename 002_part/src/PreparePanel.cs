@@ -60,6 +60,7 @@ public class PreparePanel : MonoBehaviour {
         depth = background.GetComponent<UIWidget>().depth;
         background.GetComponent<UIWidget>().depth = 50;
         ShowConditionVictory(stage);
+        SkillInfoMgr.Instance.SetUp(chapterId, stageId);
         // Map gestures stay off while the panel is open, so drags do not pan the map behind it.
         FingerGesturesDisable();
         shieldButton.OpenShieldButton();

@@ -53,7 +53,7 @@ public class StarsBonusMgr : BaseDialog {
 
 	// Use this for initialization
 	void Start () {
-	
+		SetUp();
 	}
 
     public void SetUp() {

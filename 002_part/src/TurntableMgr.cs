@@ -69,6 +69,7 @@ public class TurntableMgr : BaseDialog {
         foreach (TurntableProp item in propList) {
             propTotal += item.Prob;
         }
+        IsFree();
     }
 
     /// <summary>

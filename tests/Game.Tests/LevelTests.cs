@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Xml.Serialization;
 using UnityEngine;
 using Xunit;
 
@@ -154,6 +156,7 @@ public class LevelTests
 	{
 		string output = GameHost.RunOnMap("tap " + Map + "/Buttons/LevelButton1", "print " + Prepare);
 		Assert.Contains(Prepare + "/Level label: Level  1\n", output);
+		Assert.Contains(Prepare + "/Skills/SkillInfo(Clone)/Name label: 瞄准镜\n", output);
 		Assert.Equal(Vector3.zero, GameObject.Find(Prepare).transform.localPosition);
 
 		output += GameHost.Send(Prepare, "Play") + GameHost.Continue("step 10");
@@ -306,6 +309,26 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void WinningAStageAgainWithFewerStarsShowsItsBestStarsOnTheMap()
+	{
+		// Stage 1 held with three stars; the stage's config update raises its star scores, so this win gives one.
+		string output = Play("1", () =>
+		{
+			GameHost.WinStages(1);
+			Directory.CreateDirectory(Application.persistentDataPath + "/stage-configs");
+			using (FileStream f = File.Create(Application.persistentDataPath + "/stage-configs/stage-config-1.xml")) new XmlSerializer(typeof(StageConfig)).Serialize(f, new StageConfig());
+		}) + PlayToWin();
+		Assert.Equal(1, LevelConfig.Star);
+
+		output += Until(() => GameHost.Shown(Map + "/Buttons/UI/SmallStar"), "tap " + UI + "/LostPanel/Button");
+		Assert.Equal(GameObject.Find(Map + "/Buttons/LevelButton1").transform.position + new Vector3(-23.5f, -24, 0), GameObject.Find(Map + "/Buttons/UI/SmallStar").transform.position);
+		output += GameHost.Continue("step 30");
+		Assert.False(GameHost.Shown(Map + "/Buttons/UI/BigStar"));
+		Assert.Equal("3", GameObject.Find(Map + "/Buttons/LevelButton1/AnimatedSprite").GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
+		Assert.DoesNotContain("Exception:", output);
+	}
+
+	[Fact]
 	public void WhenTheChainReachesTheEndTheReviveOfferComesDecliningItEndsTheGameAndRestartPlaysTheLevelAgainFromItsStart()
 	{
 		string output = Play("1");
@@ -358,12 +381,16 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void NextAfterAWinPlaysLevelTwo()
+	public void AWinIsSharedWithItsScreenshotAndNextPlaysLevelTwo()
 	{
 		string output = Play("1") + PlayToWin();
 		Assert.True(GameHost.Shown(UI + "/LostPanel/Win"));
 
-		output += GameHost.Continue("tap " + UI + "/LostPanel/Next", "step 80", "print " + UI + "/SpecialReminder");
+		output += GameHost.Continue("tap " + UI + "/LostPanel/Share", "step 2");
+		Assert.Contains("Java: com.unity3d.player.UnityPlayer.currentActivity.wxShare(1, [" + File.ReadAllBytes(Application.persistentDataPath + "/screencapture.png").Length + "]", output);
+		Assert.True(GameHost.Shown(UI + "/LostPanel/Win"));
+
+		output += GameHost.Continue("tap " + UI + "/LostPanel/Win/Next", "step 80", "print " + UI + "/SpecialReminder");
 		Assert.Equal("2", Application.loadedLevelName);
 		Assert.Contains(UI + "/SpecialReminder/Text label: 第2关\n", output);
 		output += Until(Running);

@@ -42,6 +42,23 @@ public class RewardDialogTests
 		Assert.DoesNotContain("Exception:", output);
 	}
 
+	[Fact]
+	public void TheMapStartsWithTheWheelsAndTheStarTiersRedPointsAsThePlayerStands()
+	{
+		GameHost.RunOnMap();
+		Assert.True(GameHost.Shown(P + "/TRAnchor/ButtonGrid/TurntableButton/RedPoint"));
+		Assert.False(GameHost.Shown(P + "/TLAnchor/ButtonGrid/StarGiftButton/RedPoint"));
+
+		GameHost.Continue("tap " + P + "/TRAnchor/ButtonGrid/TurntableButton", "tap " + Wheel + "/Body/body/GoSprite", "step 110");
+		GameHost.WinStages(4);
+		Player.Instance.SaveData();
+		string output = LevelTests.Relaunch();
+
+		Assert.False(GameHost.Shown(P + "/TRAnchor/ButtonGrid/TurntableButton/RedPoint"));
+		Assert.True(GameHost.Shown(P + "/TLAnchor/ButtonGrid/StarGiftButton/RedPoint"));
+		Assert.DoesNotContain("Exception:", output);
+	}
+
 	[Theory]
 	[InlineData(0, false)]
 	[InlineData(1, true)]
