@@ -119,9 +119,10 @@ public class PreparePanel : MonoBehaviour {
     /// 点击开始按钮
     /// </summary>
     public void Play() {
-        // Starting costs one health before loading. The stage number doubles as the scene name, so
-        // scene "5" is stage 5.
-        Player.Instance.AddHealth(-1);
+        // Starting costs one life before loading; from the cap, the regeneration clock starts now. The
+        // stage number doubles as the scene name, so scene "5" is stage 5.
+        if (Player.Instance.Live >= Constants.maxLiveAmount) Player.Instance.LiveUpdateTime = System.DateTime.Now;
+        Player.Instance.AddLive(-1);
         LevelMgr.Instance.LoadLevelByLoading("" + level);
     }
     /// <summary>

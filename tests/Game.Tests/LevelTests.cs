@@ -156,7 +156,10 @@ public class LevelTests
 		Assert.Contains(Prepare + "/Level label: Level  1\n", output);
 		Assert.Equal(Vector3.zero, GameObject.Find(Prepare).transform.localPosition);
 
+		Player.Instance.LiveUpdateTime = DateTime.Now.AddHours(-1);
 		output += GameHost.Send(Prepare, "Play") + GameHost.Continue("step 10");
+		Assert.Equal(29, Player.Instance.Live);
+		Assert.True(DateTime.Now - Player.Instance.LiveUpdateTime < TimeSpan.FromMinutes(1));
 		Assert.Equal("loading", Application.loadedLevelName);
 		Assert.Equal("1", LevelMgr.Instance.LevelToLoad);
 
