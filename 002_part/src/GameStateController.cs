@@ -41,6 +41,9 @@ public class GameStateController : SingletonDestroyable<GameStateController> {
     private void Awake() {
         NeedTiming = true;
         isCalcing = false;
+        Player.Instance.ClearPlayerGameItems();
+        foreach (PlayerItem item in Player.Instance.GetPlayerItemDic().Values)
+            if (ResourcesMgr.Instance.GetItem(item.ItemId).ItemType == 4) Player.Instance.AddPlayerGameItem(item.ItemId, item.Amount);
     }
 
     // Use this for initialization

@@ -37,12 +37,11 @@ public class SkillTests
 	[Fact]
 	public void SkillButtonsUseAStockedSkillBuyOneWithDiamondsWhenNoneIsLeftAndOpenTheGoldShopWhenDiamondsAreShort()
 	{
-		// The player comes with 15 diamonds and one frozen (item 4) in stock for the stage.
+		// The player comes with 15 diamonds and one frozen (item 4) in the bag.
 		string output = LevelTests.Play("1", () =>
 		{
 			Player.Instance.AddDiamond(15);
 			Player.Instance.AddItem(4, 1);
-			Player.Instance.AddPlayerGameItem(4, 1);
 		});
 		output += LevelTests.Until(() => Steady() && Chain().Count > 20) + GameHost.Continue("print " + UI);
 		Assert.Contains(UI + "/Skill1 sprite: FROZEN\n" + UI + "/Skill1/Number label: x1\n" + UI + "/Skill2 sprite: BOMB\n" + UI + "/Skill2/Price label: 10\n"
@@ -111,18 +110,21 @@ public class SkillTests
 	[Fact]
 	public void TheRandomSkillItemLaysTwoOfTheStagesSkillOrbsAndAShotIntoOneFiresItsSkill()
 	{
-		// The random-skill item (8) held for the stage.
-		string output = LevelTests.Play("1", () => Player.Instance.AddPlayerGameItem(8, 1)) + LevelTests.Until(Steady);
+		// The random-skill item (8) in the bag.
+		string output = LevelTests.Play("1", () => Player.Instance.AddItem(8, 1)) + LevelTests.Until(Steady);
 		List<SkillBonus> orbs = new List<SkillBonus>();
 		foreach (SkillBonus b in Resources.FindObjectsOfTypeAll(typeof(SkillBonus)))
 			if (b.gameObject.activeInHierarchy) orbs.Add(b);
 		Assert.Equal(2, orbs.Count);
 		Assert.All(orbs, b => Assert.Contains(b.bonusSpr.CurrentClip.name, new[] { "ERASE", "COLORERASE", "SLOW" }));
 
-		// The shot takes the first orb on its way.
+		// The shot goes for the orb nearer the cannon, well inside the chain's track; the touch stays off the cannon, where it would swap the balls.
 		Monster front = Chain()[0];
 		float run = Advance(15);
-		output += LevelTests.Shoot(orbs.Find(b => LevelTests.FirstHit(b.transform.position) == null).transform.position) + GameHost.Continue("step 10");
+		Vector3 from = ShootPoint.Instance.transform.position;
+		SkillBonus orb = Vector3.Distance(orbs[0].transform.position, from) < Vector3.Distance(orbs[1].transform.position, from) ? orbs[0] : orbs[1];
+		Vector3 to = orb.transform.position - from;
+		output += LevelTests.Shoot(from + to * Math.Max(1f, 60f / Vector3.Distance(to, Vector3.zero))) + GameHost.Continue("step 10");
 
 		SkillBonus taken = orbs.Find(b => !b.gameObject.activeInHierarchy);
 		Assert.Equal(1, SkillBonusMgr.Instance.GetNumBonus());
@@ -136,10 +138,10 @@ public class SkillTests
 	[Fact]
 	public void BoostsBoughtBeforeTheRoundFlyInAndTheTimeOneAddsThirtySeconds()
 	{
-		// The score boost (29) and the time boost (30) held for the timed level 4, whose clock is 30 seconds.
+		// The score boost (29) and the time boost (30) in the bag for the timed level 4, whose clock is 30 seconds.
 		GameHost.Fresh();
-		Player.Instance.AddPlayerGameItem(29, 1);
-		Player.Instance.AddPlayerGameItem(30, 1);
+		Player.Instance.AddItem(29, 1);
+		Player.Instance.AddItem(30, 1);
 		LevelMgr.Instance.LoadLevelByLoading("4");
 		string output = LevelTests.Until(() => GameHost.Shown(UI + "/SpecialReminder/Prepare/Time"), "step 5");
 		Assert.Equal(GameState.TALK, GameStateController.Instance.GetGameState());
