@@ -159,7 +159,10 @@ public class LevelTests
 		Assert.Contains(Prepare + "/Skills/SkillInfo(Clone)/Name label: 瞄准镜\n", output);
 		Assert.Equal(Vector3.zero, GameObject.Find(Prepare).transform.localPosition);
 
+		Player.Instance.LiveUpdateTime = DateTime.Now.AddHours(-1);
 		output += GameHost.Continue("tap " + Prepare + "/StartButton", "step 10");
+		Assert.Equal(29, Player.Instance.Live);
+		Assert.True(DateTime.Now - Player.Instance.LiveUpdateTime < TimeSpan.FromMinutes(1));
 		Assert.Equal("loading", Application.loadedLevelName);
 		Assert.Equal("1", LevelMgr.Instance.LevelToLoad);
 
