@@ -341,7 +341,13 @@ scene 1 2 3 5 6 7 9 10 11 13 14 15 16
 /UIRoot/InGameUI/LostPanel/Lost/Score UILabel
 /UIRoot/InGameUI/LostPanel/Lost/Goal{1-2} MissionShower mySpr=@/UIRoot/InGameUI/LostPanel/Lost/Goal{1-2} myText=@/UIRoot/InGameUI/LostPanel/Lost/Goal{1-2}
 /UIRoot/InGameUI/LostPanel/Lost/Tip UISprite
-/UIRoot/InGameUI/LevelUpPanel LevelUpPanel active=false
+/UIRoot/InGameUI/LevelUpPanel LevelUpPanel active=false rewardText1=@/UIRoot/InGameUI/LevelUpPanel/Reward1 rewardSpr1=@/UIRoot/InGameUI/LevelUpPanel/Reward1/Icon rewardText2=@/UIRoot/InGameUI/LevelUpPanel/Reward2 addScoreText=@/UIRoot/InGameUI/LevelUpPanel/ScoreAdd lnc=@/UIRoot/InGameUI/LevelUpPanel/Level
+/UIRoot/InGameUI/LevelUpPanel/Reward{1-2} UILabel
+/UIRoot/InGameUI/LevelUpPanel/Reward1/Icon UISprite
+/UIRoot/InGameUI/LevelUpPanel/ScoreAdd UILabel
+/UIRoot/InGameUI/LevelUpPanel/Level LevelNumberController numberSprite1=@/UIRoot/InGameUI/LevelUpPanel/Level/Number1 numberSprite2=@/UIRoot/InGameUI/LevelUpPanel/Level/Number2
+/UIRoot/InGameUI/LevelUpPanel/Level/Number{1-2} UISprite
+/UIRoot/InGameUI/LevelUpPanel/OK UIButton onClick=@/UIRoot/InGameUI:DisLevelUpPanel
 /UIRoot/InGameUI/TutorialPanel TutorialPanel active=false
 /UIRoot/InGameUI/OverFriendPanel OverFriendPanel active=false
 ""/UI Root (2D)/InGameUI/Panel""

@@ -227,7 +227,7 @@ public class LevelChooseController : MonoBehaviour {
 					}
 				}
 			} else {
-				if (lastLevel < 10000 && Player.Instance.GetPlayerStage(lastChapter, lastLevel).Star > lastLevelStar && lastLevelStar != 0) {
+				if (lastLevel < 10000 && lastLevelStar != 0 && Player.Instance.GetPlayerStage(lastChapter, lastLevel).Star > lastLevelStar) {
 				}
 			}
 		}
@@ -379,7 +379,7 @@ public class LevelChooseController : MonoBehaviour {
 					LevelChooseController.levelChooseController.AutoOpenPreparePanel(LevelChooseController.LevelToOpen);
 					// lastLevelStar != 0 limits this to a replayed stage that already had stars
 					// and now has more, so only the stars are redrawn and no door opens.
-					if (Player.Instance.GetPlayerStage(lastChapter, lastLevel).Star > lastLevelStar && lastLevelStar != 0) {
+					if (lastLevelStar != 0 && Player.Instance.GetPlayerStage(lastChapter, lastLevel).Star > lastLevelStar) {
 						int star = Player.Instance.GetPlayerStage (lastChapter, lastLevel).Star;
 						StarShake (lastLevel, star, false);
 

@@ -43,8 +43,6 @@ public class LostPanel : MonoBehaviour {
 		SoundMgr.Instance.LoadSound("破纪录");
 		SoundMgr.Instance.LoadSound("加油");
 		SoundMgr.Instance.LoadSound("超赞");
-        addLevel = 0;
-        lastPercent = 0;
 	}
 
     private int CalcExp()

@@ -852,6 +852,8 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
         }
         else
         {
+            Player.Instance.LastLevel = LevelMgr.Instance.GetCurLevel();
+            Player.Instance.LastLevelStar = 0;
             // Ring-run missions load no wave data. GetTotalCount uses 30 for them.
             if (!LevelConfig.IsRingRunMission)
             {

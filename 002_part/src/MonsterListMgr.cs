@@ -82,7 +82,7 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
     private static int numRight = 3;
 
     /// <summary>
-    /// Last path-0 ball in myList, or null when path 0 has none.
+    /// Last path-0 ball in myList on two paths, or null when path 0 has none or there is one path.
     /// </summary>
     private Monster endMonster;
 
@@ -1483,13 +1483,13 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
 
 
     /// <summary>
-    /// A path-0 ball goes just after endMonster and becomes the new endMonster, so path-0 balls
-    /// stay ahead of all path-1 balls in myList.
+    /// On two paths, a path-0 ball goes just after endMonster and becomes the new endMonster, so
+    /// path-0 balls stay ahead of all path-1 balls in myList. On one path it goes last.
     /// </summary>
     void AddMonsterToList(Monster m)
     {
 
-        if (m.PathId == 0)
+        if (m.PathId == 0 && LevelConfig.DoublePath)
         {
             myList.Insert(endOfList0, m);
             endMonster = m;

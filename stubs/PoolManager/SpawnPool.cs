@@ -40,6 +40,7 @@ namespace PathologicalGames
 			{
 				instance = (Transform)Object.Instantiate(prefab, position, rotation);
 				prefabOf[instance] = prefab;
+				instance.name = prefab.name + prefabOf.Count.ToString("000");
 			}
 			instance.gameObject.SetActive(true);
 			spawned.Add(instance);

@@ -111,6 +111,23 @@ public class BossTests
 		Assert.DoesNotContain("Exception:", output);
 	}
 
+	// The little bosses wander, each by its own move; a hit on one stops only its own.
+	[Fact]
+	public void AHitOnOneBossLeavesTheOtherBossesMoving()
+	{
+		string output = LevelTests.Play("10001");
+		Predicate<InGameBoss> moving = b => b.GetComponent<iTween>() != null;
+		output += LevelTests.Until(() => Bosses().FindAll(moving).Count == 2);
+		InGameBoss hit = Bosses().Find(moving), other = Bosses().FindLast(moving);
+		output += BombAlone(hit);
+		Assert.Equal(2, Pips(hit));
+
+		Vector3 at = other.transform.position;
+		output += GameHost.Continue("step 45");
+		Assert.NotEqual(at, other.transform.position);
+		Assert.DoesNotContain("Exception:", output);
+	}
+
 	// No shipped stage sets BossType BULL or TWEEN; these are LevelConfig's calls for them.
 	[Fact]
 	public void TheBullBossesShotLocksTheCannonTheTweenPairsIceBossShieldsBallsAndThePairIsHurtInTurn()

@@ -256,6 +256,29 @@ public class LevelTests
 		Assert.DoesNotContain("Exception:", output);
 	}
 
+	// Shots onto the track, behind the last ball whenever it has room behind it: a new ball still comes in last, and
+	// every replay of level 1 ends lost or won.
+	[Fact]
+	public void ReplaysWithShotsOntoTheTrackKeepTheNewestBallLastAndAllEnd()
+	{
+		System.Random aim = new System.Random(20);
+		for (int replay = 0; replay < 40; replay++)
+		{
+			string output = Play("1");
+			for (int i = 0; i < 600 && !GameHost.Shown(UI + "/ReLifePanel") && !GameHost.Shown(UI + "/LostPanel"); i++)
+			{
+				List<Monster> list = Chain();
+				Monster last = list.Count > 0 ? list[list.Count - 1] : null;
+				Assert.True(last == null || list.TrueForAll(m => m.GetStep() >= last.GetStep()), string.Join(",", list.ConvertAll(m => (int)m.GetStep())));
+				if (!Running()) output += GameHost.Continue("step 5");
+				else if (last != null && last.GetStep() >= 70 && last.GetKind() != 0) output += Shoot(LevelMgr.Instance.GetPosByStep(last.GetStep() - 40));
+				else output += Shoot(LevelMgr.Instance.GetPosByStep(aim.Next(1, LevelMgr.Instance.GetPathLength() - 100)));
+			}
+			Assert.True(GameHost.Shown(UI + "/ReLifePanel") || GameHost.Shown(UI + "/LostPanel"));
+			Assert.DoesNotContain("Exception:", output);
+		}
+	}
+
 	[Fact]
 	public void ATimedLevelsClockRunsDownAndAtZeroWithTheGoalUnmetTheLevelIsLost()
 	{
@@ -333,6 +356,35 @@ public class LevelTests
 		output += Until(Running);
 		Assert.True(Running());
 		Assert.True(Chain()[0].GetStep() < 600);
+		Assert.DoesNotContain("Exception:", output);
+	}
+
+	[Fact]
+	public void TryAgainAfterALossOpensThatLevelsPreparePanel()
+	{
+		string output = Play("1") + Until(() => GameHost.Shown(UI + "/ReLifePanel")) + GameHost.Continue("tap " + UI + "/ReLifePanel/Cancel", "step 100");
+		output += GameHost.Continue("tap " + UI + "/LostPanel/Button", "step 100", "print " + Prepare + "/Level");
+
+		Assert.Equal("mainScene", Application.loadedLevelName);
+		Assert.Equal(Vector3.zero, GameObject.Find(Prepare).transform.localPosition);
+		Assert.EndsWith(Prepare + "/Level label: Level  1\n", output);
+		Assert.DoesNotContain("Exception:", output);
+	}
+
+	// Level 1 of the player fills at 300 exp. The result panel's Over (InGameUI.OnOverButton) leads on to the level-up panel.
+	[Fact]
+	public void AWinThatPassesAPlayerLevelShowsTheNewLevelAndTheLevelUpPanelWithItsReward()
+	{
+		string output = Play("1", () => Player.Instance.Exp = 299) + PlayToWin() + GameHost.Continue("step 150", "print " + UI + "/LostPanel/Win/Level");
+		Assert.Equal(2, Player.Instance.Level);
+		Assert.EndsWith(UI + "/LostPanel/Win/Level label: LV.2\n", output);
+
+		output += GameHost.Send(UI, "OnOverButton") + GameHost.Continue("print " + UI + "/LevelUpPanel");
+		Assert.Contains(UI + "/LevelUpPanel/Reward1 label:  X 200\n" + UI + "/LevelUpPanel/Reward1/Icon sprite: gold\n" + UI + "/LevelUpPanel/Reward2 label:  X 5\n", output);
+		Assert.Contains(UI + "/LevelUpPanel/Level/Number1 sprite: 2\n", output);
+
+		output += GameHost.Continue("tap " + UI + "/LevelUpPanel/OK", "step 100");
+		Assert.Equal("mainScene", Application.loadedLevelName);
 		Assert.DoesNotContain("Exception:", output);
 	}
 
