@@ -360,6 +360,7 @@ scene 1 2 3 5 6 7 9 10 11 13 14 15 16
 /UIRoot/InGameUI/LostPanel/Button UILabel UIButton onClick=@/UIRoot/InGameUI:ContinueStage
 /UIRoot/InGameUI/LostPanel/Win/Next UIButton onClick=@/UIRoot/InGameUI:OnNextButton
 /UIRoot/InGameUI/LostPanel/Restart UIButton onClick=@/UIRoot/InGameUI:OnRestartLevelButton
+/UIRoot/InGameUI/LostPanel/Over UIButton onClick=@/UIRoot/InGameUI:OnOverButton
 /UIRoot/InGameUI/LostPanel/Share UIButton onClick=@/UIRoot/InGameUI/LostPanel:ShareScore
 /UIRoot/InGameUI/LostPanel/OverPar ParticleSystem
 /UIRoot/InGameUI/LostPanel/Win/Score UILabel
@@ -396,7 +397,6 @@ scene 10001 = 1
 
 scene -1 = 1
 /LevelConfig RingRunPathChanger NeedTiming=true TheLevelName=无尽模式
-/UIRoot/InGameUI/LostPanel/Over UIButton onClick=@/UIRoot/InGameUI:OnOverButton
 
 scene -2 = 1
 /UIRoot/InGameUI inGameHand=@/InGameHand

@@ -405,7 +405,7 @@ public class LevelTests
 		Assert.Equal(2, Player.Instance.Level);
 		Assert.EndsWith(UI + "/LostPanel/Win/Level label: LV.2\n", output);
 
-		output += GameHost.Send(UI, "OnOverButton") + GameHost.Continue("print " + UI + "/LevelUpPanel");
+		output += GameHost.Continue("tap " + UI + "/LostPanel/Over", "print " + UI + "/LevelUpPanel");
 		Assert.Contains(UI + "/LevelUpPanel/Reward1 label:  X 200\n" + UI + "/LevelUpPanel/Reward1/Icon sprite: gold\n" + UI + "/LevelUpPanel/Reward2 label:  X 5\n", output);
 		Assert.Contains(UI + "/LevelUpPanel/Level/Number1 sprite: 2\n", output);
 
