@@ -104,7 +104,7 @@ public class LevelTests
 		int kind = ShootPoint.Instance.GetNowKind();
 		Monster m = Target(kind, true), next = BallAt(ShootPoint.Instance.nextPoint);
 		if (m != null) return Shoot(m.transform.position);
-		if (next != null && Target(next.GetKind(), true) != null) return GameHost.Continue(Finger("down", Vector3.zero), Finger("up", Vector3.zero));
+		if (next != null && UtilAlgorithm.IsNormalBird(kind) && Target(next.GetKind(), true) != null) return GameHost.Continue(Finger("down", Vector3.zero), Finger("up", Vector3.zero));
 		m = Target(kind, false);
 		if (m != null && (Chain().Count < 8 || Chain()[0].GetStep() < LevelMgr.Instance.GetPathLength() - 500)) return Shoot(m.transform.position);
 		for (int a = 0; a < 360; a += 10)

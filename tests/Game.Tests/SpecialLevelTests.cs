@@ -11,10 +11,10 @@ public class SpecialLevelTests
 		return GameStateController.Instance == null ? GameState.TALK : GameStateController.Instance.GetGameState();
 	}
 
-	// No ball in flight or being pulled together, and no skill bonus lying in a shot's way.
+	// No ball in flight or being pulled together.
 	static bool Calm()
 	{
-		return SkillBonusMgr.Instance.GetNumBonus() == 0 && MonsterListMgr.Instance.AttractCount() == 0
+		return MonsterListMgr.Instance.AttractCount() == 0
 			&& Array.TrueForAll(Resources.FindObjectsOfTypeAll(typeof(Monster)), o => !((Monster)o).gameObject.activeInHierarchy || (((Monster)o).myState != MonsterState.FLYING && ((Monster)o).myState != MonsterState.PUSHING));
 	}
 
@@ -39,12 +39,12 @@ public class SpecialLevelTests
 		Assert.True(GameHost.Shown(UI + "/Friend"));
 
 		// A chain lost before the first ring round is declined and the level restarted from its result.
-		for (int tries = 0; tries < 3 && State() != GameState.RINGRUN; tries++)
+		for (int tries = 0; tries < 3 && (State() != GameState.RINGRUN || GameHost.Shown(UI + "/ReLifePanel")); tries++)
 		{
 			if (tries > 0) output += GameHost.Continue("tap " + UI + "/ReLifePanel/Cancel", "step 200", "tap " + UI + "/LostPanel/Restart", "step 100") + LevelTests.Until(LevelTests.Running);
 			output += PlayUntil(() => State() == GameState.RINGRUN);
 		}
-		output += GameHost.Continue("step 2");
+		output += LevelTests.Until(Calm, "step 40");
 		Assert.Equal(GameState.RINGRUN, State());
 		Assert.Equal(2, MonsterCreator.Instance.GetWaveIndex());
 		Assert.Equal(LevelMgr.Instance.GetPathLength(), ((TextAsset)Resources.Load("GamePath/path00", typeof(TextAsset))).text.Trim().Split('\n').Length);
