@@ -80,6 +80,7 @@ public class LocalPlayerDAOImpl : PlayerDAO {
 		
 		ResponseMsgProto.ResponseEndGameCmd reply = new ResponseMsgProto.ResponseEndGameCmd();
 		int bestScore = player.MaxScore;
+		player.isMaxStage = false;
 		if (chapterId != -1 && stageId > 10000) {
 			PlayerBossStage bossStage = player.GetPlayerBossStage(stageId);
 			if (bossStage == null) {
@@ -93,6 +94,7 @@ public class LocalPlayerDAOImpl : PlayerDAO {
 			bossStage.Count++;
 			if (star > 0 && player.MaxChapterId <= stageId - 10000) {
 				player.MaxChapterId = stageId - 10000 + 1;
+				player.isMaxStage = true;
 			}
 		} else if (chapterId != -1 && stageId > 0) {
 			PlayerStage playerStage = player.GetPlayerStage(stageId);
@@ -109,6 +111,7 @@ public class LocalPlayerDAOImpl : PlayerDAO {
 			playerStage.Count++;
 			if (star > 0 && stageId > player.MaxStageId) {
 				player.MaxStageId = stageId;
+				player.isMaxStage = true;
 			}
 		}
 		if (chapterId != -1) {

@@ -854,6 +854,7 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
         {
             Player.Instance.LastLevel = LevelMgr.Instance.GetCurLevel();
             Player.Instance.LastLevelStar = 0;
+            Player.Instance.isMaxStage = false;
             // Ring-run missions load no wave data. GetTotalCount uses 30 for them.
             if (!LevelConfig.IsRingRunMission)
             {

@@ -76,6 +76,13 @@ using System.Collections.Generic;
 		
 		public static void UseAllSkillItem()
 		{
+			Player player = Player.Instance ;
+			foreach(PlayerItem playerItem in player.GetPlayerGameItemDic().Values){
+				Item item = ResourcesMgr.Instance.GetItem(playerItem.ItemId) ;
+				if(ResourcesMgr.Instance.GetSkillInfo(item.SkillId).SkillType != SkillType.SKILL || item.SkillId == (int)PlayerToolID.RandomSkill){
+					player.GetPlayerDao().UseItem(player, LevelMgr.Instance.GetCurLevel(), playerItem.ItemId, 1) ;
+				}
+			}
 		}
 		
 		

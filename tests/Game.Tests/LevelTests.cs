@@ -321,10 +321,20 @@ public class LevelTests
 		Assert.Equal(exp + score / 100, Player.Instance.Exp);
 		Assert.Equal(star, Player.Instance.GetPlayerStage(1).Star);
 
-		output += GameHost.Continue("tap " + UI + "/LostPanel/Button", "step 100", "print " + Prepare + "/Level");
+		// The first win passes the furthest stage: the map plays its pass, then opens stage 2.
+		string map = GameHost.Continue("tap " + UI + "/LostPanel/Button", "step 200", "print " + Prepare + "/Level");
 		Assert.Equal("mainScene", Application.loadedLevelName);
-		Assert.EndsWith(Prepare + "/Level label: Level  2\n", output);
+		Assert.Contains("PassAnim", map);
+		Assert.EndsWith(Prepare + "/Level label: Level  2\n", map);
 		Assert.Equal(star, GameObject.Find(Map + "/Buttons/LevelButton1").GetComponent<LevelButton>().NumStars);
+
+		// A lost replay of the won stage plays no pass.
+		output += map + GameHost.Continue("tap " + Prepare + "/CloseButton", "tap " + Map + "/Buttons/LevelButton1", "tap " + Prepare + "/StartButton", "step 100");
+		output += Until(() => GameHost.Shown(UI + "/ReLifePanel")) + GameHost.Continue("tap " + UI + "/ReLifePanel/Cancel", "step 100");
+		map = GameHost.Continue("tap " + UI + "/LostPanel/Button", "step 200", "print " + Prepare + "/Level");
+		Assert.DoesNotContain("PassAnim", map);
+		Assert.EndsWith(Prepare + "/Level label: Level  1\n", map);
+		output += map;
 
 		output += Relaunch();
 		Assert.Equal("mainScene", Application.loadedLevelName);
@@ -382,6 +392,33 @@ public class LevelTests
 		output += Until(Running);
 		Assert.True(Running());
 		Assert.True(Chain()[0].GetStep() < 600);
+		Assert.DoesNotContain("Exception:", output);
+	}
+
+	// The aim (10) and the time boost (30) last the round that holds them; the frozen (4) that no button cast stays in the bag.
+	[Fact]
+	public void TheBoostsARoundHeldAreUsedUpAtItsEndAndTheNextRoundRunsWithoutThem()
+	{
+		string output = Play("4", () =>
+		{
+			GameHost.WinStages(3);
+			Player.Instance.AddItem(10, 1);
+			Player.Instance.AddItem(30, 1);
+			Player.Instance.AddItem(4, 1);
+		}) + GameHost.Continue("print " + UI + "/Time");
+		Assert.InRange(Clock(output), 58, 60);
+		Assert.True(ShootPoint.Instance.raySpr.gameObject.activeSelf);
+
+		output += PlayToWin();
+		Assert.True(GameHost.Shown(UI + "/LostPanel/Win"));
+		output += GameHost.Continue("tap " + UI + "/LostPanel/Restart", "step 80") + Until(Running) + GameHost.Continue("print " + UI + "/Time");
+		Assert.InRange(Clock(output), 28, 30);
+		Assert.False(ShootPoint.Instance.raySpr.gameObject.activeSelf);
+
+		output += Relaunch();
+		Assert.Null(Player.Instance.GetPlayerItem(10));
+		Assert.Null(Player.Instance.GetPlayerItem(30));
+		Assert.Equal(1, Player.Instance.GetPlayerItem(4).Amount);
 		Assert.DoesNotContain("Exception:", output);
 	}
 
