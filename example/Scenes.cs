@@ -53,6 +53,7 @@ scene mainScene
 /UIRoot/Camera/Panel/CenterAnchor/Shop/BuyGiftDialog BuyGiftDialog active=false giftGoodsIds=20,4,57 giftName=@/UIRoot/Camera/Panel/CenterAnchor/Shop/BuyGiftDialog/Name
 /UIRoot/Camera/Panel/CenterAnchor/Shop/BuyGiftDialog/Name UILabel
 /UIRoot/Camera/Panel/CenterAnchor/Shop/BuyGiftDialog/BuyButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/Shop/BuyGiftDialog:Buy
+/UIRoot/Camera/Panel/CenterAnchor/Shop/BuyGiftDialog/Close UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/Shop/BuyGiftDialog:Close
 /UIRoot/Camera Camera orthographicSize=480
 /UIRoot/Camera/Panel LocalButtonMgr MainScenesBtnsMgr roleBundleButton=@/UIRoot/Camera/Panel/TLAnchor/ButtonGrid/RoleBundleButton valueBundleButton=@/UIRoot/Camera/Panel/TLAnchor/ButtonGrid/ValueBundleButton newBeeGiftButton=@/UIRoot/Camera/Panel/TLAnchor/ButtonGrid/NewBeeGiftButton firstPayButton=@/UIRoot/Camera/Panel/TLAnchor/ButtonGrid/FirstPayButton
 /UIRoot/Camera/Panel/TLAnchor/ButtonGrid/RoleBundleButton RoleBundleBtn
@@ -143,6 +144,7 @@ scene mainScene
 /UIRoot/Camera/Panel/CenterAnchor/LuckyGiftDialog/Body/Item{1-3} UISprite
 /UIRoot/Camera/Panel/CenterAnchor/LuckyGiftDialog/Body/BuyButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/LuckyGiftDialog:Buy
 /UIRoot/Camera/Panel/CenterAnchor/LuckyGiftDialog/Close UIButton active=false onClick=@/UIRoot/Camera/Panel/CenterAnchor/LuckyGiftDialog:Close
+/UIRoot/Camera/Panel/TRAnchor/LuckyGiftButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/LuckyGiftDialog:Open
 /UIRoot/Camera/Panel/CenterAnchor/MoneyShop MoneyShop
 /UIRoot/Camera/Panel/CenterAnchor/MoneyShop/Body active=false
 /UIRoot/Camera/Panel/CenterAnchor/MoneyShop/Body/BuyButton UIButton onClick=@/UIRoot/Camera/Panel/CenterAnchor/MoneyShop:Buy

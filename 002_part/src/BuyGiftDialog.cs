@@ -14,4 +14,8 @@ public class BuyGiftDialog : MonoBehaviour {
 	public void Buy() {
 		PlatformPay.INSTANCE.Pay(goods);
 	}
+
+	public void Close() {
+		gameObject.SetActive(false);
+	}
 }

@@ -112,7 +112,7 @@ public class LuckyGiftDialog : BaseDialog
 	{
 		// Hides the home-screen button before closing so the lucky gift is not offered again in
 		// this scene.
-		transform.Find ("/UIRoot/Camera/Panel/TRAnchor/LuckyGiftButton").gameObject.SetActive(false);
+		GameObject.Find ("/UIRoot/Camera/Panel/TRAnchor/LuckyGiftButton").SetActive(false);
 		Close();
 	}
 }

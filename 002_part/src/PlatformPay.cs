@@ -10,6 +10,7 @@ using UnityEngine;
 public class PlatformPay : MonoBehaviour
 {
 	private const int FIRST_PAY_GOODS = 87;
+	private const int LUCKY_GIFT_GOODS = 63;
 
 	private static PlatformPay instance;
 
@@ -68,6 +69,10 @@ public class PlatformPay : MonoBehaviour
 		if (goods.Id == FIRST_PAY_GOODS)
 		{
 			Messenger.Broadcast(MessageDefine.BUY_FIRST_PAY_SUCCEED);
+		}
+		else if (goods.Id == LUCKY_GIFT_GOODS)
+		{
+			Messenger.Broadcast("LuckyGiftDialogClose");
 		}
 		else if (itemType == 5 || itemType == 7)
 		{

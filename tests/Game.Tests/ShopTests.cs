@@ -128,7 +128,7 @@ public class ShopTests
 	public void TheBundlesAndGiftDialogsShowWhatTheySell()
 	{
 		string output = GameHost.RunOnMap(
-			"tap " + P + "/TLAnchor/ButtonGrid/FirstPayButton", "send " + P + "/CenterAnchor/LuckyGiftDialog Open", "send " + P + "/CenterAnchor/MoneyShop Open",
+			"tap " + P + "/TLAnchor/ButtonGrid/FirstPayButton", "tap " + P + "/TRAnchor/LuckyGiftButton", "send " + P + "/CenterAnchor/MoneyShop Open",
 			"send " + P + " OpenMist", "send " + Shop + " OpenGift 4", "tap " + P + "/TRAnchor/ButtonGrid/GoldListButton", "step 5", "print " + P);
 
 		Assert.Contains(P + "/CenterAnchor/FirstPayBundle/Body/Price label: 1 元\n", output);
@@ -146,11 +146,23 @@ public class ShopTests
 
 		output = GameHost.Continue("tap " + P + "/TLAnchor/ButtonGrid/ValueBundleButton", "print " + Shop + "/BuyGiftDialog");
 		Assert.Contains(Shop + "/BuyGiftDialog/Name label: 红利礼包10 元\n", output);
+		output += GameHost.Continue("tap " + Shop + "/BuyGiftDialog/Close");
+		Assert.False(GameHost.Shown(Shop + "/BuyGiftDialog"));
+
+		// Unpaid, the lucky gift grants nothing and its dialog stays until closed.
+		int diamond = Player.Instance.Diamond;
+		output += GameHost.Continue("tap " + P + "/CenterAnchor/LuckyGiftDialog/Body/BuyButton", "step 5");
+		Assert.Equal(diamond, Player.Instance.Diamond);
+		Assert.Null(Player.Instance.GetPlayerItem(4));
+		Assert.True(GameHost.Shown(P + "/CenterAnchor/LuckyGiftDialog/Body"));
+		output += GameHost.Continue("tap " + P + "/CenterAnchor/LuckyGiftDialog/Close");
+		Assert.False(GameHost.Shown(P + "/CenterAnchor/LuckyGiftDialog/Body"));
+		Assert.True(GameHost.Shown(P + "/TRAnchor/LuckyGiftButton"));
 		Assert.DoesNotContain("Exception:", output);
 	}
 
 	[Fact]
-	public void APaidFirstPayBundleGrantsItsItemsAndHidesItsButton()
+	public void APaidFirstPayBundleOrLuckyGiftGrantsItsItemsAndHidesItsButton()
 	{
 		GameHost.RunOnMap("tap " + P + "/TLAnchor/ButtonGrid/FirstPayButton");
 
@@ -166,5 +178,14 @@ public class ShopTests
 		kept.LoadData();
 		Assert.True(kept.IsBuyFirstPayGift);
 		Assert.Equal(2000, kept.Gold);
+
+		GameHost.Continue("tap " + P + "/TRAnchor/LuckyGiftButton");
+		BillingService.NextPurchasePays = true;
+		string output = GameHost.Continue("tap " + P + "/CenterAnchor/LuckyGiftDialog/Body/BuyButton", "step 5");
+		Assert.Equal(80, Player.Instance.Diamond);
+		Assert.Equal(2, Player.Instance.GetPlayerItem(4).Amount);
+		Assert.False(GameHost.Shown(P + "/CenterAnchor/LuckyGiftDialog/Body"));
+		Assert.False(GameHost.Shown(P + "/TRAnchor/LuckyGiftButton"));
+		Assert.DoesNotContain("Exception:", output);
 	}
 }
