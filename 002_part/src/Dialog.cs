@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Prompt with one or two buttons. The callback runs before the dialog hides.
+/// Prompt with one or two buttons. Cancel's callback runs before the dialog hides, OK's after.
 /// </summary>
 public class Dialog : MonoBehaviour
 {
@@ -83,6 +83,7 @@ public class Dialog : MonoBehaviour
 		label.text = ResourcesMgr.Instance.GetErrorMsg (e.ErrorCode, e.ErrorMsg);
 		this.okProcess = okProcess;
 		this.cancelProcess = cancelProcess;
+		LevelChooseController.PutForbitDic (this.ToString (), 1);
 		SetPosition (2);
 	}
 
@@ -95,15 +96,15 @@ public class Dialog : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The callback runs before Close. If the callback reopens this dialog, the Close that follows
-	/// hides it again.
+	/// Close runs before the callback, so a callback may reopen this dialog.
 	/// </summary>
 	public void OK ()
 	{
-		if (okProcess != null) {
-			this.okProcess ();
-		}
+		OKProcess okProcess = this.okProcess;
 		Close ();
+		if (okProcess != null) {
+			okProcess ();
+		}
 	}
 
 	public void Close ()

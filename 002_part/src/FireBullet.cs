@@ -21,7 +21,7 @@ public class FireBullet : MonoBehaviour
         }
         transform.rotation = Quaternion.identity;
         transform.eulerAngles = angles; 
-        par.startRotation = -transform.rotation.eulerAngles.z * Mathf.PI / 90f;
+        par.startRotation = -transform.rotation.eulerAngles.z * Mathf.PI / 180f;
         Speed = _speed;
         par.Play();
     }

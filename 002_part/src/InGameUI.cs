@@ -362,7 +362,7 @@ public class InGameUI : SingletonDestroyable<InGameUI>
         if (Input.GetKeyDown("c"))
         {
         }
-        if (Input.GetKeyDown("t"))
+        if (Player.Instance.testMode && Input.GetKeyDown("t"))
         {
             GameStateController.Instance.AddTime(-10);
         }

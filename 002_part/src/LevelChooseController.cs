@@ -696,7 +696,7 @@ public class LevelChooseController : MonoBehaviour {
 		anim.Play("0");
 		// This runs after the flying stars from UseShake have landed; the three stars are then
 		// hidden and the button shows the star count.
-		Invoke ("SetGoalSprite", starNumber * 0.2f + 1f);
+		Invoke ("SetGoalSprite", starNumber * 0.2f + 2f);
 	}
 
 	void SetGoalSprite() {

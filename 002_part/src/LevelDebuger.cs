@@ -50,15 +50,15 @@ public class LevelDebuger : MonoBehaviour
 			
 			LevelDebuger.NeedTiming = GUI.Toggle(new Rect(10, 240, 80, 30), LevelDebuger.NeedTiming, "计时");
 			LevelDebuger.HasBoss = GUI.Toggle(new Rect(10, 280, 80, 30), LevelDebuger.HasBoss, "Boss");
-			// Each field is parsed on every GUI pass. Text that float.Parse or int.Parse rejects
-			// throws instead of keeping the old value.
-			LevelDebuger.LimitTimeConfig = float.Parse(GUI.TextField(new Rect(10, 80, 80, 30), LevelDebuger.LimitTimeConfig.ToString()));
+			// Each field is parsed on every GUI pass. Text that does not parse, such as an emptied
+			// field, sets the value to 0.
+			float.TryParse(GUI.TextField(new Rect(10, 80, 80, 30), LevelDebuger.LimitTimeConfig.ToString()), out LevelDebuger.LimitTimeConfig);
 			GUI.Label(new Rect(90, 80, 80, 30), "时间限制");
-			LevelDebuger.TimeDeltaConfig = float.Parse(GUI.TextField(new Rect(10, 120, 80, 30), LevelDebuger.TimeDeltaConfig.ToString()));
+			float.TryParse(GUI.TextField(new Rect(10, 120, 80, 30), LevelDebuger.TimeDeltaConfig.ToString()), out LevelDebuger.TimeDeltaConfig);
 			GUI.Label(new Rect(90, 120, 80, 30), "时间减少");
-			LevelDebuger.FireCD = float.Parse(GUI.TextField(new Rect(10, 160, 80, 30), LevelDebuger.FireCD.ToString()));
+			float.TryParse(GUI.TextField(new Rect(10, 160, 80, 30), LevelDebuger.FireCD.ToString()), out LevelDebuger.FireCD);
 			GUI.Label(new Rect(90, 160, 80, 30), "发射CD");
-			LevelDebuger.FireCount = int.Parse(GUI.TextField(new Rect(10, 200, 80, 30), LevelDebuger.FireCount.ToString()));
+			int.TryParse(GUI.TextField(new Rect(10, 200, 80, 30), LevelDebuger.FireCount.ToString()), out LevelDebuger.FireCount);
 			GUI.Label(new Rect(90, 200, 80, 30), "发射数量");
 			
 			string[] fireTypes = new string[]{ 

@@ -70,8 +70,7 @@ public class LevelMgr : Singleton<LevelMgr> {
     /// </summary>
     public void CreateFile(string path, string name, string info) {
         StreamWriter sw;
-        // Appends when the file already exists, so running CalcPathArray again adds points after
-        // the old ones.
+        // Appends when the file already exists; CalcPathArray deletes its file before writing.
         FileInfo t = new FileInfo(path + "//" + name);
         if (!t.Exists) {
             sw = t.CreateText();
@@ -175,11 +174,12 @@ public class LevelMgr : Singleton<LevelMgr> {
             }
         }
         mPathArray = new Vector3[tempPosList.Count];
+        File.Delete(Application.persistentDataPath + "//path" + MapMaker.LevelToMake + ".txt");
         for (int i = 0; i < tempPosList.Count; i++) {
             mPathArray[i] = tempPosList[i];
             // Each point is written as "x, y, z" without brackets, the same line format
             // LoadCommonFile reads back.
-            CreateFile(Application.persistentDataPath, "path" + MapMaker.LevelToMake + ".txt", mPathArray[i].ToString().Trim('(', ')'));
+            CreateFile(Application.persistentDataPath, "path" + MapMaker.LevelToMake + ".txt", mPathArray[i].x + ", " + mPathArray[i].y + ", " + mPathArray[i].z);
         }
     }
     /// <summary>

@@ -169,6 +169,7 @@ public class LoadImgs
 		//一般只保存Jpg或者png
 		byte[] ii = tex.EncodeToPNG();
 		File.WriteAllBytes(Application.persistentDataPath+"/screencapture.png",ii);
+		UnityEngine.Object.Destroy(tex);
 		// Screens under 960 high are compressed to 640x960. Taller screens are compressed to
 		// 580x960.
 		if (Height < 960)

@@ -56,8 +56,8 @@ public class LostShower : MonoBehaviour
 			}
 			catch
 			{
-				int scoreText = int.Parse(textList[1]);
-				if(ScoreMgr.Instance.GetScore() < scoreText)
+				int scoreText;
+				if(!int.TryParse(textList[1], out scoreText) || ScoreMgr.Instance.GetScore() < scoreText)
 				{
 					xSprs[1].spriteName = "failed";
 				}

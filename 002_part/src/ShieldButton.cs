@@ -10,6 +10,7 @@ public class ShieldButton : MonoBehaviour
 	{
 		// Screen size is read once here, so later resolution changes are not picked up.
 		realScale = new Vector3(Screen.width, Screen.height, 1);
+		box = GetComponent<BoxCollider>();
 		// Zero scale keeps it from covering anything until OpenShieldButton runs.
 		gameObject.transform.localScale = Vector3.zero;
 	}

@@ -358,7 +358,7 @@ public class LevelTests
 
 		output += Until(() => GameHost.Shown(Map + "/Buttons/UI/SmallStar"), "tap " + UI + "/LostPanel/Button");
 		Assert.Equal(GameObject.Find(Map + "/Buttons/LevelButton1").transform.position + new Vector3(-23.5f, -24, 0), GameObject.Find(Map + "/Buttons/UI/SmallStar").transform.position);
-		output += GameHost.Continue("step 30");
+		output += GameHost.Continue("step 60");
 		Assert.False(GameHost.Shown(Map + "/Buttons/UI/BigStar"));
 		Assert.Equal("3", GameObject.Find(Map + "/Buttons/LevelButton1/AnimatedSprite").GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
 		Assert.DoesNotContain("Exception:", output);
