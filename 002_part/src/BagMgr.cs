@@ -35,6 +35,10 @@ public class BagMgr : BaseDialog
                 allPlayerItemList.Add(null);
             }
         }
+        else
+        {
+            allPlayerItemList.AddRange(playerItemList);
+        }
         foreach (PlayerItem playerItem in allPlayerItemList)
         {
             // Each slot is a copy of the hidden template propPre, with its scale and position

@@ -275,8 +275,8 @@ public class Player {
 	private void RefreshHealth(){
 		DateTime now = DateTime.Now;
 		TimeSpan span = now - this.lastHealthTime;
-		if(span.Minutes>0){
-			this.health+=span.Minutes;
+		if(span.TotalMinutes>=1){
+			this.health+=(int)span.TotalMinutes;
 			this.lastHealthTime=now;
 			PlayerPrefs.SetString("healthTime",lastHealthTime.ToString());
 			PlayerPrefs.SetInt("health",health);
@@ -602,7 +602,7 @@ public class Player {
 	
 	
 	public void LoadData(){
-		LoadData(this,dicPlayer);
+		LoadData(this,ref dicPlayer);
 	}
 	
 	public void LoadLocalData(){		
@@ -1597,7 +1597,7 @@ public class Player {
 	/// Reads and decodes the save file. Missing or blank content marks a new player and loads an
 	/// empty dictionary, so every key below takes its default.
 	/// </summary>
-	public void LoadData(Player player, Dictionary<string, object> dic){
+	public void LoadData(Player player, ref Dictionary<string, object> dic){
 		string contentText = FileTool.ReadTXTFile(ResourcesMgr.dataPath + "/db");
 		if(contentText != null && contentText.Trim().Length > 0){
 			contentText = Coder.Decoder(contentText);

@@ -128,6 +128,7 @@ public class StarsBonusMgr : BaseDialog {
         grid.gameObject.SetActive(true);
         Dictionary<int, int> dic = starList[number].ItemDic;
         // 领取按钮
+        getButton.gameObject.SetActive(true);
         getButton.enabled = true;
         buttonSprite.spriteName = "btn-green";
         // 删除之间的图标

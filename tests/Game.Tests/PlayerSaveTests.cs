@@ -33,6 +33,7 @@ public class PlayerSaveTests
 		Assert.Equal(5000 - (int)cannon.Price + 40, player.Gold);
 		Player fresh = player.Clear();
 		fresh.LoadData();
+		fresh.LoadLocalData();
 		Assert.Equal(player.Gold, fresh.Gold);
 		Assert.Equal(player.Diamond, fresh.Diamond);
 		Assert.Equal(player.Live, fresh.Live);

@@ -99,6 +99,19 @@ public class RewardDialogTests
 	}
 
 	[Fact]
+	public void EveryTierReachedAndNoneClaimedShowsTheFirstTierWithItsButton()
+	{
+		GameHost.RunOnMap();
+		GameHost.WinStages(14);
+
+		string output = GameHost.Continue("tap " + P + "/TLAnchor/ButtonGrid/StarGiftButton", "print " + Stars);
+
+		Assert.Contains(Stars + "/Body/Title/Label label: 10\n", output);
+		Assert.Contains(Stars + "/Body/GetButton sprite: btn-green\n", output);
+		Assert.True(GameHost.Shown(Stars + "/Body/GetButton"));
+	}
+
+	[Fact]
 	public void AComplaintIsSentAndThePlayerIsToldItWent()
 	{
 		GameHost.RunOnMap("tap " + P + "/BLAnchor/ComplaintButton");
