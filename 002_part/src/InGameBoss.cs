@@ -26,12 +26,18 @@ public class InGameBoss : MonoBehaviour
     protected bool canFire = true;
     protected float position = 1f;
     protected float oriY;
+    protected Vector3 healthOriPos;
 
 	//Boss Type
 	protected BOSSTYPE myBossType;
 	protected FIRETYPE myFireType;
 
 	protected Monster mMonster;
+
+    void Awake()
+    {
+        healthOriPos = healthSprs[0].transform.localPosition;
+    }
 
     void OnSpawned()
     {
@@ -76,9 +82,9 @@ public class InGameBoss : MonoBehaviour
 
     protected void SetHealthPos()
     {
-        // Pips are centred 42.5 apart. With 3 pips, pip 0 moves 42.5 right of its current spot,
-        // then pip 1 sits at that spot and pip 2 sits 42.5 left of it.
-        Vector3 pos = healthSprs[0].transform.localPosition + (maxHealth - 1) * 21.25f * Vector3.right;
+        // Pips are centred 42.5 apart. With 3 pips, pip 0 sits 42.5 right of its first spot,
+        // pip 1 sits at that spot and pip 2 sits 42.5 left of it.
+        Vector3 pos = healthOriPos + (maxHealth - 1) * 21.25f * Vector3.right;
         for (int i = 0; i < maxHealth; ++i)
         {
             healthSprs[i].gameObject.SetActive(true);

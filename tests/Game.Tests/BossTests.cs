@@ -111,6 +111,22 @@ public class BossTests
 		Assert.DoesNotContain("Exception:", output);
 	}
 
+	// A dead boss goes back to the pool; the next boss made takes it and is set up again, as LevelConfig sets up 10001's moving bosses.
+	[Fact]
+	public void ABossTakenAgainFromThePoolKeepsItsHealthPipsInPlace()
+	{
+		string output = LevelTests.Play("10001");
+		InGameBoss boss = Bosses()[1];
+		Vector3[] pips = Array.ConvertAll(boss.healthSprs, s => s.transform.localPosition);
+		for (int hit = 0; hit < 3; hit++) output += BombAlone(boss) + GameHost.Continue("step 95");
+		Assert.False(boss.gameObject.activeSelf);
+
+		BossMgr.Instance.CreateBossAt(Vector3.zero, BOSSTYPE.MOVING, FIRETYPE.NORMAL, 5, 0, 0.6f, false, 3);
+		Assert.True(boss.gameObject.activeSelf);
+		Assert.Equal(pips, Array.ConvertAll(boss.healthSprs, s => s.transform.localPosition));
+		Assert.DoesNotContain("Exception:", output);
+	}
+
 	// The little bosses wander, each by its own move; a hit on one stops only its own.
 	[Fact]
 	public void AHitOnOneBossLeavesTheOtherBossesMoving()
