@@ -28,9 +28,9 @@ public class InGameSkill : MonoBehaviour {
 			_goods = goods;
 			_ImgStr = ImgStr;
 			_flag = flag;
-			priceLabel.text = goods.Price.ToString();
 			if(_goods != null)
 			{
+				priceLabel.text = goods.Price.ToString();
 				Item item = ResourcesMgr.Instance.GetItem(_goods.ItemId);
 				_skill = (Skill)item.SkillId;
 				skillNumber = Player.Instance.GetGameSkillNum(_skill);

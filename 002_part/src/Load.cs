@@ -57,6 +57,7 @@ public class Load : MonoBehaviour
 		// Shows a see-through blocker at once and the spinner after `second` seconds, unless Close
 		// clears show first.
 		show = true;
+		isCalled = true;
 		startTime = DateTime.Now;
 		this.gameObject.SetActive (true);
 		maskCollider.gameObject.SetActive (true);
