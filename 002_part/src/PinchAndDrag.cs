@@ -15,19 +15,24 @@ public class PinchAndDrag : MonoBehaviour {
     private float pinchRatio = 0.75f;
     private Vector3 startVector = new Vector3(0f , 0f , -10f);
     /// <summary>
-    /// These use integer division at construction. For a height of 1080: maxSize 540, _maxSize 810,
+    /// These use integer division in Start. For a height of 1080: maxSize 540, _maxSize 810,
     /// minSize 270, _minSize 135, criticalSize 405.
     /// </summary>
-    private float maxSize = Screen.height / 2;
-    private float _maxSize = (Screen.height * 3) /4;
-    private float minSize = Screen.height / 4 ;
-    private float _minSize = Screen.height / 8 ;
-    private float criticalSize = Screen.height * 0.375f ;
+    private float maxSize ;
+    private float _maxSize ;
+    private float minSize ;
+    private float _minSize ;
+    private float criticalSize ;
     private Vector2 speedVector = Vector2.zero ;
     private int count = 0;
 
     void Start () {
         Time.timeScale = 1f ;
+        maxSize = Screen.height / 2;
+        _maxSize = (Screen.height * 3) /4;
+        minSize = Screen.height / 4 ;
+        _minSize = Screen.height / 8 ;
+        criticalSize = Screen.height * 0.375f ;
     }
 	
 	void Update () {
@@ -134,7 +139,7 @@ public class PinchAndDrag : MonoBehaviour {
     private void OnDrag(DragGesture gesture) {
         
         //计算移动
-        if (updatePinch == false && fingerList != null && fingerList.Count == 0)
+        if (updatePinch == false && (fingerList == null || fingerList.Count == 0))
         {
             Vector3 pos = camera.transform.position;//position of camera.
 

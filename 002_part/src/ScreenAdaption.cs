@@ -9,10 +9,11 @@ public class ScreenAdaption : MonoBehaviour
 	public GameObject scaleObject ; 
     public int height;
     public int width;
-    private float screenRatio = (float)Screen.width / (float)Screen.height;
+    private float screenRatio;
 
     void Start()
     {
+        this.screenRatio = (float)Screen.width / (float)Screen.height;
         Camera cam = cameraObject.GetComponent<Camera>();
         float ratio = (float)this.width / (float)this.height; 
         float scale = 1 ; 
@@ -48,7 +49,7 @@ public class ScreenAdaption : MonoBehaviour
     public class Players
     {
         private Dictionary<int, Dictionary<int, LevelScore>> chapters = new Dictionary<int, Dictionary<int, LevelScore>>();
-        public Dictionary<int, Dictionary<int, LevelScore>> Chapters { get; set; }
+        public Dictionary<int, Dictionary<int, LevelScore>> Chapters { get { return chapters; } set { chapters = value; } }
     }
 
     public class LevelScore
