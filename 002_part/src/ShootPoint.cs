@@ -246,8 +246,8 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
             if (SpecialTutorial.Step > 6)
                 return; 
 
-            // Screen offset from centre, not scaled like in RotateToPos.
-            Vector3 lookDir =    (Vector2)( e.Position - new Vector2(Screen.width  / 2f  ,  Screen.height / 2f ));
+            // Screen offset from centre, scaled to world units like in RotateToPos.
+            Vector3 lookDir =    (Vector2)( e.Position - new Vector2(Screen.width  / 2f  ,  Screen.height / 2f )) * ((BackgroundHeightAdaption.CameraHeight * 2) / Screen.height);
          
             Vector3 checkPos;
             if (SpecialTutorial.Step == 4)

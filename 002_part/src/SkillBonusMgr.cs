@@ -67,7 +67,7 @@ public class SkillBonusMgr : SingletonDestroyable<SkillBonusMgr>
 
 	public void ClearAllBonus()
 	{
-		for(int i=0;i<myBonusList.Count;i++)
+		for(int i=myBonusList.Count-1;i>=0;i--)
 			DespwanSkillBonus(myBonusList[i]);
 		myBonusList.Clear();
 	}

@@ -5,18 +5,20 @@ public class SlowTower : MonoBehaviour
 {
 	private float lastSlowTime;
 	private float slowCheckInterval = 0.3f;
-	private float slowRangeSqr;
+	private float slowRangeSqr = 90000;
 	private float slowCD = 10;
 	private float slowLastTime = 5;
 	private bool isSlowing = false;
+	private static List<SlowTower> stList = new List<SlowTower>();
 
 	
 	// Use this for initialization
 	void Start () 
 	{
 		lastSlowTime = Time.time;
+		stList.Add(this);
 		// Runs every 0.3 seconds instead of every frame. Each check rewrites IsSlowed on every
-		// ball.
+		// ball that no other tower slows.
 		InvokeRepeating("CheckSlow", 0, slowCheckInterval);
 	}
 	
@@ -31,13 +33,18 @@ public class SlowTower : MonoBehaviour
 			{
 				m.IsSlowed = true;
 			}
-			else
+			else if(!stList.Exists(t => t.isSlowing && Vector3.SqrMagnitude(mPos - t.transform.position) < slowRangeSqr))
 			{
-				// Balls out of range are reset too, so leaving range or the window ending clears
-				// the slow on the next check.
+				// Balls out of every slowing tower's range are reset too, so leaving range or the
+				// window ending clears the slow on the next check.
 				m.IsSlowed = false;
 			}
 		}
+	}
+	
+	void OnDestroy()
+	{
+		stList.Remove(this);
 	}
 	
 	private void StopSlow()

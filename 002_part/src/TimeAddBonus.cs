@@ -45,7 +45,7 @@ public class TimeAddBonus : MonoBehaviour
 
 	public void OnCollected()
 	{
-		base.gameObject.tag = string.Empty;
+		base.gameObject.tag = "Untagged";
 		this.par.Stop();
 		this.par.Clear();
 		// The time is added only when the 1 s flight ends.
