@@ -96,8 +96,8 @@ public class DataEyeController : Singleton<DataEyeController>
 	public void BuyTurntable()
 	{
 		// A turntable spin is logged as one item at a fixed cost of 20 under the currency type
-		// "Diamonds".
-		DCItem.buy("转盘","转盘",1,20,"Diamonds",string.Empty);
+		// "Diamond".
+		DCItem.buy("转盘","转盘",1,20,DataEyePayType.Diamond,string.Empty);
 		Dictionary<string, string> dictionary=new Dictionary<string, string>();
 		// The event carries the DataEye user id under the turntable key.
 		dictionary.Add("转盘", DCAgent.getUID());

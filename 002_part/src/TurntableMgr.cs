@@ -27,6 +27,8 @@ public class TurntableMgr : BaseDialog {
 
     public UISprite labelSprite;
 
+    private string paidSpriteName;
+
     private GoldShop goldShop;
 
     private GameObject redPointsGameObj;
@@ -57,6 +59,7 @@ public class TurntableMgr : BaseDialog {
             redPointsGameObj = this.transform.Find("Body/BG/RedPoints").gameObject as GameObject;
             whitePointsGameObj = this.transform.Find("Body/BG/WhitePoints").gameObject as GameObject;
             animator = this.transform.Find("Body/body/GoSprite").GetComponent<Animator>() as Animator;
+            paidSpriteName = labelSprite.spriteName;
         }
     }
 
@@ -84,8 +87,8 @@ public class TurntableMgr : BaseDialog {
             if (turntable.Id == 1) {
                 divination = turntable.Prob;
             }
-            // 如果拥有神杖不参加概率计算
-            if (Player.Instance.GetPlayerCannon(3) != null && turntable.Id == 1) {
+            // 如果拥有神策不参加概率计算
+            if (Player.Instance.GetPlayerCannon(1) != null && turntable.Id == 1) {
                 continue;
             }
             total += turntable.Prob;
@@ -137,7 +140,7 @@ public class TurntableMgr : BaseDialog {
     }
 
     /// <summary>
-    /// Rolled on every click, but used only when the wheel lands on slot 4 or 9.
+    /// Rolled on every spin, but used only when the wheel lands on slot 4 or 9.
     /// </summary>
     private int RandomProp() {
         int rate = Random.Range(0, propTotal);
@@ -207,6 +210,7 @@ public class TurntableMgr : BaseDialog {
             );
         }
         Player player = Player.Instance;
+        labelSprite.spriteName = paidSpriteName;
         // The free label returns only if the last free spin was on another calendar day and
         // IsFreeLottery is set again.
         if (!(System.DateTime.Now.Year == player.FreeLotteryTime.Year
@@ -224,17 +228,15 @@ public class TurntableMgr : BaseDialog {
     }
 
     public void Click() {
-        // Both rolls, and the TurntableCount increment, happen before the diamond check, so a
-        // refused click still advances the count.
-        int index = RandomResult();
-        _randomtemp = index;
-
-        int proptemp = RandomProp();
-        _proptemp = proptemp;
-
         try {
             Player player = Player.Instance;
             if (player.Diamond >= 20 || player.IsFreeLottery) {
+                int index = RandomResult();
+                _randomtemp = index;
+
+                int proptemp = RandomProp();
+                _proptemp = proptemp;
+
                 LogFactory.LogLottery(player.IsFreeLottery);
                 // A free spin is used first, so no diamonds are charged while one is available.
                 if (!player.IsFreeLottery) {

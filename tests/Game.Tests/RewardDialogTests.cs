@@ -29,17 +29,40 @@ public class RewardDialogTests
 		string output = GameHost.Continue("tap " + P + "/TRAnchor/ButtonGrid/TurntableButton", "print " + Wheel);
 		Assert.Contains(Wheel + "/Body/body/GoSprite/Label sprite: label_free\n", output);
 
-		output = GameHost.Continue("tap " + Wheel + "/Body/body/GoSprite", "step 110", "print " + Bonus);
+		output = GameHost.Continue("tap " + Wheel + "/Body/body/GoSprite", "step 110", "print " + Bonus, "print " + Wheel);
 		Assert.Contains(Bonus + "/ItemSprite/Amount label: x", output);
 		Assert.Equal(20 + DiamondsShown(output), player.Diamond);
 		Assert.False(player.IsFreeLottery);
 		Assert.Equal(DateTime.Today, player.FreeLotteryTime.Date);
+		Assert.DoesNotContain(Wheel + "/Body/body/GoSprite/Label sprite: label_free\n", output);
 
 		int diamonds = player.Diamond;
 		output = GameHost.Continue("tap " + Wheel + "/Body/body/GoSprite", "step 110", "print " + Bonus);
 		Assert.Contains(Bonus + "/ItemSprite/Amount label: x", output);
 		Assert.Equal(diamonds - 20 + DiamondsShown(output), player.Diamond);
 		Assert.DoesNotContain("Exception:", output);
+	}
+
+	[Fact]
+	public void AnOwnerOfTheCannonOnTheWheelWinsAnotherPrize()
+	{
+		GameHost.RunOnMap();
+		Player.Instance.AddItem(20, 1);
+		Turntable cannonSlot = ResourcesMgr.Instance.TurntableList.Find(t => t.Id == 1);
+		int prob = cannonSlot.Prob;
+		// Raised so that most rolls would land on the owned cannon's slot, which the draw skips.
+		cannonSlot.Prob = 1000000;
+		try
+		{
+			string output = GameHost.Continue("tap " + P + "/TRAnchor/ButtonGrid/TurntableButton", "tap " + Wheel + "/Body/body/GoSprite", "step 110", "print " + Bonus);
+
+			Assert.Contains(Bonus + "/ItemSprite/Amount label: x", output);
+			Assert.DoesNotContain("Exception:", output);
+		}
+		finally
+		{
+			cannonSlot.Prob = prob;
+		}
 	}
 
 	[Fact]
