@@ -52,11 +52,11 @@ public class GoldShop : BaseDialog
             {
                 if ("Diamond".Equals(uiCenter.centeredObject.name))
                 {
-                    ChoiceType(0);
+                    ChoiceDiamond();
                 }
                 else
                 {
-                    ChoiceType(1);
+                    ChoiceGold();
                 }
             };
             // When Start runs from Open, Open reactivates the object right after.

@@ -74,15 +74,15 @@ public class RoleObjCollection : MonoBehaviour
             roleObjs[i % 3].gameObject.SetActive(false);
          }else{
             roleObjs[i % 3].Refresh(cannon);
-            k++;
          }
+         k++;
       }
 
       //设置不足三个的对象为不活跃状态
       if (k < 3)
       {
-         // k counts the entries filled. Slots k to 2 are hidden, so with k = 2 only slot 2 is
-         // hidden.
+         // k counts the slots whose Order is at most the number of visible cannons. Slots k to 2
+         // are hidden, so with k = 2 only slot 2 is hidden.
          for (int i = 2; i >= k; i--)
          {
             roleObjs[i].gameObject.SetActive(false);

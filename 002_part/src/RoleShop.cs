@@ -133,6 +133,7 @@ public class RoleShop : BaseDialog
       if (!isInit)
       {
          Start();
+         gameObject.SetActive(true);
       }
       if (roleObjCollections.Length > 1)
       {
@@ -261,18 +262,27 @@ public class RoleShop : BaseDialog
             RoleObjCollection rObjC = centerOnChild.centeredObject.GetComponent<RoleObjCollection>();
             if (halfHeight > buyButtonHeight / 2)
             {
-               rObjC.GetRoleObj(0).Select();
-               SoundMgr.Instance.PlaySound("选择关卡", false);
+               if (rObjC.GetRoleObj(0).Cannon != null)
+               {
+                  rObjC.GetRoleObj(0).Select();
+                  SoundMgr.Instance.PlaySound("选择关卡", false);
+               }
             }
             else if (halfHeight < buyButtonHeight / 2 && halfHeight > -buyButtonHeight / 2)
             {
-               rObjC.GetRoleObj(1).Select();
-               SoundMgr.Instance.PlaySound("选择关卡", false);
+               if (rObjC.GetRoleObj(1).Cannon != null)
+               {
+                  rObjC.GetRoleObj(1).Select();
+                  SoundMgr.Instance.PlaySound("选择关卡", false);
+               }
             }
             else
             {
-               rObjC.GetRoleObj(2).Select();
-               SoundMgr.Instance.PlaySound("选择关卡", false);
+               if (rObjC.GetRoleObj(2).Cannon != null)
+               {
+                  rObjC.GetRoleObj(2).Select();
+                  SoundMgr.Instance.PlaySound("选择关卡", false);
+               }
             }
          }
          else if (objName.Contains("LeftButton"))
