@@ -47,6 +47,8 @@ public class Monster : MonoBehaviour
 	private string curAnim = string.Empty;
 
 	private int numElc=5;             // 产生闪电的数量
+	private float[] fireParSizes;
+	private float[] elcParSizes;
 	public int ChangeKind=1;          // 万色泡, 变成的种类
 	
 	/// <summary>
@@ -248,13 +250,15 @@ public class Monster : MonoBehaviour
 			var par3 = fireBallPar.transform.Find("DiSe").GetComponent<ParticleSystem>();
 			var par4 = fireBallPar.transform.Find("TuoWeiQuan").GetComponent<ParticleSystem>();
 			CannonLevel pl=Player.Instance.GetCurCannonLevelInfo();
-			// Grows 10% per cannon level above 1 from the current size, so it compounds each time
-			// kind 12 is set; level 4 turns 1.0 into 1.3.
-			fireBallPar.startSize+=fireBallPar.startSize*0.1f*(pl.Level-1);
-			par1.startSize+=par1.startSize*0.1f*(pl.Level-1);
-			par2.startSize+=par2.startSize*0.1f*(pl.Level-1);
-			par3.startSize+=par3.startSize*0.1f*(pl.Level-1);
-			par4.startSize+=par4.startSize*0.1f*(pl.Level-1);
+			// Grows 10% per cannon level above 1 from the size the effect first had, so a reused
+			// bird does not compound it; level 4 turns 1.0 into 1.3.
+			if(fireParSizes==null)
+				fireParSizes=new float[]{fireBallPar.startSize,par1.startSize,par2.startSize,par3.startSize,par4.startSize};
+			fireBallPar.startSize=fireParSizes[0]+fireParSizes[0]*0.1f*(pl.Level-1);
+			par1.startSize=fireParSizes[1]+fireParSizes[1]*0.1f*(pl.Level-1);
+			par2.startSize=fireParSizes[2]+fireParSizes[2]*0.1f*(pl.Level-1);
+			par3.startSize=fireParSizes[3]+fireParSizes[3]*0.1f*(pl.Level-1);
+			par4.startSize=fireParSizes[4]+fireParSizes[4]*0.1f*(pl.Level-1);
 		}
 		else if(kind == 14){
 			elcBallPar.gameObject.SetActive(true);
@@ -263,11 +267,13 @@ public class Monster : MonoBehaviour
 			var par3 = elcBallPar.transform.Find("CFX3 Sparkles").GetComponent<ParticleSystem>();
 			var par4 = elcBallPar.transform.Find("Particle System").GetComponent<ParticleSystem>();
 			CannonLevel pl=Player.Instance.GetCurCannonLevelInfo();
-			elcBallPar.startSize+=elcBallPar.startSize*0.1f*(pl.Level-1);
-			par1.startSize+=par1.startSize*0.1f*(pl.Level-1);
-			par2.startSize+=par2.startSize*0.1f*(pl.Level-1);
-			par3.startSize+=par3.startSize*0.1f*(pl.Level-1);
-			par4.startSize+=par4.startSize*0.1f*(pl.Level-1);
+			if(elcParSizes==null)
+				elcParSizes=new float[]{elcBallPar.startSize,par1.startSize,par2.startSize,par3.startSize,par4.startSize};
+			elcBallPar.startSize=elcParSizes[0]+elcParSizes[0]*0.1f*(pl.Level-1);
+			par1.startSize=elcParSizes[1]+elcParSizes[1]*0.1f*(pl.Level-1);
+			par2.startSize=elcParSizes[2]+elcParSizes[2]*0.1f*(pl.Level-1);
+			par3.startSize=elcParSizes[3]+elcParSizes[3]*0.1f*(pl.Level-1);
+			par4.startSize=elcParSizes[4]+elcParSizes[4]*0.1f*(pl.Level-1);
 		}
 		else if(kind == 10){
 			colorBall.gameObject.SetActive(true);

@@ -104,7 +104,7 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
 
             while (count > 0)
             {
-                int index3 = UnityEngine.Random.Range(0, count - 1);
+                int index3 = UnityEngine.Random.Range(0, count);
 
                 foreach (var d in waveRangeArr[ids[index3]])
                 {
@@ -383,7 +383,7 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
                                 Count--;
                                 i++;
                             }
-                            else if (i - 1 >= min && infoList[i - 1].Buffid == 0)
+                            else if (i - 1 >= min && emptyID[i - 1].Buffid == 0)
                             {
 
                                 emptyID[i - 1].Buffid = IDurule.BuffId;
@@ -395,6 +395,8 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
 
                     }
                 }
+                if (IDurule.BuffId == 6 && IDUnum <= 0)
+                    break;
 
             }
 
@@ -584,7 +586,7 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
     {
         // With DoublePath the list is split in half. This cursor serves the first half and
         // List2Next serves the second.
-        if (nCursor < monsterInfoList.Count || (LevelConfig.DoublePath && nCursor < monsterInfoList.Count / 2))
+        if ((!LevelConfig.DoublePath && nCursor < monsterInfoList.Count) || (LevelConfig.DoublePath && nCursor < monsterInfoList.Count / 2))
         {
             TmpMonsterInfo monsterInfo = monsterInfoList[nCursor];
             // The marker still comes back as a kind 0 monster after the wave count moves on.
@@ -767,16 +769,16 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
 
     public void BackCursor()
     {
+        if (nCursor > 0)
+        {
+            --nCursor;
+        }
+
         TmpMonsterInfo monsterInfo = monsterInfoList[nCursor];
         // Stepping back over a marker undoes its wave count.
         if (monsterInfoList[nCursor].Kind == 0)
         {
             --nWave;
-        }
-
-        if (nCursor > 0)
-        {
-            --nCursor;
         }
     }
 

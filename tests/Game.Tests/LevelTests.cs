@@ -91,7 +91,7 @@ public class LevelTests
 	}
 
 	// The ball waiting at the given point of the cannon.
-	static Monster BallAt(Transform point)
+	internal static Monster BallAt(Transform point)
 	{
 		return (Monster)Array.Find(Resources.FindObjectsOfTypeAll(typeof(Monster)), o => ((Monster)o).gameObject.activeInHierarchy
 			&& Math.Abs(((Monster)o).transform.position.x - point.position.x) < 0.01f && Math.Abs(((Monster)o).transform.position.y - point.position.y) < 0.01f);
@@ -204,6 +204,30 @@ public class LevelTests
 		Assert.DoesNotContain("Exception:", output);
 	}
 
+	// A level set to two paths splits its waves in half: the first path hands out the first half and the second the rest,
+	// each ball once (no shipped level has two paths).
+	[Fact]
+	public void OnTwoPathsEachPathHandsOutItsOwnHalfOfTheWaves()
+	{
+		string output = Play("1");
+		LevelConfig.DoublePath = true;
+		try
+		{
+			MonsterCreator.Instance.ReadWaveData(1, 1);
+			int first = 0, second = 0;
+			while (MonsterCreator.Instance.Next() != null) first++;
+			while (MonsterCreator.Instance.List2Next() != null) second++;
+			Assert.Equal(44, MonsterCreator.Instance.GetTotalCount());
+			Assert.Equal(22, first);
+			Assert.Equal(22, second);
+		}
+		finally
+		{
+			LevelConfig.DoublePath = false;
+		}
+		Assert.DoesNotContain("Exception:", output);
+	}
+
 	[Fact]
 	public void ADragAimsTheCannonAndReleasingFiresTheBallIntoTheChain()
 	{
@@ -259,6 +283,26 @@ public class LevelTests
 		output += PlayOn(() => LevelConfig.NowGold > 0) + GameHost.Continue("step 60", "print " + UI + "/Mission1");
 		Assert.True(LevelConfig.NowGold > 0);
 		Assert.EndsWith(UI + "/Mission1 label: " + Math.Min(LevelConfig.NowGold, 60) + "/60\n" + UI + "/Mission1 sprite: gold\n", output);
+		Assert.DoesNotContain("Exception:", output);
+	}
+
+	// Level 6's first wave has two blocks of ten for its gold rule (two gold balls a block); with one gold left to collect it
+	// carries one gold ball.
+	[Fact]
+	public void WithOneGoldLeftToCollectLevelSixsFirstWaveCarriesOneGoldBall()
+	{
+		string output = Play("6", () =>
+		{
+			PlayerStage played = new PlayerStage();
+			played.StageId = 6;
+			played.ChapterId = 1;
+			played.Gold = 59;
+			Player.Instance.AddPlayerStage(1, played);
+		}) + Until(() => Chain().Exists(m => m.GetKind() == 0));
+		List<Monster> wave = Chain().GetRange(0, Chain().FindIndex(m => m.GetKind() == 0));
+
+		Assert.Equal(24, wave.Count);
+		Assert.Single(wave, m => m.Special == SpecialState.GOLD);
 		Assert.DoesNotContain("Exception:", output);
 	}
 

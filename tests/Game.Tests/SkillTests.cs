@@ -107,6 +107,37 @@ public class SkillTests
 		Assert.DoesNotContain("Exception:", output);
 	}
 
+	// A cannon upgraded once (level 2) makes the lightning effect 10% larger. With the chain frozen, the lightning ball shot
+	// off the screen is the next ball the pool gives the cannon; turned to lightning again, it keeps that size.
+	[Fact]
+	public void ALightningBallThePoolGivesBackToTheCannonIsTurnedToTheSameSize()
+	{
+		string output = LevelTests.Play("1", () =>
+		{
+			Player.Instance.GetCurPlayerCannon().Level = 2;
+			Player.Instance.AddItem(4, 1);
+		}) + LevelTests.Until(() => Steady() && Chain().Count > 20) + GameHost.Continue("tap " + UI + "/Skill1");
+		// A point that a shot reaches without meeting a ball.
+		Vector3 open = new Vector3(600, 0, 0);
+		for (int a = 10; a < 360 && LevelTests.FirstHit(open) != null; a += 10)
+			open = new Vector3(600 * Mathf.Cos(a * Mathf.Deg2Rad), 600 * Mathf.Sin(a * Mathf.Deg2Rad), 0);
+
+		ShootPoint.Instance.AddSkillTarget(200);
+		output += GameHost.Continue("step 40", "tap " + UI + "/SkillShower", "finger up 0 0");
+		Monster ball = (Monster)Array.Find(Resources.FindObjectsOfTypeAll(typeof(Monster)), o => ((Monster)o).gameObject.activeInHierarchy && ((Monster)o).GetKind() == 14);
+		Assert.Equal(1.1f, ball.elcBallPar.startSize, 4);
+		output += LevelTests.Shoot(open);
+		for (int i = 0; i < 300 && ball.gameObject.activeSelf; i++) output += GameHost.Continue("step 1");
+		output += LevelTests.Shoot(open) + LevelTests.Shoot(open) + GameHost.Continue("step 20");
+		Assert.Same(ball, LevelTests.BallAt(ShootPoint.Instance.firePoint));
+
+		ShootPoint.Instance.AddSkillTarget(200);
+		output += GameHost.Continue("step 40", "tap " + UI + "/SkillShower", "finger up 0 0");
+		Assert.Equal(14, ball.GetKind());
+		Assert.Equal(1.1f, ball.elcBallPar.startSize, 4);
+		Assert.DoesNotContain("Exception:", output);
+	}
+
 	[Fact]
 	public void TheRandomSkillItemLaysTwoOfTheStagesSkillOrbsAndAShotIntoOneFiresItsSkill()
 	{
