@@ -252,7 +252,7 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
         GetSC("back").SetAcc(0f, 0.5f);
         GetSC("attrack").SetSpeed(0);
 
-        if (myList[_index + 1].GetKind() != 0 && ( (_index < myList.Count - 3 && myList[_index + 1].GetKind() == myList[_index + 2].GetKind())||
+        if (myList[_index + 1].GetKind() != 0 && ( (_index < myList.Count - 2 && myList[_index + 1].GetKind() == myList[_index + 2].GetKind())||
             (_index>0 && myList[_index].GetKind() == myList[_index-1].GetKind()))   )
         {
             if (index < myList.Count - 1)
@@ -375,9 +375,9 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
     }
     /// <summary>
     /// clearList can grow while this loop runs. Each bomb adds every non-kind-0 ball within 100
-    /// units, and those balls are visited in turn, so bombs chain. The count given to the score is
-    /// taken before any bomb adds balls. Afterwards, any kind-0 balls left at the front are
-    /// removed.
+    /// units that is not queued yet, and those balls are visited in turn, so bombs chain. The
+    /// count given to the score is taken before any bomb adds balls. Afterwards, any kind-0 balls
+    /// left at the front are removed.
     /// </summary>
     private void ClearAndCheck(float _scoreMult=1,bool isElc = false)
     {
@@ -399,7 +399,7 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
                 BossMgr.Instance.CheckBombed(m.transform.position);
                 foreach (Monster mnt in myList)
                 {
-                    if (GetDistSqr(m.transform.position, mnt.transform.position) < 100 * 100 && mnt.GetKind() != 0)
+                    if (GetDistSqr(m.transform.position, mnt.transform.position) < 100 * 100 && mnt.GetKind() != 0 && !clearList.Contains(mnt))
                     {
                         clearList.Add(mnt);
                     }
@@ -706,7 +706,7 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
         elcListL.Clear();
         elcListR.Clear();
         effectKind = _effectKind;
-        _changeIndexE = Mathf.Clamp(_index, 1, myList.Count);
+        _changeIndexE = Mathf.Clamp(_index, 0, myList.Count - 1);
         elcListL.Add(myList[_changeIndexE]);
         if (myList.Count > 1)
         {
@@ -742,10 +742,10 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
                 }
                 break;
             }
-            ClearElcListL();
-
-            ClearElcListR();
         }
+        ClearElcListL();
+
+        ClearElcListR();
     }
 
     /// <summary>
@@ -931,6 +931,10 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
                         break;
                     }
                     soontime = mc.GetStep();
+                    if (mc == endMonster)
+                    {
+                        endMonster = m;
+                    }
                     if (attractingList.Contains(mc))
                     {
                         attractingList.Insert(attractingList.IndexOf(mc), m);
@@ -1726,7 +1730,7 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
             {
                 if (pathId == 1)
                 {
-                    if(endOfList0<myList.Count-1)
+                    if(endOfList0<myList.Count)
                     {
                         hm = myList[myList.Count-1];
                     }
@@ -1830,7 +1834,7 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
                     {
                         if(myList[i].IsMoving())
                         {
-                            if(myList[i].GetStep()>t.GetStep())
+                            if(t == null || myList[i].GetStep()>t.GetStep())
                             {
                                 t = myList[i];
                             }
@@ -2168,7 +2172,10 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
                 {
                     try
                     {
-                        backingList[endOfList0].AddStep(-UtilAlgorithm.GetDeltaTime() * GetSC("back").GetSpeed() * stepSpeed);
+                        if (backingList.IndexOf(myList[endOfList0]) > 0)
+                        {
+                            myList[endOfList0].AddStep(-UtilAlgorithm.GetDeltaTime() * GetSC("back").GetSpeed() * stepSpeed);
+                        }
                     }
                     catch {
                     }

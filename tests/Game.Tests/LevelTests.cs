@@ -262,6 +262,41 @@ public class LevelTests
 		Assert.DoesNotContain("Exception:", output);
 	}
 
+	// A match that takes a bomb ball (the chapter's boss stage brings them) sets it off once, and it is counted once.
+	[Fact]
+	public void AMatchThatTakesABombBallSetsItOffOnce()
+	{
+		string output = "";
+		int bombs = 0, blasts = 0;
+		Callback<SpecialState> count = s => { if (s == SpecialState.BOMB) bombs++; };
+		Messenger<SpecialState>.AddListener("buffClear", count);
+		try
+		{
+			for (int i = 0; i < 3000 && blasts == 0; i++)
+			{
+				if (i == 0 || GameHost.Shown(UI + "/ReLifePanel") || GameHost.Shown(UI + "/LostPanel")) output += Play("10001");
+				Monster bomb = Chain().Find(m => m.Special == SpecialState.BOMB && m.GetStep() > 20 && FirstHit(m.transform.position) == m), next = BallAt(ShootPoint.Instance.nextPoint);
+				if (bomb == null || MonsterListMgr.Instance.IsSpeedUp || MonsterListMgr.Instance.AttractCount() > 0) output += Move();
+				else if (bomb.GetKind() == ShootPoint.Instance.GetNowKind())
+				{
+					// Shots of its colour at the bomb until they make a match with it.
+					bombs = 0;
+					output += GameHost.Continue(Finger("down", bomb.transform.position), Finger("up", bomb.transform.position));
+					for (int f = 0; f < 60 && bombs == 0; f++) output += GameHost.Continue("step 1");
+					blasts = bombs;
+				}
+				else if (next != null && next.GetKind() == bomb.GetKind()) output += GameHost.Continue(Finger("down", Vector3.zero), Finger("up", Vector3.zero));
+				else output += Shoot(Array.Find(new[] { Vector3.up, Vector3.right, Vector3.left, Vector3.down }, v => FirstHit(v * 600) == null) * 600);
+			}
+		}
+		finally
+		{
+			Messenger<SpecialState>.RemoveListener("buffClear", count);
+		}
+		Assert.Equal(1, blasts);
+		Assert.DoesNotContain("Exception:", output);
+	}
+
 	// Shots onto the track, behind the last ball whenever it has room behind it: a new ball still comes in last, and
 	// every replay of level 1 ends lost or won.
 	[Fact]

@@ -107,6 +107,31 @@ public class SkillTests
 		Assert.DoesNotContain("Exception:", output);
 	}
 
+	// Lightning shot at the front ball starts there: that ball and the balls behind it up to the lightning's count go, and the next, of
+	// another colour, leads the chain.
+	[Fact]
+	public void LightningShotAtTheFrontBallClearsFromThatBall()
+	{
+		string output = "";
+		int n = 0;
+		List<Monster> list = null;
+		for (int tries = 0; tries < 20 && (list == null || list[n].GetKind() == list[n - 1].GetKind()); tries++)
+		{
+			output += LevelTests.Play("1") + LevelTests.Until(() => Chain().Count > 8);
+			n = (int)Player.Instance.GetSkillAdd(Skill.ERASE2);
+			list = new List<Monster>(Chain());
+		}
+		ShootPoint.Instance.AddSkillTarget(200);
+		output += GameHost.Continue("step 40", "tap " + UI + "/SkillShower", "finger up 0 0");
+		Assert.Equal(14, ShootPoint.Instance.GetNowKind());
+		Assert.Same(list[0], Chain()[0]);
+		Assert.Same(list[0], LevelTests.FirstHit(list[0].transform.position));
+
+		output += LevelTests.Shoot(list[0].transform.position) + GameHost.Continue("step 30");
+		Assert.Same(list[n], Chain()[0]);
+		Assert.DoesNotContain("Exception:", output);
+	}
+
 	[Fact]
 	public void TheRandomSkillItemLaysTwoOfTheStagesSkillOrbsAndAShotIntoOneFiresItsSkill()
 	{
