@@ -19,7 +19,7 @@ public class BadTower : Tower
 	private float myHp = 3;
 	private bool isDead = false;
 	private float scale = 1;
-	private float position = 1;
+	private float driftStep = 1;
 	
 	protected void Start()
 	{
@@ -182,8 +182,8 @@ public class BadTower : Tower
 		if(isDead && scale > 0)
 		{
 			scale -= 0.01f;
-			position += 0.2f;
-			transform.position = new Vector3(transform.position.x-position, transform.position.y+position*2, 0);
+			driftStep += 0.2f;
+			transform.position = new Vector3(transform.position.x-driftStep, transform.position.y+driftStep*2, 0);
 			transform.localScale = new Vector3(scale, scale, scale);
 			transform.Rotate(new Vector3(0, 0, 10));
 		}

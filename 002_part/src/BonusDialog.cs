@@ -124,8 +124,8 @@ public class BonusDialog : BaseDialog
 		// The rays turn 2 degrees per frame and fade in over 0.5 s after ResetLightingsAlpha. At
 		// 0.25 s the alpha is 0.5.
 		if (lightingsObj.activeSelf) {
-			Vector3 mVector = lightingsObj.transform.localEulerAngles;
-			lightingsObj.transform.localEulerAngles = new Vector3 (mVector.x, mVector.y, mVector.z + 2);
+			Vector3 angles = lightingsObj.transform.localEulerAngles;
+			lightingsObj.transform.localEulerAngles = new Vector3 (angles.x, angles.y, angles.z + 2);
 			totalTime += Time.deltaTime;
 			for (int i = 0; i < lightingSprites.Length; i++) {
 				if (totalTime <= 0.5f) {

@@ -10,7 +10,7 @@ public class BossMgr : SingletonDestroyable<BossMgr>
 	/// </summary>
 	public static new BossMgr Instance
 	{
-		get { return mInstance as BossMgr; }
+		get { return mInstance; }
 		set { mInstance = value; }
 	}
 	#endregion

@@ -75,10 +75,10 @@ public class BossMovePath : MonoBehaviour {
         bossObj.transform.position = talkPanelBossObj.transform.position;
         initPosY = newDownPos.y;
 
-        Vector3[] vector3Path = iTweenPath.GetPath("BossMovePath");
+        Vector3[] pathPoints = iTweenPath.GetPath("BossMovePath");
         // The path's first and last points are overwritten each time, so the preset path only
         // supplies the middle points.
-        vector3Path[0] = bossObj.transform.position;
+        pathPoints[0] = bossObj.transform.position;
 
 
         float x = PositionConvert.DefaultTk2dPosConvertNguiPos(downPos).x;
@@ -88,7 +88,7 @@ public class BossMovePath : MonoBehaviour {
         // Vertical gap between the chapter boss button and the top marker in tk2d space, truncated
         // to a whole number and made positive.
         distance = Mathf.Abs((int)(bossTransform.position.y - y));
-        vector3Path[vector3Path.Length - 1] = new Vector3(x, topPos.y, 0);
+        pathPoints[pathPoints.Length - 1] = new Vector3(x, topPos.y, 0);
 
         // Pops to 1.2 scale in 0.15 s, then shrinks to 0.47 over 1 s, while the 1.5 s linear move
         // runs.
@@ -98,7 +98,7 @@ public class BossMovePath : MonoBehaviour {
         });
         // "ITweenComplete" is looked up by name on this object, so renaming that method breaks the
         // callback.
-        iTween.MoveTo(bossObj, iTween.Hash("path", vector3Path, "easetype", "linear", "time", 1.5f, "oncomplete", "ITweenComplete", "oncompletetarget", gameObject));
+        iTween.MoveTo(bossObj, iTween.Hash("path", pathPoints, "easetype", "linear", "time", 1.5f, "oncomplete", "ITweenComplete", "oncompletetarget", gameObject));
         // Each chapter's boss move is recorded and saved only once.
         if (!Player.Instance.GetBossMoveIdList().Contains(chapterId))
         {

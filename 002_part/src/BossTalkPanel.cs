@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Slides the boss and its taunt in, then wobbles the boss through three rotation tweens. The flag
+/// Slides the boss and its taunt in, then wobbles the boss through three rotation tweens. The tweenStep
 /// field counts the finished tweens, and Update uses it to start the next one.
 /// </summary>
 public class BossTalkPanel : MonoBehaviour {
@@ -12,7 +12,7 @@ public class BossTalkPanel : MonoBehaviour {
 
     private TweenPosition tweenPostion;
     private TweenRotation tweenRotation;
-    private int flag = 0; //0. 移动； 1. 左右 2.抖动
+    private int tweenStep = 0; //0. 移动； 1. 左右 2.抖动
 
     [SerializeField]
     private GameObject panelBossSpriteObj;
@@ -43,11 +43,11 @@ public class BossTalkPanel : MonoBehaviour {
 
     void Update() {
         // A new tween starts only after tweenRotationFinish has destroyed and nulled the previous
-        // one. Once flag reaches 3, no branch matches and the wobble stops.
+        // one. Once tweenStep reaches 3, no branch matches and the wobble stops.
         if (tweenRotation == null) {
-            if (flag == 1) {
+            if (tweenStep == 1) {
                 tweenRotation = TweenUtil.AddTweenRotation(panelBossSpriteObj, new Vector3(0, 0, -20), new Vector3(0, 0, 15), 0.12f, delegate() { this.tweenRotationFinish(); });
-            } else if (flag == 2) {
+            } else if (tweenStep == 2) {
                 tweenRotation = TweenUtil.AddTweenRotation(panelBossSpriteObj, new Vector3(0, 0, 15), new Vector3(0, 0, 0), 0.1f, delegate() { this.tweenRotationFinish(); });
             }
         }
@@ -95,8 +95,8 @@ public class BossTalkPanel : MonoBehaviour {
 
 
     public void tweenPositionFinish() {
-        // Resetting flag lets every Show replay the full wobble sequence.
-        flag = 0;
+        // Resetting tweenStep lets every Show replay the full wobble sequence.
+        tweenStep = 0;
 
         if (panelBossSpriteObj == null) {
             panelBossSpriteObj = GameObject.Find("/UIRoot/LevelChooseMap/LevelChooseController/Buttons/BossMovePath").transform.Find("Panel/BossTalk/Sprite").gameObject;
@@ -111,6 +111,6 @@ public class BossTalkPanel : MonoBehaviour {
         // Nulling the field is what lets Update start the next stage.
         UnityEngine.Object.Destroy(tweenRotation);
         tweenRotation = null;
-        flag++;
+        tweenStep++;
     }
 }

@@ -34,7 +34,7 @@ public class BuyLiveTimeLabel : MonoBehaviour
 			Start();
 		}
 		
-		if (Player.Instance.Live < 30)
+		if (Player.Instance.Live < Constants.maxLiveAmount)
 		{
 			// Stopping first keeps a single countdown loop when Refresh is called repeatedly.
 			StopCoroutine("RefreshBuyLiveTimeLabel");
@@ -45,7 +45,7 @@ public class BuyLiveTimeLabel : MonoBehaviour
 	private IEnumerator RefreshBuyLiveTimeLabel()
 	{
 		Player player = Player.Instance;
-		if (player.Live < 30)
+		if (player.Live < Constants.maxLiveAmount)
 		{
 			TimeSpan td = DateTime.Now - player.LiveUpdateTime;
 			int totalMinutes = (int)td.TotalMinutes;
@@ -54,9 +54,9 @@ public class BuyLiveTimeLabel : MonoBehaviour
 			int addLive = totalMinutes / (Constants.liveCdTime / 60);
 			if (addLive > 0)
 			{
-				if (player.Live + addLive > 30)
+				if (player.Live + addLive > Constants.maxLiveAmount)
 				{
-					player.AddLive(30 - player.Live);
+					player.AddLive(Constants.maxLiveAmount - player.Live);
 				}
 				else
 				{
@@ -64,19 +64,19 @@ public class BuyLiveTimeLabel : MonoBehaviour
 				}
 				// Advances the base time only by the credited minutes, so the partial interval
 				// carries over: after 17 minutes it moves 15 and 2 remain.
-				player.LiveUpdateTime = player.LiveUpdateTime.AddMinutes((double)(addLive * (Constants.liveCdTime / 60)));
+				player.LiveUpdateTime = player.LiveUpdateTime.AddMinutes(addLive * (Constants.liveCdTime / 60));
 				player.GetPlayerDao().SaveData(player);
 				buyLiveDialog.Refresh();
 			}
 			
-			if (player.Live < 30)
+			if (player.Live < Constants.maxLiveAmount)
 			{
 				td = DateTime.Now - player.LiveUpdateTime;
 				int totalSeconds = (int)td.TotalSeconds;
-				int liveDetal = 30 - player.Live;
+				int liveDetal = Constants.maxLiveAmount - player.Live;
 				// Seconds to full are 300 per missing life minus time into the current interval: 2
 				// missing and 40 s elapsed gives 560 s, shown 00:09:20.
-				int timeDetal = liveDetal * 300 - totalSeconds;
+				int timeDetal = liveDetal * Constants.liveCdTime - totalSeconds;
 				int hours = timeDetal / (60 * 60);
 				int minutes = (timeDetal - hours * 60 * 60) / 60;
 				int seconds = timeDetal - hours * 60 * 60 - minutes * 60;

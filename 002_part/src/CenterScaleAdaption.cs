@@ -34,7 +34,7 @@ public class CenterScaleAdaption : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		Method1();
+		AdaptToAnchors();
 		isStarted = true;
 	}
 	
@@ -45,7 +45,7 @@ public class CenterScaleAdaption : MonoBehaviour {
 		
 	}
 	
-	void Method1 () {
+	void AdaptToAnchors () {
 		float current = (float)Screen.height/(float)Screen.width;
 
 		if ((current - 1.5f )< 0.01f) {

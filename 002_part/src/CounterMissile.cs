@@ -15,9 +15,9 @@ public class CounterMissile : MonoBehaviour
 
     void Update()
     {
-        Vector3 dis = tarPos - transform.position;
-        dis.Normalize();
-        transform.Translate( dis * Time.deltaTime * speed );
+        Vector3 dir = tarPos - transform.position;
+        dir.Normalize();
+        transform.Translate( dir * Time.deltaTime * speed );
         // 2500 is 50 units squared, so the missile explodes within 50 units of the target.
         if (Vector3.SqrMagnitude(transform.position - tarPos) < 2500)
         {

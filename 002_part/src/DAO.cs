@@ -9,7 +9,7 @@ public class DAO : Singleton<DAO>
     {
         get
         {
-            return (DAO)mInstance;
+            return mInstance;
         }
         set
         {

@@ -123,8 +123,8 @@ public class DailyLoginMgr : BaseDialog {
 			// taskId repeated within one response still makes Add throw.
 			Player.Instance.DailyLoginDic.Clear();
             foreach (object obj in (IList)data["playerTaskList"]) {
-               Dictionary<string, object> obj2 = (Dictionary<string, object>)obj;
-               Player.Instance.DailyLoginDic.Add(Int32.Parse(obj2["taskId"].ToString()),Int32.Parse(obj2["status"].ToString()));
+               Dictionary<string, object> task = (Dictionary<string, object>)obj;
+               Player.Instance.DailyLoginDic.Add(Int32.Parse(task["taskId"].ToString()),Int32.Parse(task["status"].ToString()));
             }
 
             // The panel is shown only after the query succeeds. On failure, only a warning

@@ -49,7 +49,7 @@ public class DataEyeController : Singleton<DataEyeController>
 	//单例实例
 	public static DataEyeController Instance
 	{
-		get { return mInstance as DataEyeController; }
+		get { return mInstance; }
 		set { mInstance = value; }
 	}
 	#endregion

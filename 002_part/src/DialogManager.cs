@@ -8,7 +8,7 @@ public class DialogManager : SingletonDestroyable<DialogManager>
     /// </summary>
     public static DialogManager Instance
     {
-        get { return mInstance as DialogManager; }
+        get { return mInstance; }
         set { mInstance = value; }
     }
 

@@ -6,7 +6,7 @@ using UnityEngine;
 public class GameStateController : SingletonDestroyable<GameStateController> {
     public new static GameStateController Instance {
         get {
-            return (GameStateController)mInstance;
+            return mInstance;
         }
         set {
             mInstance = value;

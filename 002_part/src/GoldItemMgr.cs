@@ -56,9 +56,9 @@ public class GoldItemMgr : MonoBehaviour
                 one.transform.parent = grid.transform;
                 one.transform.localScale = goldItemPar.transform.localScale;
                 one.SetActive(true);
-                GoldItem temp = one.GetComponent<GoldItem>();
-                temp.SetGoods(goods);
-                temp.goldItemMgr = this;
+                GoldItem goldItem = one.GetComponent<GoldItem>();
+                goldItem.SetGoods(goods);
+                goldItem.goldItemMgr = this;
                 goldItemList.Add(one);
             }
         }

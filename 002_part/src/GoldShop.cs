@@ -178,23 +178,23 @@ public class GoldShop : BaseDialog
     /// </summary>
     private void ChoiceType(int choiceType)
     {
-        UILabel diamond = diamondBtnLabel;
-        UILabel gold = goldBtnLabel;
-        GameObject diamondChoice = diamondChoiceObj;
-        GameObject goldChoice = goldChoiceObj;
+        UILabel chosenLabel = diamondBtnLabel;
+        UILabel otherLabel = goldBtnLabel;
+        GameObject chosenMark = diamondChoiceObj;
+        GameObject otherMark = goldChoiceObj;
         if (choiceType == 1)
         {
-            diamond = goldBtnLabel;
-            gold = diamondBtnLabel;
-            diamondChoice = goldChoiceObj;
-            goldChoice = diamondChoiceObj;
+            chosenLabel = goldBtnLabel;
+            otherLabel = diamondBtnLabel;
+            chosenMark = goldChoiceObj;
+            otherMark = diamondChoiceObj;
         }
-        diamondChoice.SetActive(true);
-        goldChoice.SetActive(false);
-        diamond.fontSize = 39;
-        diamond.color = new Color(230f / 255, 21f / 255f, 168f / 255f, 1);
-        gold.fontSize = 30;
-        gold.color = new Color(0f / 255, 255f / 255f, 251f / 255f, 1);
+        chosenMark.SetActive(true);
+        otherMark.SetActive(false);
+        chosenLabel.fontSize = 39;
+        chosenLabel.color = new Color(230f / 255, 21f / 255f, 168f / 255f, 1);
+        otherLabel.fontSize = 30;
+        otherLabel.color = new Color(0f / 255, 255f / 255f, 251f / 255f, 1);
     }
 
     /// <summary>

@@ -60,7 +60,7 @@ public class InGameUI : SingletonDestroyable<InGameUI>
     {
         get
         {
-            return (InGameUI)mInstance;
+            return mInstance;
         }
         set
         {

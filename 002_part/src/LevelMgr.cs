@@ -33,7 +33,7 @@ public class LevelMgr : Singleton<LevelMgr> {
     /// 提供给外面访问的单例
     /// </summary>
     public static LevelMgr Instance {
-        get { return mInstance as LevelMgr; }
+        get { return mInstance; }
         set { LevelMgr.mInstance = value; }
     }
     /// <summary>

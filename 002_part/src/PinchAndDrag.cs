@@ -44,7 +44,6 @@ public class PinchAndDrag : MonoBehaviour {
             {
                 Debugger.Log("fingerList.Count: " + fingerList.Count);
                 float orinSize = camera.orthographicSize;
-                float _orinSize = (float)orinSize / (float)maxSize ;
                 
                     //缩小
                     if (orinSize <= criticalSize)
@@ -210,9 +209,8 @@ public class PinchAndDrag : MonoBehaviour {
             float ratio = (float)Screen.width / (float)Screen.height ;
             // The drag range shrinks with zoom: zero at maxSize, half the screen at minSize. On
             // 1920x1080 at size 270 it is (480, 270).
-            float _camDis = 1 - (float)camera.orthographicSize / maxSize ;
-            Vector2 _vector = new Vector2((Screen.height / 2f) * ratio * _camDis , (Screen.height / 2f) * _camDis) ;
-            return _vector ;
+            float _camDis = 1 - camera.orthographicSize / maxSize ;
+            return new Vector2((Screen.height / 2f) * ratio * _camDis , (Screen.height / 2f) * _camDis) ;
         }
     }
 }

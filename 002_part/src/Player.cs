@@ -1178,9 +1178,7 @@ public class Player {
 		int totalStar = 0;
 		foreach(KeyValuePair<int, PlayerChapter> kvp in GetPlayerChapters()){
 			PlayerChapter playerChapter = kvp.Value;
-			Dictionary<int, PlayerStage>.ValueCollection dictionaryValueCollection = playerChapter.GetAllPlayerStages();
-			
-			foreach (PlayerStage playerStage in dictionaryValueCollection)
+			foreach (PlayerStage playerStage in playerChapter.GetAllPlayerStages())
 			{
 				totalStar += playerStage.Star;
 			}
@@ -1538,8 +1536,7 @@ public class Player {
 		List<Map<string,int>> playerStageList = new List<Map<string,int>>();
 		foreach(KeyValuePair<int,PlayerChapter> kvp in player.GetPlayerChapters()){
 			PlayerChapter playerChapter = kvp.Value;
-			Dictionary<int, PlayerStage>.ValueCollection dictionaryValueCollection = playerChapter.GetAllPlayerStages();
-			foreach (PlayerStage playerStage in dictionaryValueCollection)
+			foreach (PlayerStage playerStage in playerChapter.GetAllPlayerStages())
 			{
 				playerStageList.Add(playerStage.ToJsonMap());
 			}
@@ -1896,18 +1893,18 @@ public class Player {
 		
 		// This is set before the next save so the level rescale runs at most once per save file.
 		player.IsUpdateCannon = true;
-		bool isUpdateCurCannonId = false;
+		bool ownsCurCannon = false;
 		foreach (PlayerCannon cannon in player.PlayerCannonList)
 		{
 			if (player.CurCannonId == cannon.CannonId)
 			{
-				isUpdateCurCannonId = true;
+				ownsCurCannon = true;
 			}
 		}
 		// A current cannon the player does not own falls back to cannon 2.
-		if (!isUpdateCurCannonId)
+		if (!ownsCurCannon)
 		{
-			player.CurCannonId = 2; ;
+			player.CurCannonId = 2;
 		}
 		int maxStageId = 0;
 		int maxChapterBossId = 0;
@@ -1967,7 +1964,7 @@ public class Player {
 			// Boss stage ids are 10000 plus a chapter number. MaxStageId here is still the value
 			// from the "maxStageId" key, because the stage list only updates it further down. With
 			// 40 the limit is 10002, and boss entries above the limit are dropped.
-			int maxBossId = 10000+player.MaxStageId/16;
+			int maxBossId = 10000+player.MaxStageId/Constants.chapterStageNum;
 			foreach (object obj in list) {
 				Dictionary<string, object> objDic = null;
 				if (obj is string) {

@@ -26,9 +26,9 @@ using System.Collections.Generic;
 			// Scans every held item. If several items map to the same skill, the last one
 			// enumerated wins, and Dictionary enumeration order is not guaranteed.
 			PlayerItem playerItem = null ;
-			Dictionary<int, PlayerItem> playerItemDic =Player.Instance.GetPlayerGameItemDic() ;
-			if(playerItemDic.Count>0){
-				foreach(KeyValuePair<int,PlayerItem> map in playerItemDic){
+			Dictionary<int, PlayerItem> gameItemDic =Player.Instance.GetPlayerGameItemDic() ;
+			if(gameItemDic.Count>0){
+				foreach(KeyValuePair<int,PlayerItem> map in gameItemDic){
 					PlayerItem temp = map.Value ;
 					if(ResourcesMgr.Instance.GetItem( temp.ItemId ).SkillId == (int)_skill){
 						playerItem=temp ;
@@ -61,17 +61,17 @@ using System.Collections.Generic;
 		 */
 		public static Boolean HasItem(int id)
 		{
-			Boolean isFlag = false ;
+			Boolean hasItem = false ;
 			Player player = Player.Instance ;
 			foreach(KeyValuePair<int,PlayerItem> map in player.GetPlayerGameItemDic()){
 				Item item = ResourcesMgr.Instance.GetItem(map.Key) ;
 				// Compares the item's SkillId with id, so this is true when any held item maps to
 				// that skill.
-				if(item.SkillId==(int)id){
-					isFlag = true ;
+				if(item.SkillId==id){
+					hasItem = true ;
 				}
 			}
-			return isFlag ;
+			return hasItem ;
 		}
 		
 		public static void UseAllSkillItem()
@@ -112,7 +112,7 @@ using System.Collections.Generic;
 			// Does nothing when the player holds no item for this skill, so a count can't be
 			// started from zero here.
 			if(playerItem!=null){
-				Player.Instance.AddPlayerGameItem(playerItem.ItemId,(int)num);
+				Player.Instance.AddPlayerGameItem(playerItem.ItemId,num);
 			}
 		}
 		

@@ -72,8 +72,7 @@ public class PreparePanel : MonoBehaviour {
     /// </summary>
     private void ShowConditionVictory(Stage stage) {
         List<VictoryCondition> vcList = stage.GetVictoryConditionList();
-        int vcCount = vcList.Count;
-        switch (vcCount) {
+        switch (vcList.Count) {
             case 1:
                 task1.SetActive(true);
                 task1.GetComponentInChildren<UILabel>().text = vcList[0].Description;

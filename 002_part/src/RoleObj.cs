@@ -108,19 +108,19 @@ public class RoleObj : MonoBehaviour
 
       // Stats come from level key 1. Only the first skill entry is read. When that entry is key
       // 11, the accuracy value, the skill icon is left unchanged.
-      Dictionary<int, float> temp = cannon.GetCannonLevels()[1].GetSkillValueDic();
-      foreach (KeyValuePair<int, float> values in temp)
+      Dictionary<int, float> skillValues = cannon.GetCannonLevels()[1].GetSkillValueDic();
+      foreach (KeyValuePair<int, float> skillValue in skillValues)
       {
-         if (values.Key != 11)
+         if (skillValue.Key != (int)PlayerTool.PlayerToolID.AIM)
          {
-            skillSprite.spriteName = "skill" + values.Key;
+            skillSprite.spriteName = "skill" + skillValue.Key;
          }
          break;
       }
 
       // Key 11 must be present. A value of 0.15 shows "15%" and fills the bar to 0.75, so the bar
       // is full at 0.2.
-      float aimPercent = temp[11];
+      float aimPercent = skillValues[(int)PlayerTool.PlayerToolID.AIM];
       scrollbarValueLabel.text = (aimPercent * 100).ToString() + "%";
       progressBar.value = aimPercent * 5;
 

@@ -247,7 +247,7 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
                 return; 
 
             // Screen offset from centre, scaled to world units like in RotateToPos.
-            Vector3 lookDir =    (Vector2)( e.Position - new Vector2(Screen.width  / 2f  ,  Screen.height / 2f )) * ((BackgroundHeightAdaption.CameraHeight * 2) / Screen.height);
+            Vector3 lookDir =    ( e.Position - new Vector2(Screen.width  / 2f  ,  Screen.height / 2f )) * ((BackgroundHeightAdaption.CameraHeight * 2) / Screen.height);
          
             Vector3 checkPos;
             if (SpecialTutorial.Step == 4)
@@ -623,8 +623,7 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
         List<Monster> retList = new List<Monster>();
         foreach (Monster m in l)
         {
-            bool can = UtilAlgorithm.IsNormalBird(m.GetKind()); 
-            if (can)
+            if (UtilAlgorithm.IsNormalBird(m.GetKind()))
                 canKindList.Add(m);
         }
         // Stops early when fewer than 5 normal balls exist.
@@ -634,9 +633,9 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
             retList.Add(canKindList[index] );
             canKindList.Remove(canKindList[index]);
         }
-        foreach (Monster kind in retList)
+        foreach (Monster target in retList)
         {
-            FireMagic(kind);
+            FireMagic(target);
         }
 
     }
@@ -689,12 +688,11 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
         skillList =  UtilAlgorithm.GetCurStage().GetFreeSkillList();
         if (skillList.Count < 1)
         {
-            skillList.Add(7);
+            skillList.Add((int)Skill.COLORERASE);
         }
         for (int i = 0; i < 3; i++)
         {
-            int sr = Random.Range(0, skillList.Count);
-            rList.Add(sr); 
+            rList.Add(Random.Range(0, skillList.Count));
             Vector3 createPos = new Vector3();
             // Keeps positions in the middle 60% of the screen, e.g. width 1080 gives x in [-324,
             // 324].

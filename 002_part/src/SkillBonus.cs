@@ -6,18 +6,18 @@ public class SkillBonus : MonoBehaviour
 
     Vector3 oriPos = Vector3.zero;
     Skill mSkill;
-    private bool _flag;
+    private bool _noTimeout;
 
-    public void SetUp(Skill s,bool flag = false)
+    public void SetUp(Skill s,bool noTimeout = false)
     {
-        _flag = flag;
+        _noTimeout = noTimeout;
         mSkill = s;
         bonusSpr.Play(s.ToString());
         oriPos = transform.position;
 		// A pooled bonus may still hold a timeout from its last use, so cancel it before possibly
 		// scheduling a new one.
 		CancelInvoke("SelfDespawn");
-        if (!_flag)
+        if (!_noTimeout)
             Invoke("SelfDespawn", 8);
         // Only skills 0 to 3 fly to the inventory corner and are collected when the path ends;
         // higher skills stay in place until a monster touches them.

@@ -5,13 +5,13 @@ public class SkillBonusMgr : SingletonDestroyable<SkillBonusMgr>
 {
     public static SkillBonusMgr Instance
     {
-        get { return mInstance as SkillBonusMgr; }
+        get { return mInstance; }
         set { mInstance = value; }
     }
 
     public SkillBonus skillBonusPrefab;
 
-    private bool _flag;
+    private bool _noTimeout;
 
     private List<SkillBonus> myBonusList = new List<SkillBonus>();
 
@@ -26,17 +26,17 @@ public class SkillBonusMgr : SingletonDestroyable<SkillBonusMgr>
 
     }
 
-    public void CreateBonusAt(Vector3 pos, Skill magic, bool flag = false)
+    public void CreateBonusAt(Vector3 pos, Skill magic, bool noTimeout = false)
     {
-        _flag = flag;
+        _noTimeout = noTimeout;
         Vector3 screenPos = pos + new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
         screenPos.x = Mathf.Clamp(screenPos.x, 5, Screen.width - 5);
         screenPos.y = Mathf.Clamp(screenPos.y, 5, Screen.height - 5);
         // Bonuses share the BombExp pool; DespwanSkillBonus returns them there.
         SkillBonus sb = (PoolManager.Pools["BombExp"].Spawn(skillBonusPrefab.transform)).GetComponent<SkillBonus>();
         sb.transform.position = pos + Vector3.back * 5;
-        if (_flag)
-            sb.SetUp(magic, _flag);
+        if (_noTimeout)
+            sb.SetUp(magic, _noTimeout);
         else
             sb.SetUp(magic);
         myBonusList.Add(sb);

@@ -18,7 +18,7 @@ public class SkillInfoMgr : SingletonDestroyable<SkillInfoMgr> {
     /// </summary>
     public static new SkillInfoMgr Instance {
         get {
-            return SingletonDestroyable<SkillInfoMgr>.mInstance as SkillInfoMgr;
+            return SingletonDestroyable<SkillInfoMgr>.mInstance;
         }
         set {
             SingletonDestroyable<SkillInfoMgr>.mInstance = value;

@@ -51,18 +51,18 @@ public class SkillReminderPanel : MonoBehaviour
 		int unlockSkillId = LevelConfig.UnlockSkillId;
 		// Ids 21, 23, 1 and 2 set their own text. Id 22 and any other id keep the label's previous
 		// text.
-		if (unlockSkillId != 21)
+		if (unlockSkillId != (int)Skill.RANDOMSKILL)
 		{
-			if (unlockSkillId != 22)
+			if (unlockSkillId != (int)Skill.SKILLFULL)
 			{
-				if (unlockSkillId != 23)
+				if (unlockSkillId != (int)Skill.BOMBCHANGE)
 				{
 					switch (unlockSkillId)
 					{
-					case 1:
+					case (int)Skill.FROZEN:
 						this.skillLabel.text = "暂停计时，并让小球静止";
 						break;
-					case 2:
+					case (int)Skill.BOMB:
 						this.skillLabel.text = "发生爆炸，消除全屏小球";
 						// Only skill 2 resizes the title. Other ids keep whatever size was set
 						// last.
@@ -117,26 +117,26 @@ public class SkillReminderPanel : MonoBehaviour
 
 	private void AlphaOn()
 	{
-		TweenAlpha component = this.bgObj.GetComponent<TweenAlpha>();
-		TweenAlpha component2 = this.bgObj.transform.Find("Label").GetComponent<TweenAlpha>();
-		TweenAlpha component3 = this.bgObj.transform.Find("Round").GetComponent<TweenAlpha>();
-		TweenAlpha component4 = this.bgObj.transform.Find("Title").GetComponent<TweenAlpha>();
-		component.Play();
-		component2.Play();
-		component3.Play();
-		component4.Play();
+		TweenAlpha bgAlpha = this.bgObj.GetComponent<TweenAlpha>();
+		TweenAlpha labelAlpha = this.bgObj.transform.Find("Label").GetComponent<TweenAlpha>();
+		TweenAlpha roundAlpha = this.bgObj.transform.Find("Round").GetComponent<TweenAlpha>();
+		TweenAlpha titleAlpha = this.bgObj.transform.Find("Title").GetComponent<TweenAlpha>();
+		bgAlpha.Play();
+		labelAlpha.Play();
+		roundAlpha.Play();
+		titleAlpha.Play();
 	}
 
 	private void AlphaOff()
 	{
-		TweenAlpha component = this.bgObj.GetComponent<TweenAlpha>();
-		TweenAlpha component2 = this.bgObj.transform.Find("Label").GetComponent<TweenAlpha>();
-		TweenAlpha component3 = this.bgObj.transform.Find("Round").GetComponent<TweenAlpha>();
-		TweenAlpha component4 = this.bgObj.transform.Find("Title").GetComponent<TweenAlpha>();
-		component.PlayReverse();
-		component2.PlayReverse();
-		component3.PlayReverse();
-		component4.PlayReverse();
+		TweenAlpha bgAlpha = this.bgObj.GetComponent<TweenAlpha>();
+		TweenAlpha labelAlpha = this.bgObj.transform.Find("Label").GetComponent<TweenAlpha>();
+		TweenAlpha roundAlpha = this.bgObj.transform.Find("Round").GetComponent<TweenAlpha>();
+		TweenAlpha titleAlpha = this.bgObj.transform.Find("Title").GetComponent<TweenAlpha>();
+		bgAlpha.PlayReverse();
+		labelAlpha.PlayReverse();
+		roundAlpha.PlayReverse();
+		titleAlpha.PlayReverse();
 	}
 
 	private void Update()

@@ -94,11 +94,11 @@ public class SpecialReminder : MonoBehaviour
 		}
 		this.startTime = Time.time;
 		int stageType = ResourcesMgr.Instance.GetStageType(LevelMgr.Instance.GetCurLevel());
-		Vector3 vector = Vector3.zero;
+		Vector3 missionOffset = Vector3.zero;
 		// Stage type 1 shifts the mission icons and text 50 units left.
 		if (stageType == 1)
 		{
-			vector = Vector3.left * 50f;
+			missionOffset = Vector3.left * 50f;
 		}
 		// Only the first two mission names are used. One mission uses mSprs[0]. Two or more use
 		// mSprs[1] and mSprs[2], stacked 30 above and below.
@@ -116,7 +116,7 @@ public class SpecialReminder : MonoBehaviour
 			iTween.MoveTo(this.mSprs[0].gameObject, iTween.Hash(new object[]
 			{
 				"position",
-				vector + Vector3.left * 30f,
+				missionOffset + Vector3.left * 30f,
 				"islocal",
 				true,
 				"easetype",
@@ -136,7 +136,7 @@ public class SpecialReminder : MonoBehaviour
 			iTween.MoveTo(this.mSprs[1].gameObject, iTween.Hash(new object[]
 			{
 				"position",
-				Vector3.up * 30f + vector + Vector3.left * 30f,
+				Vector3.up * 30f + missionOffset + Vector3.left * 30f,
 				"islocal",
 				true,
 				"easetype",
@@ -147,7 +147,7 @@ public class SpecialReminder : MonoBehaviour
 			iTween.MoveTo(this.mSprs[2].gameObject, iTween.Hash(new object[]
 			{
 				"position",
-				Vector3.up * -30f + vector + Vector3.left * 30f,
+				Vector3.up * -30f + missionOffset + Vector3.left * 30f,
 				"islocal",
 				true,
 				"easetype",
@@ -163,8 +163,8 @@ public class SpecialReminder : MonoBehaviour
 		this.bank.SetActive(true);
 		this.text.SetActive(true);
 		this.textSpr.gameObject.SetActive(false);
-		UISprite component = this.girl.GetComponent<UISprite>();
-		Vector3 vector2 = Vector3.zero;
+		UISprite girlSpr = this.girl.GetComponent<UISprite>();
+		Vector3 girlOffset = Vector3.zero;
 		// Type 1 hides the girl, 2 shows a clock, 3 gold and 4 a boss. Any other type shows the
 		// RingRun title and clears the label.
 		if (stageType == 1)
@@ -173,15 +173,15 @@ public class SpecialReminder : MonoBehaviour
 		}
 		else if (stageType == 2)
 		{
-			component.spriteName = "Clock";
-			component.SetDimensions(243, 203);
+			girlSpr.spriteName = "Clock";
+			girlSpr.SetDimensions(243, 203);
 			this.timeText.SetActive(true);
-			vector2 = Vector3.down * 40f;
+			girlOffset = Vector3.down * 40f;
 		}
 		else if (stageType == 3)
 		{
-			component.spriteName = "Gold";
-			component.SetDimensions(232, 212);
+			girlSpr.spriteName = "Gold";
+			girlSpr.SetDimensions(232, 212);
 			// Types 3 and up hide the mission icons, but count still holds sprs.Count for
 			// SetMissionNum.
 			this.mSprs[0].gameObject.SetActive(false);
@@ -190,12 +190,12 @@ public class SpecialReminder : MonoBehaviour
 			this.textSpr.gameObject.SetActive(true);
 			this.textSpr.spriteName = "GetGold";
 			this.textSpr.SetDimensions(330, 68);
-			vector2 = Vector3.down * 40f;
+			girlOffset = Vector3.down * 40f;
 		}
 		else if (stageType == 4)
 		{
-			component.spriteName = "boss";
-			component.SetDimensions(-231, 222);
+			girlSpr.spriteName = "boss";
+			girlSpr.SetDimensions(-231, 222);
 			this.mSprs[0].gameObject.SetActive(false);
 			this.mSprs[1].gameObject.SetActive(false);
 			this.mSprs[2].gameObject.SetActive(false);
@@ -203,7 +203,7 @@ public class SpecialReminder : MonoBehaviour
 			this.bossBank.SetActive(true);
 			this.textSpr.spriteName = "BossCome";
 			this.textSpr.SetDimensions(313, 77);
-			vector2 = Vector3.down * 40f;
+			girlOffset = Vector3.down * 40f;
 		}
 		else
 		{
@@ -221,7 +221,7 @@ public class SpecialReminder : MonoBehaviour
 			iTween.MoveTo(this.girl, iTween.Hash(new object[]
 			{
 				"position",
-				Vector3.zero + new Vector3(-80f, 80f, 0f) + vector2,
+				Vector3.zero + new Vector3(-80f, 80f, 0f) + girlOffset,
 				"islocal",
 				true,
 				"easetype",
@@ -246,7 +246,7 @@ public class SpecialReminder : MonoBehaviour
 			iTween.MoveTo(this.text, iTween.Hash(new object[]
 			{
 				"position",
-				Vector3.zero + vector,
+				Vector3.zero + missionOffset,
 				"islocal",
 				true,
 				"easetype",

@@ -79,7 +79,7 @@ public class StarShower : MonoBehaviour {
         // The rating is reported even when IsUI is false, keyed by the current level number with a
         // value such as "star*3".
         Dictionary<string, string> keyValue = new Dictionary<string, string>();
-        keyValue.Add((int)LevelMgr.Instance.GetCurLevel() + "", "star*" + num);
+        keyValue.Add(LevelMgr.Instance.GetCurLevel() + "", "star*" + num);
         DataEyeController.Instance.OnEvent(DataEyeEvent.LevelGetStar, keyValue);
     }
 
@@ -107,14 +107,14 @@ public class StarShower : MonoBehaviour {
     private void LiveMove() {
         Vector3 pos = live.gameObject.transform.position;
 
-        Vector3[] pos1 = new Vector3[3];
-        pos1[0] = pos;
+        Vector3[] path = new Vector3[3];
+        path[0] = pos;
         // The middle waypoint lifts the path by 0.1 to 0.2 units so the icon arcs upward before
         // heading to liveTrans.
-        pos1[1] = pos + Vector3.up * Random.Range(0.1f, 0.2f);
-        pos1[2] = liveTrans.position;
+        path[1] = pos + Vector3.up * Random.Range(0.1f, 0.2f);
+        path[2] = liveTrans.position;
 
-        iTween.MoveTo(live.gameObject, iTween.Hash("path", pos1, "easetype", "linear", "time", 0.7f));
+        iTween.MoveTo(live.gameObject, iTween.Hash("path", path, "easetype", "linear", "time", 0.7f));
         // The delay matches the 0.7 s tween time so the icon hides as it arrives.
         Invoke("OnCompele", 0.7f);
     }

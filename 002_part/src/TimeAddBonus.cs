@@ -22,18 +22,18 @@ public class TimeAddBonus : MonoBehaviour
 		}
 		this.par.Play();
 		this.myAddTime = time;
-		Vector3[] array = new Vector3[3];
-		array[0] = base.transform.position;
+		Vector3[] path = new Vector3[3];
+		path[0] = base.transform.position;
 		// The path runs from the start, through a random point within ±100 sideways and -20 to 100
 		// up, to x -200 at 40 below the camera height.
-		array[1] = new Vector3(array[0].x + UnityEngine.Random.Range(-100f, 100f), array[0].y + UnityEngine.Random.Range(-20f, 100f), -3f);
-		array[2] = new Vector3(-200f, BackgroundHeightAdaption.CameraHeight - 40f, -3f);
+		path[1] = new Vector3(path[0].x + UnityEngine.Random.Range(-100f, 100f), path[0].y + UnityEngine.Random.Range(-20f, 100f), -3f);
+		path[2] = new Vector3(-200f, BackgroundHeightAdaption.CameraHeight - 40f, -3f);
 		// Tagged only during the flight. OnCollected clears it.
 		base.gameObject.tag = "TimeAddBonus";
 		iTween.MoveTo(base.gameObject, iTween.Hash(new object[]
 		{
 			"path",
-			array,
+			path,
 			"easetype",
 			"linear",
 			"time",

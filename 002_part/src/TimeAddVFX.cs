@@ -13,15 +13,15 @@ public class TimeAddVFX : MonoBehaviour
 	public void SetUp()
 	{
 		this.par.Play();
-		Vector3[] array = new Vector3[3];
-		array[0] = InGameUI.Instance.timeText.transform.position;
+		Vector3[] path = new Vector3[3];
+		path[0] = InGameUI.Instance.timeText.transform.position;
 		// The midpoint jitter is at most 0.1, so the path barely bends.
-		array[1] = new Vector3(array[0].x + UnityEngine.Random.Range(-0.1f, 0.1f), array[0].y + UnityEngine.Random.Range(-0.1f, 0.1f), 0f);
-		array[2] = InGameUI.Instance.myScoreText.transform.position;
+		path[1] = new Vector3(path[0].x + UnityEngine.Random.Range(-0.1f, 0.1f), path[0].y + UnityEngine.Random.Range(-0.1f, 0.1f), 0f);
+		path[2] = InGameUI.Instance.myScoreText.transform.position;
 		iTween.MoveTo(base.gameObject, iTween.Hash(new object[]
 		{
 			"path",
-			array,
+			path,
 			"easetype",
 			"linear",
 			"time",

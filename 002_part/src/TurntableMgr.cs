@@ -45,9 +45,9 @@ public class TurntableMgr : BaseDialog {
 
     private int _random;
 
-    private int _randomtemp;
+    private int _resultIndex;
 
-    private int _proptemp;
+    private int _propIndex;
 
     void Awake() {
         if (!isInited) {
@@ -56,9 +56,9 @@ public class TurntableMgr : BaseDialog {
             isInited = true;
             bonusDialog = GameObject.Find("/PlatformPay").transform.Find("BonusDialog").GetComponent<BonusDialog>();
 
-            redPointsGameObj = this.transform.Find("Body/BG/RedPoints").gameObject as GameObject;
-            whitePointsGameObj = this.transform.Find("Body/BG/WhitePoints").gameObject as GameObject;
-            animator = this.transform.Find("Body/body/GoSprite").GetComponent<Animator>() as Animator;
+            redPointsGameObj = this.transform.Find("Body/BG/RedPoints").gameObject;
+            whitePointsGameObj = this.transform.Find("Body/BG/WhitePoints").gameObject;
+            animator = this.transform.Find("Body/body/GoSprite").GetComponent<Animator>();
             paidSpriteName = labelSprite.spriteName;
         }
     }
@@ -188,25 +188,25 @@ public class TurntableMgr : BaseDialog {
         clickButton.enabled = true;
         closeButton.enabled = true;
         // Slots 4 and 9 award an item from propList, with the amount taken from the wheel slot.
-        if (_randomtemp != 4 && _randomtemp != 9) {
+        if (_resultIndex != 4 && _resultIndex != 9) {
             Dictionary<int, int> temp = new Dictionary<int, int>();
             temp.Clear();
-            temp.Add(turntableList[_randomtemp].ItemId, turntableList[_randomtemp].Amount);
+            temp.Add(turntableList[_resultIndex].ItemId, turntableList[_resultIndex].Amount);
             bonusDialog.Open(temp);
             Player.Instance.GetPlayerDao().Turntable(
                 Player.Instance,
-                turntableList[_randomtemp].ItemId, 
-                turntableList[_randomtemp].Amount
+                turntableList[_resultIndex].ItemId, 
+                turntableList[_resultIndex].Amount
             );
         } else {
             Dictionary<int, int> temp = new Dictionary<int, int>();
             temp.Clear();
-            temp.Add(propList[_proptemp].ItemId, turntableList[_randomtemp].Amount);
+            temp.Add(propList[_propIndex].ItemId, turntableList[_resultIndex].Amount);
             bonusDialog.Open(temp);
             Player.Instance.GetPlayerDao().Turntable(
                 Player.Instance,
-                propList[_proptemp].ItemId, 
-                turntableList[_randomtemp].Amount
+                propList[_propIndex].ItemId, 
+                turntableList[_resultIndex].Amount
             );
         }
         Player player = Player.Instance;
@@ -232,10 +232,9 @@ public class TurntableMgr : BaseDialog {
             Player player = Player.Instance;
             if (player.Diamond >= 20 || player.IsFreeLottery) {
                 int index = RandomResult();
-                _randomtemp = index;
+                _resultIndex = index;
 
-                int proptemp = RandomProp();
-                _proptemp = proptemp;
+                _propIndex = RandomProp();
 
                 LogFactory.LogLottery(player.IsFreeLottery);
                 // A free spin is used first, so no diamonds are charged while one is available.

@@ -4,7 +4,7 @@ public class UIManager : SingletonDestroyable<UIManager>
 {
     public static UIManager Instance
     {
-        get { return mInstance as UIManager; }
+        get { return mInstance; }
         set { mInstance = value; }
     }
  	public LiveInfosScript liveInfosScript;

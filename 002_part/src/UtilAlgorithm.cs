@@ -27,11 +27,11 @@ public class UtilAlgorithm
 	public static void InitDic()
 	{
 		colorDic.Clear();
-		colorDic.Add(1, new Color((float)0.9, (float)0.4, (float)0.1, (float)1));
+		colorDic.Add(1, new Color(0.9f, 0.4f, 0.1f, 1f));
 		colorDic.Add(2, Color.yellow);
-		colorDic.Add(3, new Color(0, (float)0.8, (float)1, (float)1));
+		colorDic.Add(3, new Color(0, 0.8f, 1f, 1f));
 		colorDic.Add(4, Color.red);
-		colorDic.Add(5, new Color((float)0.9, (float)0, (float)1, (float)1));
+		colorDic.Add(5, new Color(0.9f, 0f, 1f, 1f));
 		colorDic.Add(6, Color.green);
 		colorDic.Add(9, Color.red);
 	}

@@ -44,8 +44,8 @@ public class WeekTasksBonus : MonoBehaviour {
     /// Set by OtherSetting; it stays 1 if the status dictionary is empty.
     /// </summary>
     private int today = 1;
-    private string str1 , str2 , str3 ;
-    private int fps ;
+    private string hoursText , minutesText , secondsText ;
+    private int frameCount ;
 
     public void SetUp(WeekTasks weekTasks){
         _weekTasks = weekTasks ;
@@ -210,18 +210,18 @@ public class WeekTasksBonus : MonoBehaviour {
     private void Update() 
     {
          // The labels refresh every 10 frames rather than every frame.
-         fps = fps + 1 ;
-        if(fps == 10){
+         frameCount = frameCount + 1 ;
+        if(frameCount == 10){
             // Counts down to local midnight: at 21:15:30 both labels show 02:44:30.
             System.DateTime now = System.DateTime.Now ;
             System.DateTime next = System.DateTime.Today.AddDays(1);
             System.TimeSpan span = next - now;
-            str1 = string.Format("{0:00}" , int.Parse((span.Hours).ToString())) ;
-            str2 = string.Format("{0:00}" , int.Parse((span.Minutes).ToString())) ;
-            str3 = string.Format("{0:00}" , int.Parse((span.Seconds).ToString())) ;
-            timeLabel.text = str1 + ":" + str2 + ":" + str3 ;
-            nextDayTimeLabel.text = str1 + ":" + str2 + ":" + str3 ;
-            fps = 0 ;
+            hoursText = string.Format("{0:00}" , int.Parse((span.Hours).ToString())) ;
+            minutesText = string.Format("{0:00}" , int.Parse((span.Minutes).ToString())) ;
+            secondsText = string.Format("{0:00}" , int.Parse((span.Seconds).ToString())) ;
+            timeLabel.text = hoursText + ":" + minutesText + ":" + secondsText ;
+            nextDayTimeLabel.text = hoursText + ":" + minutesText + ":" + secondsText ;
+            frameCount = 0 ;
         }
     }
 

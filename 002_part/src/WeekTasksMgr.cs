@@ -116,9 +116,9 @@ public class WeekTasksMgr : BaseDialog {
             Player.Instance.WeekTasksDic.Clear();
 
 			foreach (object obj in dict["playerTaskList"] as IList) {
-                Dictionary<string , object> dict2 = obj as Dictionary<string , object>;
+                Dictionary<string , object> taskData = obj as Dictionary<string , object>;
 				// Add throws if the list repeats a taskId.
-				Player.Instance.WeekTasksDic.Add(int.Parse(dict2["taskId"].ToString()) , int.Parse(dict2["status"].ToString()));
+				Player.Instance.WeekTasksDic.Add(int.Parse(taskData["taskId"].ToString()) , int.Parse(taskData["status"].ToString()));
 			}
             SetUp() ;
         }, delegate (int cmdOrder) {
@@ -138,8 +138,8 @@ public class WeekTasksMgr : BaseDialog {
             Player.Instance.WeekTasksDic.Clear();
 
 			foreach (object obj in dict["playerTaskList"] as IList) {
-                Dictionary<string , object> dict2 = obj as Dictionary<string , object>;
-				Player.Instance.WeekTasksDic.Add(int.Parse(dict2["taskId"].ToString()) , int.Parse(dict2["status"].ToString()));
+                Dictionary<string , object> taskData = obj as Dictionary<string , object>;
+				Player.Instance.WeekTasksDic.Add(int.Parse(taskData["taskId"].ToString()) , int.Parse(taskData["status"].ToString()));
 			}
 			
             TrueOpen();
