@@ -48,11 +48,11 @@ public class InGameSkill : MonoBehaviour {
 			buttonObj.SetActive(flag);
 		}
 	}
-    public void TweenScalePlay(bool flag)
+    public void TweenScalePlay(bool outOfStock)
     {           
 		tweenScale1.Play();
 		tweenScale2.Play();
-		if (flag) {
+		if (outOfStock) {
 			// An out-of-stock skill hides its price while free unlocks remain and it is the unlock
 			// skill.
 			if(LevelConfig.FreeTimes>0 && (int)_skill == LevelConfig.UnlockSkillId){                

@@ -904,27 +904,27 @@ public class InGameUI : SingletonDestroyable<InGameUI>
 	}
 	int CalcGold()
 	{
-		int num = 0;
+		int gold = 0;
 		int idx = MonsterCreator.Instance.GetWaveIndex();
         // The wave payout grows faster than linearly and jumps every 12 waves. k = idx / 12 uses
         // integer division. Examples: idx 5 gives 100, idx 14 gives 2*20*14 - 1*20*12 = 320, and
         // idx 24 gives 960. Both GOLDPOWER bonuses then scale the result, which is truncated to
         // int.
-        num = (int)((((idx / 12 + 1) * 20 * idx - idx / 12 * 20 * 12)) * (1 + Player.Instance.GetSkillAdd(Skill.GOLDPOWER)) * (1 + PlayerTool.GetBuffDelta( Skill.GOLDPOWER)));
+        gold = (int)((((idx / 12 + 1) * 20 * idx - idx / 12 * 20 * 12)) * (1 + Player.Instance.GetSkillAdd(Skill.GOLDPOWER)) * (1 + PlayerTool.GetBuffDelta( Skill.GOLDPOWER)));
         // Normal levels discard the wave formula. Only a clear of a level above MaxStageId pays,
         // at 40 per level number, so level 7 gives 280. Replays give 0.
         if (LevelMgr.Instance.IsNormalLevel())
         {
             if (LevelMgr.Instance.GetCurLevel() > Player.Instance.MaxStageId)
             {
-                num = LevelMgr.Instance.GetCurLevel() * 40;
+                gold = LevelMgr.Instance.GetCurLevel() * 40;
             }
             else
             {
-                num = 0;
+                gold = 0;
             }
         }
-		return num;
+		return gold;
 	}
 	public void ShowDialog(string _text, Dialog.OKProcess oprocess, Dialog.CancelProcess cprocess)
 	{
@@ -969,8 +969,8 @@ public class InGameUI : SingletonDestroyable<InGameUI>
 		}
 		int score = ScoreMgr.Instance.GetScore();
 		int waveAmount = MonsterCreator.Instance.GetWaveIndex();
-		int nextLevel = Player.Instance.Level;
-		int nextExp = Player.Instance.Exp;
+		int lastLevel = Player.Instance.Level;
+		int lastExp = Player.Instance.Exp;
         int chapterId = -1;
         int stageId = 1;
         int star = 1;
@@ -1017,8 +1017,8 @@ public class InGameUI : SingletonDestroyable<InGameUI>
         {
             serverGold = regc.gold;
         }
-		lostPanel.Init(nextExp, nextLevel, score, serverGold+LevelConfig.NowGold, 0.4f,isWin,1);
-        AndroidUtil.EndGame(nextLevel);
+		lostPanel.Init(lastExp, lastLevel, score, serverGold+LevelConfig.NowGold, 0.4f,isWin,1);
+        AndroidUtil.EndGame(lastLevel);
 	}
     /// <summary>
     /// Reports one use to the server only when the player holds that item with a positive amount.

@@ -258,8 +258,7 @@ public class LevelChooseController : MonoBehaviour {
 				if (Player.Instance.MaxChapterId == 1) {
 					SetPositionOffset (1);
 				} else {
-					int offsetLevel = GetOffsetLevel();
-					SetPositionOffset (offsetLevel);
+					SetPositionOffset (GetOffsetLevel());
 				}
 				// 显示talk框 
 				
@@ -495,18 +494,18 @@ public class LevelChooseController : MonoBehaviour {
 		iTween.ShakePosition (lock1.gameObject, sParams);
 	}
 
-	public void PassAnim(int lastLevel, int star, bool flag) {
+	public void PassAnim(int lastLevel, int star, bool passed) {
 		Debug.Log ("PassAnim");
 
 		levelNumber = lastLevel;
 		starNumber = star;
-		isPass = flag;				// 判断是通过关卡，还是没有通过。如果通过就播放开门动画
+		isPass = passed;				// 判断是通过关卡，还是没有通过。如果通过就播放开门动画
 
 		Debugger.Log ("333333333333");
 		headSprite.transform.position = buttons[levelNumber - 1].gameObject.transform.position + new Vector3 (-50, 50, 0);
 		guangquanPar.gameObject.SetActive (false);
 
-		StarShake (lastLevel, star, flag);
+		StarShake (lastLevel, star, passed);
 
 		string objNamestr = "/UIRoot/LevelChooseMap/LevelChooseController/Buttons/LevelButton"+(levelNumber + 1);
 		tk2dSpriteAnimator lock1 = GameObject.Find(objNamestr).transform.Find ("StateAnim").GetComponent<tk2dSpriteAnimator>();
@@ -621,7 +620,7 @@ public class LevelChooseController : MonoBehaviour {
 		isPass = false;
 	}
 
-	void StarShake(int lastLevel, int star, bool flag = false) {
+	void StarShake(int lastLevel, int star, bool passed = false) {
 		// Boss ids have no level button to decorate.
 		if (lastLevel > 10000) {
 			return;
@@ -631,7 +630,7 @@ public class LevelChooseController : MonoBehaviour {
 		// callbacks.
 		levelNumber = lastLevel;
 		starNumber = star;
-		isPass = flag;
+		isPass = passed;
 		SetObjPos (lastLevel);
 		SetInitSprite(lastLevel, star, isPass);
 		Invoke ("UseShake", 1f);
@@ -674,10 +673,10 @@ public class LevelChooseController : MonoBehaviour {
 
 	}
 
-	void SetObjActive(bool flag1, bool flag2, bool flag3) {
-		smallStar.SetActive (flag1);
-		midStar.SetActive (flag2);
-		bigStar.SetActive (flag3);
+	void SetObjActive(bool showSmall, bool showMid, bool showBig) {
+		smallStar.SetActive (showSmall);
+		midStar.SetActive (showMid);
+		bigStar.SetActive (showBig);
 	}
 
 	private void SetObjPos(int index) {
@@ -686,7 +685,7 @@ public class LevelChooseController : MonoBehaviour {
 		bigStar.transform.position = buttons [index-1].transform.position + new Vector3(24, -24, 0);
 	}
 
-	void SetInitSprite(int level, int star, bool flag) {
+	void SetInitSprite(int level, int star, bool passed) {
 		int type = ResourcesMgr.Instance.GetStageType (level);
 		string animString = GoalAnim(type);
 		string objNamestr = "/UIRoot/LevelChooseMap/LevelChooseController/Buttons/LevelButton"+level;
@@ -1024,12 +1023,12 @@ public class LevelChooseController : MonoBehaviour {
 	private void OnMoved( Vector3 offsetV ){
 		Vector3 bgVector = oriPos + offsetV;
 		Vector3 controllerVector = oriPos + offsetV;
-		OnMoved(bgVector, controllerVector);
+		OnMoved(controllerVector, bgVector);
 	}
 
-	private void OnMoved( Vector3 bgVector, Vector3 controllerVector ) {
-		transform.position = bgVector;
-		bgTransform.position = controllerVector;
+	private void OnMoved( Vector3 controllerVector, Vector3 bgVector ) {
+		transform.position = controllerVector;
+		bgTransform.position = bgVector;
 
         // 根据位置调整关卡按钮的显示
 		int chapterId = 0;

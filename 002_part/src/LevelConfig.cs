@@ -83,7 +83,7 @@ public class LevelConfig:MonoBehaviour {
     private int nowGold;
 
     // 胜利时记录的时间
-    private int leftTime;
+    private int passedTime;
 
     //时间全局最终配置
     public static int Star = 1;
@@ -183,7 +183,7 @@ public class LevelConfig:MonoBehaviour {
         // Statics outlive the scene, so each level resets them here. The per-level rush ball
         // values assigned further down take precedence.
         Star = 1;
-        leftTime = 0;
+        passedTime = 0;
         MinNumRushBalls = 10;
         MaxNumRushBalls = 30;
         FirstMinNumRushBalls = 10;
@@ -545,14 +545,14 @@ public class LevelConfig:MonoBehaviour {
         GameStateController.Instance.ChangeToState(GameState.END);
         
         MonsterListMgr.Instance.OnFrozenByTutorial();
-        // leftTime here records elapsed seconds of the run, not time left. Under one second
+        // passedTime records the elapsed seconds of the run. Under one second
         // remaining shows bonus "4"; otherwise it shows "2".
         if (GameStateController.Instance.GetLeftTime() < 1f) {
-            leftTime = 0;
+            passedTime = 0;
             Messenger<string>.Broadcast("ShowTimeBonus", "4");
         }
         else {
-            leftTime = (int)GameStateController.Instance.PassedTime;
+            passedTime = (int)GameStateController.Instance.PassedTime;
             Messenger<string>.Broadcast("ShowTimeBonus", "2");
         }
 
@@ -634,35 +634,35 @@ public class LevelConfig:MonoBehaviour {
     }
 
     private bool CheckIfWin(bool _checkBallClear = true) {
-        bool flag = true;
+        bool allMet = true;
         // Every listed mission must hold. An empty mission list counts as a win.
         foreach (MISSIONTYPE mType in MIssions) {
             if (mType == MISSIONTYPE.COMBO) {
-                if (!comboDic.ContainsKey(ComboDist) || comboDic[ComboDist] < ComboCountDist) flag = false;
+                if (!comboDic.ContainsKey(ComboDist) || comboDic[ComboDist] < ComboCountDist) allMet = false;
             }
-            if (mType == MISSIONTYPE.SPECIALCLEAR && specialCount < SpecialCountDist) flag = false;
+            if (mType == MISSIONTYPE.SPECIALCLEAR && specialCount < SpecialCountDist) allMet = false;
             // This only applies when a ball-clear check is requested and the level is neither
             // timed nor a boss level.
-            if (!NeedEndless) if (_checkBallClear) flag = false;
-            if (mType == MISSIONTYPE.SCOREGET && ScoreMgr.Instance.GetScore() < ScoreDist) flag = false;
+            if (!NeedEndless) if (_checkBallClear) allMet = false;
+            if (mType == MISSIONTYPE.SCOREGET && ScoreMgr.Instance.GetScore() < ScoreDist) allMet = false;
             if (mType == MISSIONTYPE.BUFFCLEAR) {
-                if (!buffDic.ContainsKey(buffClearDist) || buffDic[buffClearDist] < BuffCountDist) flag = false;
+                if (!buffDic.ContainsKey(buffClearDist) || buffDic[buffClearDist] < BuffCountDist) allMet = false;
             }
             if (mType == MISSIONTYPE.NORMALCLEAR) {
-                if (!normalDic.ContainsKey(normalKindDist) || normalDic[normalKindDist] < NormalCountDist) flag = false;
+                if (!normalDic.ContainsKey(normalKindDist) || normalDic[normalKindDist] < NormalCountDist) allMet = false;
             }
-            if (mType == MISSIONTYPE.BOSSKILLER && BossMgr.HasBoss) flag = false;
+            if (mType == MISSIONTYPE.BOSSKILLER && BossMgr.HasBoss) allMet = false;
         }
-        return flag;
+        return allMet;
     }
 
     private bool CheckContains(MISSIONTYPE mtype) {
-        bool flag = false;
+        bool found = false;
         // MIssions must not be null, because foreach over a null array throws.
         foreach (MISSIONTYPE type in MIssions) {
-            if (type == mtype) flag = true;
+            if (type == mtype) found = true;
         }
-        return flag;
+        return found;
     }
 
     private void CheckMissions() {

@@ -156,7 +156,7 @@ public class LevelMgr : Singleton<LevelMgr> {
         // Resamples "path1" into points one unit apart. For a length of 12.3, pathLength is 13,
         // and u advances by 1/1300 per step.
         Vector3[] temp = iTweenPath.GetPath("path1");
-        int pathLength = (int)Mathf.CeilToInt(iTween.PathLength(temp));
+        int pathLength = Mathf.CeilToInt(iTween.PathLength(temp));
         float div = 1.0f / (pathLength * 100f);
         int index = 0;
         float u = 0;
@@ -352,10 +352,8 @@ public class LevelMgr : Singleton<LevelMgr> {
     /// 得到下一个关卡
     /// </summary>
     public int GetNextLevel() {
-        int numLevel = 1;
         // Scene "7" gives 8. From a scene whose name is not a number, it gives 1.
-        numLevel = GetCurLevel() + 1;
-        return numLevel;
+        return GetCurLevel() + 1;
     }
     /// <summary>
     /// 得到当前关卡的生命上限

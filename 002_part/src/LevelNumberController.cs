@@ -14,7 +14,7 @@ public class LevelNumberController : MonoBehaviour {
 	 */
 	public void Refresh ()
 	{
-		level = (int)Player.Instance.Level;
+		level = Player.Instance.Level;
 		
 		// Levels 1 to 9 use one sprite. From 10 up, the last digit goes to the second sprite and
 		// the rest to the first, so 123 gives "12" and "3". Levels of 0 or below change nothing.

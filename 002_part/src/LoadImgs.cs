@@ -111,21 +111,21 @@ public class LoadImgs
 		{
 			FileStream fs = new FileStream(filePath, FileMode.Open);
 			BinaryReader r = new BinaryReader(fs);
-			string bx = "";
+			string headerCode = "";
 			try
 			{
 				// A file shorter than two bytes makes ReadByte throw. The exception reaches the
 				// caller and the stream is still closed in finally.
 				byte buffer = r.ReadByte();
-				bx = buffer.ToString();
+				headerCode = buffer.ToString();
 				buffer = r.ReadByte();
-				bx += buffer.ToString();
+				headerCode += buffer.ToString();
 				FileExtension retFileExtension;
 				try
 				{
 					// Parse accepts any digit string as a number, even one that matches no member.
 					// Such a result just won't equal GIF.
-					retFileExtension = (FileExtension)Enum.Parse(typeof(FileExtension), bx);
+					retFileExtension = (FileExtension)Enum.Parse(typeof(FileExtension), headerCode);
 				}
 				catch (Exception e1)
 				{
@@ -167,8 +167,8 @@ public class LoadImgs
 		//2.把当前屏幕内容读到这个图片上面
 		tex.ReadPixels(new Rect(0,0,width,Height),0,0,true);
 		//一般只保存Jpg或者png
-		byte[] ii = tex.EncodeToPNG();
-		File.WriteAllBytes(Application.persistentDataPath+"/screencapture.png",ii);
+		byte[] pngBytes = tex.EncodeToPNG();
+		File.WriteAllBytes(Application.persistentDataPath+"/screencapture.png",pngBytes);
 		UnityEngine.Object.Destroy(tex);
 		// Screens under 960 high are compressed to 640x960. Taller screens are compressed to
 		// 580x960.

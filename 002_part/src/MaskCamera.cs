@@ -17,9 +17,9 @@ public class MaskCamera : MonoBehaviour {
 		// missing instance.
 		mMaskCamera = GameObject.Find("MaskCamera").GetComponent<MaskCamera>();
 		
-		mMask = (GameObject)transform.Find("mask").gameObject;
-		mSquarMask = (GameObject)transform.Find("squarMask").gameObject;
-		mBackground = (GameObject)transform.Find("Background").gameObject;
+		mMask = transform.Find("mask").gameObject;
+		mSquarMask = transform.Find("squarMask").gameObject;
+		mBackground = transform.Find("Background").gameObject;
 		
 		mBackground.SetActive(false);
 		mMask.SetActive(false);

@@ -2,12 +2,12 @@ using UnityEngine;
 
 
 /// <summary>
-/// Pooled bird on a path. pathPercent is distance along path myPathId in path units; GetPercent
+/// Pooled bird on a path. pathStep is distance along path myPathId in path units; GetPercent
 /// turns it into a fraction.
 /// </summary>
 public class Monster : MonoBehaviour 
 {
-	private float pathPercent;	
+	private float pathStep;	
 	private int myKind;
 	private int myPathId;
 	public tk2dSpriteAnimator mySpr;
@@ -56,9 +56,9 @@ public class Monster : MonoBehaviour
 	/// change.
 	/// </summary>
 	public void AddStep(float delta){
-		lastStep=pathPercent;
-		pathPercent+=delta;
-		transform.position=LevelMgr.Instance.GetPosByStep(pathPercent,myPathId);
+		lastStep=pathStep;
+		pathStep+=delta;
+		transform.position=LevelMgr.Instance.GetPosByStep(pathStep,myPathId);
 		ChangePosition();
 	}
 	
@@ -82,26 +82,26 @@ public class Monster : MonoBehaviour
 	/// </summary>
 	public void SetStepDelay(float step)
 	{
-		pathPercent=step;
-		tarPos=LevelMgr.Instance.GetPosByStep(pathPercent,myPathId);
+		pathStep=step;
+		tarPos=LevelMgr.Instance.GetPosByStep(pathStep,myPathId);
 	}
 	
 	public void SetStep(float step)
 	{
-		lastStep=pathPercent;
-		pathPercent=step;
-		transform.position=LevelMgr.Instance.GetPosByStep(pathPercent,myPathId);
+		lastStep=pathStep;
+		pathStep=step;
+		transform.position=LevelMgr.Instance.GetPosByStep(pathStep,myPathId);
 		ChangePosition();
 	}
 	
 	public float GetPercent()
 	{
 		// Step 300 on a path of length 1200 gives 0.25.
-		return pathPercent/LevelMgr.Instance.GetPathLength(myPathId);
+		return pathStep/LevelMgr.Instance.GetPathLength(myPathId);
 	}
 	
 	public float GetStep(){
-		return pathPercent;
+		return pathStep;
 	}
 	
 	public int GetKind()
@@ -346,7 +346,7 @@ public class Monster : MonoBehaviour
 	{
 		// Pooled birds are reused, so every per-flight field is reset here; new birds get a random
 		// kind from 1 to 3.
-		pathPercent = 0.01f;
+		pathStep = 0.01f;
 		despawned = false;
 		IsSlowed = false;
 		IsEnemy = false;
@@ -386,7 +386,7 @@ public class Monster : MonoBehaviour
 	
 	private void ChangePosition(){
 		// Faces the point 3 steps ahead so the bird turns with the path.
-		Vector3 dest=LevelMgr.Instance.GetPosByStep(pathPercent+3f,PathId);
+		Vector3 dest=LevelMgr.Instance.GetPosByStep(pathStep+3f,PathId);
 		Vector3 dir=dest-transform.position;
 		dir.z=0;
 		
@@ -545,12 +545,12 @@ public class Monster : MonoBehaviour
 		}
 		
 		// Backward drift of up to 5 steps per second still counts as rolling forward.
-		if(pathPercent - lastStep >= -5*Time.deltaTime)
+		if(pathStep - lastStep >= -5*Time.deltaTime)
 		{
 			SetAnim("roll");
 			// Rate is steps per second times 0.2, capped at 1000: 10 steps in a 0.02 s frame gives
 			// 100.
-			float speed=(pathPercent-lastStep)/Time.deltaTime*0.2f;
+			float speed=(pathStep-lastStep)/Time.deltaTime*0.2f;
 			mySpr.Play(mySpr.CurrentClip,0,speed < 1000 ? speed : 1000);
 			if(speed == 0)
 			{
@@ -564,7 +564,7 @@ public class Monster : MonoBehaviour
 		else
 		{
 			SetAnim("back");
-			float speed=(lastStep - pathPercent)/Time.deltaTime * 0.2f;
+			float speed=(lastStep - pathStep)/Time.deltaTime * 0.2f;
 			mySpr.Play(mySpr.CurrentClip,0,speed < 1000 ? speed : 1000);
 			if(speed == 0)
 			{
@@ -576,6 +576,6 @@ public class Monster : MonoBehaviour
 			}
 		}
 		// Set every frame, so a bird that did not move gets speed 0 and pauses.
-		lastStep=pathPercent;
+		lastStep=pathStep;
 	}
 }

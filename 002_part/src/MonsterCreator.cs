@@ -51,7 +51,7 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
 
     public static MonsterCreator Instance
     {
-        get { return (MonsterCreator)SingletonDestroyable<MonsterCreator>.mInstance; }
+        get { return SingletonDestroyable<MonsterCreator>.mInstance; }
         set { SingletonDestroyable<MonsterCreator>.mInstance = value; }
     }
 
@@ -104,13 +104,13 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
 
             while (count > 0)
             {
-                int index3 = UnityEngine.Random.Range(0, count);
+                int randomIndex = UnityEngine.Random.Range(0, count);
 
-                foreach (var d in waveRangeArr[ids[index3]])
+                foreach (var d in waveRangeArr[ids[randomIndex]])
                 {
                     monsterInfoList.Add(d);
                 }
-                ids.RemoveAt(index3);
+                ids.RemoveAt(randomIndex);
                 count = ids.Count;
             }
         }
@@ -316,7 +316,7 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
             var IDUcount = Mathf.Max(1, emptyID.Count / IDurule.Scope);
             var IDUnum = 0;
             //如果为收集列表计算个数
-            if (IDurule.BuffId == 6)
+            if (IDurule.BuffId == (int)SpecialState.GOLD)
             {
                 GoldStage data = ResourcesMgr.Instance.GetGoldStage(LevelMgr.Instance.GetCurLevel());
                 IDUnum = data.Gold;
@@ -363,7 +363,7 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
                     {
                         Count--;
                         //如果idu求为收集   生成节点则IDU个数-1
-                        if (IDurule.BuffId == 6)
+                        if (IDurule.BuffId == (int)SpecialState.GOLD)
                         {
                             --IDUnum;
                             if (IDUnum <= 0)
@@ -395,7 +395,7 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
 
                     }
                 }
-                if (IDurule.BuffId == 6 && IDUnum <= 0)
+                if (IDurule.BuffId == (int)SpecialState.GOLD && IDUnum <= 0)
                     break;
 
             }
@@ -565,9 +565,7 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
 
     public Monster GetSpecialWaveFireMonster()
     {
-        Monster monster = NewMonster(GetSpecialWaveFireElement(), 0);
-
-        return monster;
+        return NewMonster(GetSpecialWaveFireElement(), 0);
     }
 
     private void InitSpecialWaveIds()

@@ -420,7 +420,7 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
     /// Returns the step one spacing ahead of, or behind, the ball at index. Returns 0.01 when index
     /// is out of range.
     /// </summary>
-    private float CalcNearPercent(int index, bool isForward = true)
+    private float CalcNearStep(int index, bool isForward = true)
     {
 
         float t = 0.01f;
@@ -919,7 +919,7 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
                     t = false;
                     break;
                 }
-                float soontime = 0;
+                float targetStep = 0;
                 // Behind mc, the shot takes mc's step, and the spacing pass in Update then moves
                 // mc ahead. A shot may not go behind a kind-0 ball. The shot joins attractingList
                 // or backingList at the matching position, so it moves with that group.
@@ -930,7 +930,7 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
                         t = false;
                         break;
                     }
-                    soontime = mc.GetStep();
+                    targetStep = mc.GetStep();
                     if (mc == endMonster)
                     {
                         endMonster = m;
@@ -947,7 +947,7 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
                 else
                 {
                     // In front of mc, the shot starts one spacing ahead of mc's step.
-                    soontime = CalcNearPercent(tg, true);
+                    targetStep = CalcNearStep(tg, true);
                     if (attractingList.Contains(mc))
                     {
                         attractingList.Insert(attractingList.IndexOf(mc) + 1, m);
@@ -961,7 +961,7 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
 
 
                 myList.Insert(tg, m);
-                m.SetStepDelay(soontime);
+                m.SetStepDelay(targetStep);
 
 
 
@@ -997,26 +997,26 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
         { return; }
 
         int kind = myList[insertIndex].GetKind();
-        float NearHOf = myList[insertIndex].GetStep();
+        float prevStep = myList[insertIndex].GetStep();
         bool forceClear = false;
         forceClear = kind == 15;
         int count = insertIndex - 1;
         int countBack = 0;
-        while (count >= 0 && (myList[count].GetKind() == kind || kind == 15) && Mathf.Abs(NearHOf - myList[count].GetStep()) < disStep + 40)
+        while (count >= 0 && (myList[count].GetKind() == kind || kind == 15) && Mathf.Abs(prevStep - myList[count].GetStep()) < disStep + 40)
         {
             kind = myList[count].GetKind();
-            NearHOf = myList[count].GetStep();
+            prevStep = myList[count].GetStep();
             clearList.Add(myList[count]);
             count--;
         }
         countBack = count;
         count = insertIndex + 1;
         kind = myList[insertIndex].GetKind();
-        NearHOf = myList[insertIndex].GetStep();
-        while (count < myList.Count && (myList[count].GetKind() == kind || kind == 15) && Mathf.Abs(NearHOf - myList[count].GetStep()) < disStep + 40)
+        prevStep = myList[insertIndex].GetStep();
+        while (count < myList.Count && (myList[count].GetKind() == kind || kind == 15) && Mathf.Abs(prevStep - myList[count].GetStep()) < disStep + 40)
         {
             kind = myList[count].GetKind();
-            NearHOf = myList[count].GetStep();
+            prevStep = myList[count].GetStep();
             clearList.Add(myList[count]);
             count++;
         }
@@ -1337,14 +1337,14 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
     /// 20 steps either side. When the hit ball is under 70 steps, so the lower point would fall
     /// under 50, the shot always goes in front.
     /// </summary>
-    private int GetInsertIndex(int baseIndex, float oriPercent, Vector3 myPos, int pathId = 0)
+    private int GetInsertIndex(int baseIndex, float baseStep, Vector3 myPos, int pathId = 0)
     {
-        float lower = oriPercent - 20;
+        float lower = baseStep - 20;
         if (lower < 50)
         {
             return baseIndex;
         }
-        float upper = oriPercent + 20;
+        float upper = baseStep + 20;
 
         Vector3 lv = LevelMgr.Instance.GetPosByStep(lower, pathId);
         Vector3 uv = LevelMgr.Instance.GetPosByStep(upper, pathId);
@@ -2033,7 +2033,7 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
                 // pulled.
                 if (GetSC("back").GetSpeed() < 0.01f && attractingList.Count < 1)
                 {
-                    float SPtemp = UtilAlgorithm.GetDeltaTime() * stepSpeed * mult * spUpMult * GetSC("run").GetSpeed();
+                    float frameStep = UtilAlgorithm.GetDeltaTime() * stepSpeed * mult * spUpMult * GetSC("run").GetSpeed();
 
                     // The rush uses a fixed base of 100 and ignores the run controller and
                     // GetMoveSpeed.
@@ -2043,12 +2043,12 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
                     }
                     else
                     {
-                        myList[myList.Count - 1].AddStep(SPtemp * GetMoveSpeed(myList.Count - 1));
+                        myList[myList.Count - 1].AddStep(frameStep * GetMoveSpeed(myList.Count - 1));
                     }
 
                     if(LevelConfig.DoublePath && endMonster!=null)
                     {
-                        endMonster.AddStep(SPtemp * GetMoveSpeed(myList.IndexOf(endMonster)));
+                        endMonster.AddStep(frameStep * GetMoveSpeed(myList.IndexOf(endMonster)));
                     }
 
 
@@ -2068,11 +2068,11 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
                         // Dividing by spUpMult keeps kind-0 balls at normal speed during the rush.
                         if (IsSpeedUp)
                         {
-                            m.AddStep(SPtemp / spUpMult * GetMoveSpeed(myList.IndexOf(m)));
+                            m.AddStep(frameStep / spUpMult * GetMoveSpeed(myList.IndexOf(m)));
                         }
                         else
                         {
-                            m.AddStep(SPtemp * GetMoveSpeed(myList.IndexOf(m)));
+                            m.AddStep(frameStep * GetMoveSpeed(myList.IndexOf(m)));
                         }
                     }
 
@@ -2113,8 +2113,8 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
                 }
                 else
                 {
-                    float HoriS = myList[i + 1].GetStep();
-                    if (GetDeltaStep(myList[i], myList[i + 1]) < disStep || myList[i].GetStep() < HoriS)
+                    float behindStep = myList[i + 1].GetStep();
+                    if (GetDeltaStep(myList[i], myList[i + 1]) < disStep || myList[i].GetStep() < behindStep)
                     {
                         if (myList[i].GetKind() == 0 || (myList[i + 1].GetKind() == 0 && myList[i].GetKind() == 16))
                         {
@@ -2122,11 +2122,11 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
                         }
                         else
                         {
-                            if (myList[i].GetStep() < HoriS && attractingList.Contains(myList[i]))
+                            if (myList[i].GetStep() < behindStep && attractingList.Contains(myList[i]))
                             {
                                 CheckAttractAll();
                             }
-                            myList[i].SetStep(HoriS + disStep);
+                            myList[i].SetStep(behindStep + disStep);
                             myList[i].myState = MonsterState.MOVING;
                         }
 
