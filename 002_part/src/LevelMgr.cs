@@ -155,16 +155,16 @@ public class LevelMgr : Singleton<LevelMgr> {
     public void CalcPathArray() {
         // Resamples "path1" into points one unit apart. For a length of 12.3, pathLength is 13,
         // and u advances by 1/1300 per step.
-        Vector3[] temp = iTweenPath.GetPath("path1");
-        int pathLength = Mathf.CeilToInt(iTween.PathLength(temp));
+        Vector3[] pathPoints = iTweenPath.GetPath("path1");
+        int pathLength = Mathf.CeilToInt(iTween.PathLength(pathPoints));
         float div = 1.0f / (pathLength * 100f);
         int index = 0;
         float u = 0;
         List<Vector3> tempPosList = new List<Vector3>();
-        tempPosList.Add(temp[0]);
+        tempPosList.Add(pathPoints[0]);
         while (u <= 1) {
             u += div;
-            var v = iTween.PointOnPath(temp, u);
+            var v = iTween.PointOnPath(pathPoints, u);
             float tempSqrMagnitude = Vector3.SqrMagnitude(tempPosList[index] - v);
             // Squared distance 0.9801 to 1.0201 means a distance of 0.99 to 1.01 units from the
             // last kept point. Samples outside that band are skipped.

@@ -520,10 +520,10 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
             monsterList.Add(monster);
         }
 
-        string wave = specialWave.FireElementList;
-        for (int i = 0; i < wave.Length; i++)
+        string fireElements = specialWave.FireElementList;
+        for (int i = 0; i < fireElements.Length; i++)
         {
-            ballList.Add(int.Parse(wave[i] + string.Empty));
+            ballList.Add(int.Parse(fireElements[i] + string.Empty));
         }
 
         InGameUI.Instance.OnBallShower(ballList);

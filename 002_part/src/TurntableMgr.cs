@@ -189,20 +189,20 @@ public class TurntableMgr : BaseDialog {
         closeButton.enabled = true;
         // Slots 4 and 9 award an item from propList, with the amount taken from the wheel slot.
         if (_resultIndex != 4 && _resultIndex != 9) {
-            Dictionary<int, int> temp = new Dictionary<int, int>();
-            temp.Clear();
-            temp.Add(turntableList[_resultIndex].ItemId, turntableList[_resultIndex].Amount);
-            bonusDialog.Open(temp);
+            Dictionary<int, int> reward = new Dictionary<int, int>();
+            reward.Clear();
+            reward.Add(turntableList[_resultIndex].ItemId, turntableList[_resultIndex].Amount);
+            bonusDialog.Open(reward);
             Player.Instance.GetPlayerDao().Turntable(
                 Player.Instance,
                 turntableList[_resultIndex].ItemId, 
                 turntableList[_resultIndex].Amount
             );
         } else {
-            Dictionary<int, int> temp = new Dictionary<int, int>();
-            temp.Clear();
-            temp.Add(propList[_propIndex].ItemId, turntableList[_resultIndex].Amount);
-            bonusDialog.Open(temp);
+            Dictionary<int, int> reward = new Dictionary<int, int>();
+            reward.Clear();
+            reward.Add(propList[_propIndex].ItemId, turntableList[_resultIndex].Amount);
+            bonusDialog.Open(reward);
             Player.Instance.GetPlayerDao().Turntable(
                 Player.Instance,
                 propList[_propIndex].ItemId, 

@@ -33,12 +33,12 @@ public class WinLevelGiftPanel : MonoBehaviour
 		// then consumed, so the free offer shows once for that level.
 		this.itemIndex = 3;
 		int curLevel = LevelMgr.Instance.GetCurLevel();
-		foreach (int num in Player.Instance.ShowFreeGiftLevel)
+		foreach (int giftLevel in Player.Instance.ShowFreeGiftLevel)
 		{
-			if (curLevel == num)
+			if (curLevel == giftLevel)
 			{
 				this.itemIndex = 1;
-				Player.Instance.ReduceFreeGiftLevel(num);
+				Player.Instance.ReduceFreeGiftLevel(giftLevel);
 				// Stops right after ReduceFreeGiftLevel, so the loop does not go on over a list
 				// that call may change.
 				break;
